@@ -1,0 +1,69 @@
+using Assets.Scripts.Localization;
+using Assets.Scripts.Utils.Price;
+using UnityEngine;
+
+namespace Assets.Scripts.World.Players.PilotData.UpgradeBonus
+{
+    /// <summary>
+    /// Experience boost: localized texts, an icon and gold prices derived from price entries in
+    /// silver.
+    /// </summary>
+    public class UpgradeBonusXp : UpgradeBonusBase
+    {
+        public UpgradeBonusXp()
+        {
+        }
+
+        public UpgradeBonusXp(double leftSeconds)
+            : base(leftSeconds)
+        {
+        }
+
+        public override string Description
+        {
+            get { return LocalizationManager.ToLocalizedString(LocalizationKey.BoostXpDescription); }
+        }
+
+        public override string Name
+        {
+            get { return LocalizationManager.ToLocalizedString(LocalizationKey.BoostXpName); }
+        }
+
+        public override int PriceInGoldForOneDay
+        {
+            get
+            {
+                // Silver is converted to gold by integer division by 10000, so 25000 silver
+                // becomes 2 gold; a remainder is dropped.
+                return PriceManager.GetPrice(Product.BootsXpDay).ValueInSilver / 10000;
+            }
+        }
+
+        public override int PriceInGoldForOneMonth
+        {
+            get
+            {
+                return PriceManager.GetPrice(Product.BootsXpMonth).ValueInSilver / 10000;
+            }
+        }
+
+        public override int PriceInGoldForOneWeek
+        {
+            get
+            {
+                return PriceManager.GetPrice(Product.BootsXpWeek).ValueInSilver / 10000;
+            }
+        }
+
+        public override Texture Texture
+        {
+            // Indexing the texture dictionary throws if this key is not loaded.
+            get { return GuiMenuManager.Instance.MainMenuTextures["GUI/Textures/Menu3/MenuUpgradeIconXp"]; }
+        }
+
+        public override UpgradeBonus UpgradeBonus
+        {
+            get { return UpgradeBonus.Xp; }
+        }
+    }
+}

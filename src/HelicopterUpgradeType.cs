@@ -1,0 +1,8 @@
+public enum HelicopterUpgradeType
+{
+    Speed,
+    Strength,
+    Bullet,
+    Rocket,
+    AutoAimingRocket,
+}

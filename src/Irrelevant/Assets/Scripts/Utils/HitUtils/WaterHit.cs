@@ -1,0 +1,29 @@
+using Irrelevant.Assets.Scripts.Projectile;
+using UnityEngine;
+using Irrelevant.Assets.Scripts.HitUtils;
+
+namespace Irrelevant.Assets.Scripts.Utils.HitUtils
+{
+	/// <summary>
+	/// Water surface hit: only a splash sound, no damage and no hit count.
+	/// </summary>
+	public class WaterHit : HitBase
+	{
+		public override string ColiderName
+		{
+			get { return "water"; }
+		}
+
+		public override void OnHit(RaycastHit raycastHit, ProjectileBase projectile)
+		{
+			if (projectile.IsRocket)
+			{
+				AudioManager.Play(AudioEvent.RocketHitWater, raycastHit.point);
+			}
+			else
+			{
+				AudioManager.Play(AudioEvent.BulletHitWater, raycastHit.point);
+			}
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour yet.
+/// </summary>
+public class ItemGenerator : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+}

@@ -1,0 +1,65 @@
+using Assets.Scripts.Reactors;
+using UnityEngine;
+
+/// <summary>
+/// Reward presents to player when he buys all helicopters
+/// </summary>
+public class RewardAirmansMedal : RewardBase
+{
+    public override Reward Reward
+    {
+        get
+        {
+            return Reward.AirmansMedal;
+        }
+    }
+
+    public override Texture Texture
+    {
+        get
+        {
+            // The texture key must match an entry in MenuAndGameTextures.
+            return CommonGameObject.Instance.MenuAndGameTextures["GUI/Textures/Menu3/MenuRewardAirmansMedal"];
+        }
+    }
+
+    protected override string DescriptionEng
+    {
+        get
+        {
+            return "Issued to the player who bought all helicopters in the game.";
+        }
+    }
+
+
+    protected override string DescriptionRus
+    { 
+      get 
+      {
+        return
+            "Выдается игроку, купившему все вертолеты в игре.";
+      }
+    }
+
+    protected override string NameEng
+    {
+        get
+        {
+            return "Airman’s Medal";
+        }
+    }
+
+    protected override string NameRus
+    {
+        get { return "Медаль Заслуженного Летчика"; }
+    }
+
+  /// <summary>
+  /// Always false, so BuyHelicopter never presents this medal, even after the last helicopter is
+  /// bought.
+  /// </summary>
+  public static bool NeedToPresent()
+  {
+    return false;
+  }
+}

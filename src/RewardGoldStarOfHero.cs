@@ -1,0 +1,48 @@
+using UnityEngine;
+
+using Assets.Scripts.Localization;
+
+/// <summary>
+/// Medal for 1500 kills at 65% efficiency. This class supplies only the display data.
+/// </summary>
+public class RewardGoldStarOfHero : RewardBase
+{
+    public override Reward Reward
+    {
+        get { return global::Reward.GoldStarOfHero; }
+    }
+
+    public override Texture Texture
+    {
+        // Throws if the texture key has not been loaded into MenuAndGameTextures.
+        get { return CommonGameObject.Instance.MenuAndGameTextures["GUI/Textures/Menu3/MenuRewardGoldStarOfHero"]; }
+    }
+
+    protected override string DescriptionEng
+    {
+        get { return "Issued to the player who destroyed 1500 helicopters, having 65% of efficiency (death to kill ratio)."; }
+    }
+
+    protected override string DescriptionRus
+    {
+        get { return "Выдается игроку, уничтожившему более 1500 вертолетов, имея эффективность не менее 65% (соотношение убийств к смертям)."; }
+    }
+
+    protected override string NameEng
+    {
+        get { return "«Gold Star» of Hero"; }
+    }
+
+    protected override string NameRus
+    {
+        get { return "«Золотая звезда» Героя"; }
+    }
+
+    /// <summary>
+    /// Always false, so the automatic presentation never picks up this medal.
+    /// </summary>
+    public static bool NeedToPresent()
+    {
+        return false;
+    }
+}

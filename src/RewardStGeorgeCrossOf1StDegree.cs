@@ -1,0 +1,48 @@
+using UnityEngine;
+
+using Assets.Scripts.Localization;
+
+/// <summary>
+/// Medal for 1000 total kills. Only its display data is defined.
+/// </summary>
+public class RewardStGeorgeCrossOf1StDegree : RewardBase
+{
+    public override Reward Reward
+    {
+        get { return global::Reward.StGeorgeCrossOf1StDegree; }
+    }
+
+    public override Texture Texture
+    {
+        // The texture must exist under this path in MenuAndGameTextures.
+        get { return CommonGameObject.Instance.MenuAndGameTextures["GUI/Textures/Menu3/MenuRewardStGeorgeCrossOf1StDegree"]; }
+    }
+
+    protected override string DescriptionEng
+    {
+        get { return "Issued to the player who destroyed 1000 helicopters."; }
+    }
+
+    protected override string DescriptionRus
+    {
+        get { return "Выдается игроку, уничтожившему более 1000 вертолетов."; }
+    }
+
+    protected override string NameEng
+    {
+        get { return "St. George Cross of 1st Degree"; }
+    }
+
+    protected override string NameRus
+    {
+        get { return "Георгиевский Крест 1ой Степени"; }
+    }
+
+    /// <summary>
+    /// Always false, so the automatic presentation leaves this medal out.
+    /// </summary>
+    public static bool NeedToPresent()
+    {
+        return false;
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Skin categories. Stock is the default.
+/// </summary>
+public enum SkinType
+{
+    Stock,
+    Camouflage,
+    Individuality,
+    Chaos
+}

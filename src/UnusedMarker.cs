@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// This type is not used by any of the code here.
+/// </summary>
+class UnusedMarker { }
