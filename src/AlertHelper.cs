@@ -35,7 +35,7 @@ public static class AlertHelper
     public static void AddAlert(
         string titleParam,
         string messageParam,
-        bool isConfirmationButNotNotification,
+        bool isConfirmationButNotNotification = false,
         Delegates.DelegateWithManyParameters onOkClickParam = null,
         object[] parametersOkParam = null,
         Delegates.DelegateWithManyParameters onCancelClickParam = null,

@@ -93,9 +93,9 @@ public static class AnimationManager
                 }
             }
 
-            // Animation and Lite entries live only in the main menu and local online dialogs; they
+            // Logo and Lite entries live only in the main menu and local online dialogs; they
             // are dropped as soon as another dialog is current.
-            if ((pair.Key == AnimationType.Animation || pair.Key == AnimationType.Lite) && DialogsHelper.CurrentDialog != GameDialog.MainMenuDialog && DialogsHelper.CurrentDialog != GameDialog.LocalOnline)
+            if ((pair.Key == AnimationType.Logo || pair.Key == AnimationType.Lite) && DialogsHelper.CurrentDialog != GameDialog.MainMenu && DialogsHelper.CurrentDialog != GameDialog.LocalOnline)
             {
                 removeList.Add(pair);
             }

@@ -6,11 +6,8 @@ using System.Linq;
 using System.Threading;
 using Assets.Resources.Objects.Helicopters.Scripts;
 using Assets.Scripts.Localization;
-using Assets.Scripts.Prefabs.Scripts;
 using Assets.Scripts.Utils;
-using Assets.Scripts.Utils.Keeper;
 using Assets.Scripts.Utils.Network;
-using Assets.Scripts.Utils.Network.BasicServersInformation.Beans;
 using Assets.Scripts.Utils.Network.Web;
 using Assets.Scripts.Utils.Price;
 using Assets.Scripts.World;
@@ -374,7 +371,7 @@ public class NetworkManager : UnityBehaviour
         if (Profile.Pilot.FuelLevel < gameServer.GameTime)
         {
             AlertHelper.AddNotification(LocalizationManager.ToLocalizedString(LocalizationKey.LowFuel), false, 0f, true);
-            if (DialogsHelper.CurrentDialog != MenuDialogType.Custom)
+            if (DialogsHelper.CurrentDialog != GameDialog.MainMenu)
             {
                 PlayerFactory.Instance.GoToMenu();
                 return;
@@ -720,7 +717,7 @@ public class NetworkManager : UnityBehaviour
 
     private static int GetStartServerLevel()
     {
-        return (Profile.Pilot.Rank >= PilotRank.PrivateFirstClass ? 1 : 0);
+        return (Profile.Pilot.Rank >= Rank.SecondLieutenant ? 1 : 0);
     }
 
     private static void Init()

@@ -5,12 +5,8 @@ using System.Xml.Schema;
 using UnityEngine;
 using Assets.Scripts.Localization;
 using Irrelevant.Assets.Scripts.Utils;
-using Irrelevant.Utils;
 using Assets.Scripts.GuiMenu;
-using Assets.Scripts.GuiMenu.Elements;
-using Assets.Scripts.GuiMenu.Elements.Editors;
 using Irrelevant.Assets.Scripts.GuiMenu;
-using Irrelevant.Assets.Scripts.GuiMenu.Elements;
 
 
 public class CommonGameObject : UnityBehaviour
@@ -215,7 +211,7 @@ public class CommonGameObject : UnityBehaviour
 
 	public static void CheckSystemLanguage()
 	{
-		if (Profile.NoPilots && Profile.ProfileData.Language == Language.Unknown)
+		if (Profile.NoPilots && Profile.ProfileData.Language == Language.English)
 		{
             LanguageHelper.SetDefaultLanguage();
 		}
@@ -303,7 +299,7 @@ public class CommonGameObject : UnityBehaviour
 			Profile.SynchronizeWithPlayerPrefsImmediately();
 		}
 
-		if (GuiMenuLoadingLevel.IsShowing && GuiMenuLoadingLevel.LevelToLoad != EditorLevelType.Game)
+		if (GuiMenuLoadingLevel.IsShowing && GuiMenuLoadingLevel.LevelToLoad != Level.Menu)
 		{
 			PlayerFactory.Instance.GoToMenu();
 		}
@@ -367,7 +363,7 @@ public class CommonGameObject : UnityBehaviour
 			
 			AudioManager.Update();
 
-			if (GuiMenuLoadingLevel.IsLoading && GuiMenuLoadingLevel.LevelToLoad != EditorLevelType.Game)
+			if (GuiMenuLoadingLevel.IsLoading && GuiMenuLoadingLevel.LevelToLoad != Level.Menu)
 			{
 				if ((DateTime.Now - this.startLoadingScreenTime).TotalSeconds > LoadingTimeout)
 				{
@@ -390,7 +386,7 @@ public class CommonGameObject : UnityBehaviour
 		var homePressedDown = Input.GetKeyUp(KeyCode.Escape);
 		var menuPressedDown = Input.GetKeyUp(KeyCode.Menu);
 
-		if (homePressedDown && DialogsHelper.CurrentDialog == GameDialog.Main)
+		if (homePressedDown && DialogsHelper.CurrentDialog == GameDialog.MainMenu)
 		{
 			AlertHelper.AddAlert(
 				LocalizationManager.ToLocalizedString(LocalizationKey.Confirmation), 
@@ -440,7 +436,7 @@ public class CommonGameObject : UnityBehaviour
 			wasEscape = true;
 			if (!DialogsHelper.IsInGame)
 				{
-				if (DialogsHelper.CurrentDialog == GameDialog.Main)
+				if (DialogsHelper.CurrentDialog == GameDialog.MainMenu)
 				{
 					AlertHelper.AddAlert(
 						LocalizationManager.ToLocalizedString(LocalizationKey.Confirmation), 

@@ -676,7 +676,7 @@ public class GameContent : UnityBehaviour
                 var playerObject = InstantiateObject(HelicopterBasePrefab, PlayerFactory.Instance.RespawnPoint, GetRandomRotation());
                 var helicopter = playerObject.GetComponent<Helicopter>();
                 // Training always uses the green team.
-                helicopter.Init(HelicopterInfoHelper.GetHelicopterModelForCurrentPilot(), Profile.Pilot.Helicopter.SelectedSkin, PlayerFactory.Instance.UserId, Profile.Pilot.Name, PlayerFactory.IsTrainingLoaded ? Team.Green : PlayerFactory.Instance.PlayerTeam, Profile.Pilot.Rank, true);
+                helicopter.Init(HelicopterInfoHelper.GetHelicopterModelForCurrentPilot(), Profile.Pilot.Helicopter.SelectedSkin, PlayerFactory.Instance.UserId, Profile.Pilot.Name, PlayerFactory.IsTrainingLoaded ? Team.Team1 : PlayerFactory.Instance.PlayerTeam, Profile.Pilot.Rank, true);
                 helicopter.StoreHelicopterOptions();
                 SetCameraView(helicopter);
 
@@ -706,7 +706,7 @@ public class GameContent : UnityBehaviour
 
 		RespawnAllHelicopters();
 
-		var gameTime = Options.GameTime;
+		float gameTime = Options.GameTime;
 
 		// A late joiner keeps the server's start time. For example, joining 30 s after start with
 		// GameTime 600 leaves 570 s.

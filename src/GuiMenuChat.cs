@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Localization;
-using Assets.Scripts.Resources;
 using Assets.Scripts.Utils;
 using Assets.Scripts.World;
 using Irrelevant.Assets.Scripts.GuiMenu;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Assets.Resources.Objects.Missions.Scripts;
 using Assets.Resources.Objects.Missions.Scripts.MissionDescriptions;
-using Assets.Scripts.Constants;
 using Assets.Scripts.Localization;
 using Irrelevant.Assets.Scripts.GuiMenu;
 using Irrelevant.Assets.Scripts.Menu;
@@ -69,7 +68,7 @@ public static class GuiMenuChooseMission
     public static void OnGui()
     {
         var caption = LocalizationManager.ToLocalizedString(LocalizationKey.Back);
-        GuiMenuCommon.Draw.DrawMainTopButton(caption, OnBackClick);
+        GuiMenuCommon.Draw.DrawMainTopButton(caption, OnBackClick, null);
 
         var boldString = LocalizationManager.ToLocalizedString(LocalizationKey.Missions);
         var nonBoldString = "<" + LocalizationManager.ToLocalizedString(LocalizationKey.SelectMission).ToLower() + ">";

@@ -211,8 +211,8 @@ public static class GuiMenuHangar
             float parameterMultiplier = 1f;
             bool contains = false;
             bool isCanDraw = false;
-            // Only Durability and Strength are drawn here, and both are scaled by wear.
-            if (type == HelicopterUpgradeType.Durability || type == HelicopterUpgradeType.Strength)
+            // Only Strength is drawn here, and it is scaled by wear.
+            if (type == HelicopterUpgradeType.Strength)
             {
                 contains = true;
                 isCanDraw = true;
@@ -298,7 +298,7 @@ public static class GuiMenuHangar
         {
             GuiMenuCommon.Draw.DrawIcon(UpgradeHelper.GetTextureForUpgradeType(type), UpgradeHelper.GetNameForUpgradeType(type), SelectUpgradeType, new object[] { type }, drawPosition, totalIconsDraw,
                 isSelected: currentHelicopterUpgradeType == type && isIconButtonSelected,
-                fillStarAmount: UpgradeHelper.GetNumberOfStarsForUpgradeLevel(UpgradeHelper.GetUpgradeLevel(type)));
+                isDrawingStars: true, starsCount: UpgradeHelper.GetNumberOfStarsForUpgradeLevel(UpgradeHelper.GetUpgradeLevel(type)));
 
             if (type == currentHelicopterUpgradeType && isIconButtonSelected && UpgradeHelper.GetUpgradeLevel(type) != HelicopterUpgradeLevel.Level3)
             {
@@ -383,7 +383,7 @@ public static class GuiMenuHangar
     {
         // Stars fill in proportion to owned skins over buyable skins; the list includes the
         // default, hence Count - 1. e.g. 2 of 4 owned gives 1.5 of 3 stars.
-        GuiMenuCommon.Draw.DrawIcon(GuiMenuManager.Instance.MainMenuTextures["GUI/Textures/Menu3/MenuIconSkin"], LocalizationManager.ToLocalizedString(LocalizationKey.Skin), OnSkinIconClick, null, 5, 6, isSelected: isSkinIconSelected, fillStarAmount: 3f * Profile.Pilot.Helicopter.Skins.Count / (possibleSkinListIncludingDefaultSkin.Count - 1));
+        GuiMenuCommon.Draw.DrawIcon(GuiMenuManager.Instance.MainMenuTextures["GUI/Textures/Menu3/MenuIconSkin"], LocalizationManager.ToLocalizedString(LocalizationKey.Skin), OnSkinIconClick, null, 5, 6, isSelected: isSkinIconSelected, isDrawingStars: true, starsCount: 3f * Profile.Pilot.Helicopter.Skins.Count / (possibleSkinListIncludingDefaultSkin.Count - 1));
         
         if (isSkinIconSelected)
         {

@@ -1,7 +1,7 @@
 using Assets.Scripts.Localization;
 using Assets.Scripts.Utils;
 using Irrelevant.Assets.Scripts.GuiMenu;
-using Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
+using Draw = Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon.Draw;
 using UnityEngine;
 
 /// <summary>

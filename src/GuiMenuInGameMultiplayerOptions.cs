@@ -1,6 +1,6 @@
 using Assets.Scripts.Localization;
 using Irrelevant.Assets.Scripts.GuiMenu;
-using Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
+using Draw = Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon.Draw;
 
 /// <summary>
 /// Options screen of the in-game multiplayer pause menu.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Assets.Scripts.Localization;
 using Assets.Scripts.World.Players.Rewards;
 using Irrelevant.Assets.Scripts.GuiMenu;
-using Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
+using Draw = Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon.Draw;
 using Irrelevant.Assets.Scripts.World.Players;
 using UnityEngine;
 

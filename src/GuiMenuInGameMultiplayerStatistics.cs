@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Assets.Scripts.Localization;
 using Irrelevant.Assets.Scripts.GuiMenu;
-using Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
+using Draw = Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon.Draw;
 using Irrelevant.Assets.Scripts.World.Players;
 
 /// <summary>

@@ -1,7 +1,8 @@
 using System;
 using Assets.Scripts.Localization;
 using Irrelevant.Assets.Scripts.GuiMenu;
-using Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
+using Draw = Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon.Draw;
+using Click = Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon.Click;
 using UnityEngine;
 
 /// <summary>
@@ -65,7 +66,7 @@ public static class GuiMenuInstructions
         string buttonText = LocalizationManager.ToLocalizedString(LocalizationKey.About);
         // A tab button is active only when it is not the current tab, so the selected tab cannot
         // be clicked again.
-        Draw.DrawRightButtonOnMainWindow(OnTabClick, new object[] { Tab.About }, buttonText, active: currentTab != Tab.About);
+        Draw.DrawRightButtonOnMainWindow(OnTabClick, new object[] { Tab.About }, buttonText, isEnabled: currentTab != Tab.About);
 
         buttonText = LocalizationManager.ToLocalizedString(LocalizationKey.Credits);
         Draw.DrawRightLeftButtonOnAnyWindow(OnTabClick, new object[] { Tab.Credits }, buttonText, 120, 63, Consts.MainWindowLeftNotScaleFrom, Consts.MainWindowTopNotScaleFrom, Consts.MainWindowRightLeftCentralButtonLeftOffset, Consts.MainWindowRightButtonTopOffset, TextAnchor.UpperCenter, false, true, currentTab != Tab.Credits);
@@ -292,7 +293,7 @@ public static class GuiMenuInstructions
     private static void DrawString(string label, ref int top, bool isBold = false, int left = 0, bool shouldIncreaceTopAsImageHeight = true, int verticalSpacing = 0)
     {
         FontHelper.SetFontSize(isBold
-                                   ? FontSize.Pt20
+                                   ? FontSize.Pt24
                                    : FontSize.Pt18);
         // Changes the shared label style, so later users of StyleHelper.LabelStyle see this color
         // too.

@@ -58,7 +58,7 @@ public static class GuiMenuLoadingLevel
     {
         Texture backTexture = CommonGameObject.Instance.LoadingLevelTextures["GUI/Textures/Menu3/MenuLoadingBack"];
 
-        Rect rect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, 0, 0, 0, 0, targetWidth: -1, targetHeight: -1);
+        Rect rect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, 0, 0, 0, 0, leftFromNotScaleX: -1, topFromNotScaleY: -1);
         // Scales the background to cover the whole screen while keeping its aspect ratio, using
         // the larger of the two ratios to a 1024x768 base, then centers it so the overflow is
         // cropped evenly.
@@ -75,7 +75,7 @@ public static class GuiMenuLoadingLevel
         // the same condition.
         if (NeedToCalibrate && GuiManager.Instance != null && !DontShowCalibrateAnyway)
         {
-            rect = RectHelper.CreateScaledRect(ScaleType.ScalePositionAndSize, 0, 0, 960, 640, targetWidth: -1, targetHeight: -1);
+            rect = RectHelper.CreateScaledRect(ScaleType.ScalePositionAndSize, 0, 0, 960, 640, leftFromNotScaleX: -1, topFromNotScaleY: -1);
             ButtonHelper.Button(rect, OnTapToStartClickInSinglePlayer);
 
             if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter))
@@ -94,7 +94,7 @@ public static class GuiMenuLoadingLevel
             style.normal.textColor = ColorHelper.AlmostWhiteColor;
             style.alignment = TextAnchor.MiddleCenter;
 
-            Rect descriptionRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, 50, 0, 860, 270, 480, targetHeight: -1);
+            Rect descriptionRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, 50, 0, 860, 270, 480, topFromNotScaleY: -1);
 
             LabelHelper.GuiLabel(descriptionRect, Description, style);
         }
@@ -111,7 +111,7 @@ public static class GuiMenuLoadingLevel
 
     private static void DrawBoosts()
     {
-        if (LevelToLoad != Level.Game_Level_ID)
+        if (LevelToLoad != Level.Menu)
         {
             int counter = 0;
             foreach (UpgradeBonus bonus in Enum.GetValues(typeof (UpgradeBonus)))
@@ -211,7 +211,7 @@ public static class GuiMenuLoadingLevel
 
         int textTopOffset = 200;
         int textTop = logoTop + textTopOffset;
-        Rect textRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, 0, textTop, 960, 500, 480, targetHeight: -1);
+        Rect textRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, 0, textTop, 960, 500, 480, topFromNotScaleY: -1);
 
         LabelHelper.GuiLabel(textRect, text, style);
     }

@@ -89,7 +89,7 @@ public class GuiMenuNotSupportedDevice : UnityBehaviour, IGui
         if (this.enabled)
         {
             // Quit is always called; for a newer version the download site is opened first.
-            if (ButtonHelper.Button(click, objects =>
+            if (ButtonHelper.Button(click, () =>
             {
                 if (!Version.IsUnsupported)
                     Application.OpenURL(Options.GetVersionSite(VersionType.Default));

@@ -1,10 +1,7 @@
 using System;
 using System.Linq;
 
-using IO.Api.FacebookCommunication.User;
-using Assets.Scripts.Common;
 using Assets.Scripts.GuiMenu;
-using Assets.Scripts.Helpers;
 using Assets.Scripts.Localization;
 using Assets.Scripts.Utils.StoreKit;
 
@@ -12,9 +9,6 @@ using Irrelevant.Assets.Scripts.GuiMenu;
 
 using UnityEngine;
 
-using IrrelevantLab.Windows;
-using IrrelevantLab.Windows.GuiMenu;
-using IrrelevantLab.Windows.GuiMenu.Controls;
 
 public static class GuiMenuPurchase
 {
@@ -228,7 +222,7 @@ public static class GuiMenuPurchase
             LocalizationManager.ToLocalizedString(LocalizationKey.Confirm),
             left,
             top,
-            Enabled: silverToConvert <= Profile.Pilot.Money);
+            isEnabled: silverToConvert <= Profile.Pilot.Money);
     }
 
     private static void DrawExchangeSliderSilver(int left, int top)
@@ -278,16 +272,15 @@ public static class GuiMenuPurchase
             OnGoldClick,
             null,
             goldButtonText,
-            EnabledRight: dialog != Dialog.Gold,
-            EnabledLeft: dialog == Dialog.Gold);
+            isEnabled: dialog != Dialog.Gold,
+            isMarked: dialog == Dialog.Gold);
 
         GuiMenuCommon.Draw.DrawRightButtonOnMainWindow(
             OnUpgradesClick,
             null,
             upgradeBonuses,
-            Enabled: true,
-            EnabledLeft: dialog != Dialog.Upgrade,
-            EnabledRight: dialog == Dialog.Upgrade);
+            isEnabled: dialog != Dialog.Upgrade,
+            isMarked: dialog == Dialog.Upgrade);
     }
 
     // Draw products on screen
@@ -313,19 +306,19 @@ public static class GuiMenuPurchase
         // The scrollable content height comes from the gold column only, so 5 gold products give
         // 325.
         Slider.BeginSlider(
-            productLeft: ProductLeft,
-            productTop: productTop,
-            productWidth: ScrollWidth,
-            productHeight: productHeight,
-            notScaleFromLeft: LeftNotScaleFrom,
-            notScaleFromTop: TopNotScaleFrom,
-            selectedProductLeft: 0,
-            selectedProductTop: 0,
-            startContentDependence: ScrollWidth,
-            heightStartContentDependence: goldProducts.Count() * Step,
-            sliderType: GuiMenuSliderType.Vertical,
-            scaleTypeX: ScaleType.ScalePosition,
-            scaleTypeY: ScaleType.ScalePosition);
+            left: ProductLeft,
+            top: productTop,
+            visibleWidth: ScrollWidth,
+            visibleHeight: productHeight,
+            visibleLeftFromNotScaleX: LeftNotScaleFrom,
+            visibleTopFromNotScaleY: TopNotScaleFrom,
+            leftOffset: 0,
+            topOffset: 0,
+            width: ScrollWidth,
+            height: goldProducts.Count() * Step,
+            type: GuiMenuSliderType.Vertical,
+            scaleTypeOfVisibleRect: ScaleType.ScalePosition,
+            scaleTypeOfContentRect: ScaleType.ScalePosition);
 
         // Draw gold column
         int top = 0;
@@ -349,11 +342,11 @@ public static class GuiMenuPurchase
 
         Slider.EndSlider();
         Slider.DrawVerticalScrollBar(
-            showScrollTopLeft: ProductLeft + ScrollWidth,
-            showScrollTop: productTop,
-            showScrollHeight: productHeight,
-            notScaleFromLeft: LeftNotScaleFrom,
-            notScaleFromTop: TopNotScaleFrom);
+            left: ProductLeft + ScrollWidth,
+            top: productTop,
+            height: productHeight,
+            leftNotScaleFrom: LeftNotScaleFrom,
+            topNotScaleFrom: TopNotScaleFrom);
     }
 
     private static void DrawProduct(StoreKitProduct product, int top, int index, bool isGoldColumn = true)

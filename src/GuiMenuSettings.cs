@@ -1,8 +1,5 @@
-using Assets.Scripts.Common;
 using Assets.Scripts.Localization;
 using Irrelevant.Assets.Scripts.GuiMenu;
-using IrrelevantLab.Windows.GuiMenu;
-using IrrelevantLab.Windows.GuiMenu.Controls;
 using UnityEngine;
 
 public static class GuiMenuSettings

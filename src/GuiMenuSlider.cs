@@ -179,7 +179,7 @@ public class GuiMenuSlider
 	/// Must be paired with EndSlider in the same OnGUI pass. The scroll view may write back a
 	/// changed position.
 	/// </summary>
-	public void BeginSlider(int left, int top, int visibleWidth, int visibleHeight, int visibleLeftFromNotScaleX, int visibleTopFromNotScaleY, int leftOffset, int topOffset, int width, int height, GuiMenuSliderType type, ScaleType scaleTypeOfVisibleRect, ScaleType scaleTypeOfContentRect)
+	public void BeginSlider(int left, int top, int visibleWidth, int visibleHeight, int visibleLeftFromNotScaleX, int visibleTopFromNotScaleY, int leftOffset, int topOffset, int width, int height, GuiMenuSliderType type = GuiMenuSliderType.Vertical, ScaleType scaleTypeOfVisibleRect = ScaleType.ScalePosition, ScaleType scaleTypeOfContentRect = ScaleType.ScalePosition)
 	{
 		sliderType = type;
 		this.scaleTypeOfVisibleRect = scaleTypeOfVisibleRect;

@@ -457,7 +457,7 @@ public class Helicopter : UnityBehaviour
         if (IsActive && playerId != this.UserId)
         {
             var attackHelicopter = PlayerFactory.GetHelicopter(playerId);
-            if (this.Options.GameType == GameType.Usual || this.Options.GameType == GameType.Victim
+            if (Options.GameType == GameType.DeathMatch || Options.GameType == GameType.Victim
                 || (attackHelicopter != null && attackHelicopter.PlayerTeam != this.PlayerTeam))
             {
                 if (PlayerFactory.IsMineHelicopter(playerId))
@@ -476,7 +476,7 @@ public class Helicopter : UnityBehaviour
                     }
                 }
 
-                AudioManager.Play(projectileType == (int)ProjectileType.Bullet ? AudioEvent.HitByBullet : AudioEvent.HitByRocket, Transform.position);
+                AudioManager.Play(projectileType == (int)ProjectileType.Bullet ? AudioEvent.HitVehicleWithBullet : AudioEvent.HitVehicleWithRocket, Transform.position);
                 Model.ShakeCamera();
                 if (IsMine)
                 {
@@ -500,7 +500,7 @@ public class Helicopter : UnityBehaviour
                 MissionObject missionObject = MissionManager.Instance.GetMissionObjectById(playerId);
                 if (missionObject != null && missionObject.PlayerTeam != this.PlayerTeam)
                 {
-                    AudioManager.Play(projectileType == (int)ProjectileType.Bullet ? AudioEvent.HitByBullet : AudioEvent.HitByRocket, Transform.position);
+                    AudioManager.Play(projectileType == (int)ProjectileType.Bullet ? AudioEvent.HitVehicleWithBullet : AudioEvent.HitVehicleWithRocket, Transform.position);
                     Model.ShakeCamera();
                     if (IsMine)
                     {

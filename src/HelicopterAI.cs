@@ -201,7 +201,7 @@ public class HelicopterAI : Helicopter
             if (3 > targetPriority || (targetEnemy == null))
             {
                 if (PlayerFactory.GetHelicopter(playerId).PlayerTeam != PlayerTeam
-                    || ((Options.GameType == GameType.FreeForAll) || Options.GameType == GameType.Victim))
+                    || ((Options.GameType == GameType.DeathMatch) || Options.GameType == GameType.Victim))
                 {
                     targetEnemy = PlayerFactory.GetHelicopter(playerId).Model.Body.transform;
                     targetPriority = 3;
@@ -583,7 +583,7 @@ public class HelicopterAI : Helicopter
             if ((helicopter2 != null) && (helicopter2.Transform != null))
             {
                 if (helicopter2.PlayerTeam != PlayerTeam
-                    || ((Options.GameType == GameType.FreeForAll) || Options.GameType == GameType.Victim))
+                    || ((Options.GameType == GameType.DeathMatch) || Options.GameType == GameType.Victim))
                 {
                     Vector3 direction = helicopter2.Transform.position - Transform.position;
                     float angle = Vector3.Angle(direction, Transform.forward);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Assets.Resources.Objects.Helicopters.Scripts;
 using Assets.Resources.Objects.Missions.Scripts;
 using Assets.Resources.Objects.Missions.Scripts.MissionDescriptions;
-using Irrelevant.Assets.Scripts.Missions;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Assets.Scripts.Configuration.Missions;
 using Assets.Resources.Objects.Helicopters.Scripts;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-using Assets.Scripts.Configuration.Missions;
-using Assets.Scripts.Menu;
 using Assets.Resources.Objects.Helicopters.Scripts;
 using UnityEngine;
 

@@ -1,10 +1,6 @@
 using System;
-using Assets.Scripts.Configuration.Missions;
-using Assets.Scripts.Menu;
 using Irrelevant.Assets.Scripts.Menu;
-using Assets.Scripts.Helpers;
 using UnityEngine;
-using Assets.Scripts.Configuration;
 using Assets.Resources.Objects.Helicopters.Scripts;
 
 

@@ -1,10 +1,7 @@
 using System;
-using Assets.Scripts.Configuration.Missions;
 using Irrelevant.Assets.Scripts.Menu;
 using Assets.Resources.Objects.Helicopters.Scripts;
-using Assets.Scripts.Helpers;
 using UnityEngine;
-using Assets.Scripts.Menu;
 
 /// <summary>
 /// Survival mission: waves of bots grow over time; success needs needCountBots kills by the time

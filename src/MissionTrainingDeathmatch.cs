@@ -1,7 +1,5 @@
 using System;
 using Assets.Resources.Objects.Helicopters.Scripts;
-using Assets.Scripts.Game;
-using Assets.Scripts.Missions;
 using UnityEngine;
 
 ///<summary>Дуэль с ботом</summary>

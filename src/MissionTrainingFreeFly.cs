@@ -1,7 +1,5 @@
 using UnityEngine;
 using Irrelevant.Assets.Scripts.Menu;
-using Assets.Scripts.Missions;
-using Assets.Scripts.Game;
 
 ///<summary>Свободный полет</summary>
 public class MissionTrainingFreeFly : MissionStateBase

@@ -1,6 +1,5 @@
 using System;
 using Assets.Scripts.Localization;
-using Assets.Scripts.Missions;
 using UnityEngine;
 
 ///<summary>Бег с препятствиями, сложность</summary>

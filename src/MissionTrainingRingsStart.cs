@@ -1,7 +1,5 @@
 using System;
-using Assets.Scripts.Declaration;
 using Assets.Scripts.Localization;
-using Assets.Scripts.Missions;
 using UnityEngine;
 
 ///<summary>Задание-подготовка к "Рингам"</summary>

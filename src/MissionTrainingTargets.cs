@@ -1,7 +1,5 @@
 using System;
 using Assets.Scripts.Localization;
-using Assets.Scripts.Missions;
-using Irrelevant.Assets.Scripts.Missions;
 using UnityEngine;
 
 public class MissionTrainingTargets : MissionStateBase

@@ -79,14 +79,14 @@ public class MissionTutorialAmmo : MissionStateBase
         // the timer callbacks instead.
         BonusObjectBase bulletBonus = BonusObjectManager.Instance.CreateBulletBonusObject(new Vector3(-340, 150, 250), OnBulletsPickedUp);
 
-        GuiManager.Instance.SetGuiTarget(new GuiTarget(bulletBonus.Transform, HelipcopterHitPoints: false));
+        GuiManager.Instance.SetGuiTarget(new GuiTarget(bulletBonus.Transform, false));
     }
 
     private void LoadRocketBonus()
     {
         BonusObjectBase rocketBonus = BonusObjectManager.Instance.CreateRocketBonusObject(new Vector3(-340, 150, 0), OnRocketsPickedUp);
 
-        GuiManager.Instance.SetGuiTarget(new GuiTarget(rocketBonus.Transform, HelipcopterHitPoints: false));
+        GuiManager.Instance.SetGuiTarget(new GuiTarget(rocketBonus.Transform, false));
     }
 
     private void OnBulletsPickedUp(object sender, System.EventArgs e)

@@ -69,7 +69,7 @@ public class MissionTutorialBot : MissionStateBase
         // The bot waits so the player has a still target to practise on.
         bot.SetBotState(HelicopterBotState.Wait);
 
-        GuiManager.Instance.SetGuiTarget(new GuiTarget(bot.Transform, HelipcopterHitPoints: false));
+        GuiManager.Instance.SetGuiTarget(new GuiTarget(bot.Transform, false));
     }
 
     /// <summary>

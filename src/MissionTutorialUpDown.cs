@@ -73,7 +73,7 @@ public class MissionTutorialUpDown : MissionStateBase
 		}
         // Resets the label rect and slide state so the new text slides in as a fresh message.
         MissionDescriptionTutorial.ReinitGUIMessage(ref labeTextRect, ref animateLabelSlide, ref forceAnimateHeight);
-        GuiManager.Instance.ShowLearningGUIElements(Assets.Scripts.GameLogic.Missions.MissionStaff.MissionType.Tutorial);
+        GuiManager.Instance.ShowLearningGUIElements(MissionStage);
     }
     
     public override void OnUpdate()

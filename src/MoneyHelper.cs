@@ -229,7 +229,7 @@ public static class MoneyHelper
         return Mathf.RoundToInt(cost / roundTo) * roundTo;
     }
 
-    public static string GetFormattedMoneyString(int money)
+    public static string GetFormattedMoneyString(this int money)
     {
         var isNegative = money < 0;
         // Mathf.Abs overflows for int.MinValue, which stays negative.
@@ -276,7 +276,7 @@ public static class MoneyHelper
     /// Without days, hours may go past 24: 90000 seconds reads "25:00". With drawDays, the same
     /// value reads "1:01:00".
     /// </summary>
-    public static string GetFormattedTimeHourMinutesString(int seconds, bool drawLetters = false, bool drawDays = false, bool onlyHours = false)
+    public static string GetFormattedTimeHourMinutesString(this int seconds, bool drawLetters = false, bool drawDays = false, bool onlyHours = false)
     {
         var minutes = seconds / 60;
         var hours = minutes / 60;

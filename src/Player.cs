@@ -940,7 +940,7 @@ public class Player
             if (contains)
             {
                 string alertMassage = LocalizationManager.ToLocalizedString(LocalizationKey.PilotNameExists);
-                AlertHelper.AddNotification(alertMassage, wasLocalized: true, secondsWillShow: 5);
+                AlertHelper.AddNotification(alertMassage, autoHide: true, hideAfter: 5);
             }
             return contains;
         }
@@ -1036,7 +1036,7 @@ public class Player
             if (!formated)
             {
                 string alertMassage = LocalizationManager.ToLocalizedString(LocalizationKey.PilotNameCannotContain);
-                AlertHelper.AddNotification(string.Format(alertMassage, Keys.PilotsNamesSeparator), wasLocalized: true, secondsWillShow: 5);
+                AlertHelper.AddNotification(string.Format(alertMassage, Keys.PilotsNamesSeparator), autoHide: true, hideAfter: 5);
             }
 
             return formated;
@@ -1051,7 +1051,7 @@ public class Player
             {
                 isEmpty = true;
                 string alertMassage = LocalizationManager.ToLocalizedString(LocalizationKey.PilotNameEmpty);
-                AlertHelper.AddNotification(alertMassage, wasLocalized: true, secondsWillShow: 5);
+                AlertHelper.AddNotification(alertMassage, autoHide: true, hideAfter: 5);
             }
             return isEmpty;
         }
@@ -1118,7 +1118,7 @@ public class Player
         #region Public methods
         public static Team GetTeamForPilot(string pilotName)
         {
-            return (Team)PlayerPrefsHelper.GetInt(GetKeyForPilotTeam(pilotName), (int)Team.BlueTeam);
+            return (Team)PlayerPrefsHelper.GetInt(GetKeyForPilotTeam(pilotName), (int)Team.Team1);
         }
         public static void RemoveTeamInfoForPilot(string pilotName)
         {
@@ -1189,7 +1189,7 @@ public class Player
         public static bool SellHelicopterUpgradeForCurrentPilot(HelicopterUpgradeLevel currentHelicopterUpgradeLevel, HelicopterUpgradeType helicopterUpgradeType)
         {
             bool selledSuccessfully = false;
-            if (currentHelicopterUpgradeLevel != HelicopterUpgradeLevel.Default)
+            if (currentHelicopterUpgradeLevel != HelicopterUpgradeLevel.WithoutUpgrade)
             {
                 int costOfAllUpgrades = MoneyHelper.GetCostOfAllUpgradesForCurrentPilotForUpgradeType(helicopterUpgradeType);
                 selledSuccessfully = true;

@@ -7,7 +7,7 @@ public class RespawnManager : UnityBehaviour
     public GameObject RespawnPointsPrefab;
 
     private readonly Dictionary<int, Vector3> points = new Dictionary<int, Vector3>();
-    private readonly Random random = new Random((int) DateTime.Now.Ticks);
+    private readonly System.Random random = new System.Random((int) DateTime.Now.Ticks);
 
     public static RespawnManager Instance { get; private set; }
 

@@ -1,5 +1,3 @@
-using Assets.Scripts.Reactors;
-using Assets.Scripts.Reactors.UI.MenuAndScreens;
 using UnityEngine;
 
 /// <summary>

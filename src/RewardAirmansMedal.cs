@@ -1,4 +1,3 @@
-using Assets.Scripts.Reactors;
 using UnityEngine;
 
 /// <summary>

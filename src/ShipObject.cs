@@ -58,7 +58,7 @@ public class ShipObject : MissionObject
 			if (onBoardPVO != null)
 			{
 				onBoradPVOHitPoints = 300f;
-				onBoardPVO.Init(missionManager.NextMissionObjectIndex, playerTeam, onBoradPVOHitPoints, missionManager);
+				onBoardPVO.Init(missionManager.NextMissionObjectIndex, playerTeam, onBoradPVOHitPoints, missionManager, false);
 				onBoardPVO.SetPvoType(false, false);
 				onBoardPVO.Priority = 2;
 				onBoardPVO.VisibilityRadius = 1000f;

@@ -402,7 +402,7 @@ public abstract class UnityBehaviour : MonoBehaviour
             // one is shown.
             if (Options.ShowErrors)
             {
-                AlertHelper.AddNotification(string.Format(LocalizationManager.ToLocalizedString(LocalizationKey.Error) + ": {0}", logString), true, displayTime: 10);
+                AlertHelper.AddNotification(string.Format(LocalizationManager.ToLocalizedString(LocalizationKey.Error) + ": {0}", logString), true, hideAfter: 10);
             }
 
             WriteToLog(logString, stackTrace);

@@ -1,7 +1,7 @@
 // Part of the plain stand-in for the Unity engine (which can't be had here): the application, time,
 // screen, log, saved preferences, resources and device facts. Settings come from the environment:
 // PLATFORM (a RuntimePlatform name), PLAYER_PREFS (the preferences file), DEVICE_ID, LANGUAGE,
-// SCREEN_WIDTH and SCREEN_HEIGHT.
+// SCREEN_WIDTH and SCREEN_HEIGHT (default 960 by 640), IOS_GENERATION.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -139,9 +139,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        private static int widthValue = Setting("SCREEN_WIDTH", 1024);
+        private static int widthValue = Setting("SCREEN_WIDTH", 960);
 
-        private static int heightValue = Setting("SCREEN_HEIGHT", 768);
+        private static int heightValue = Setting("SCREEN_HEIGHT", 640);
 
         private static int Setting(string name, int fallback)
         {
@@ -430,6 +430,11 @@ namespace UnityEngine
             return typeof (Texture2D);
         }
 
+        /// <summary>The size of a blank placeholder texture, so that what the game lays out by its art's size can be seen and clicked.</summary>
+        private const int PlaceholderWidth = 128;
+
+        private const int PlaceholderHeight = 64;
+
         private static readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
 
         private static Object Placeholder(string path, Type type)
@@ -446,7 +451,7 @@ namespace UnityEngine
             }
             else if (type == typeof (Texture) || type == typeof (Texture2D))
             {
-                made = new Texture2D(0, 0);
+                made = new Texture2D(PlaceholderWidth, PlaceholderHeight);
             }
             else
             {
@@ -468,6 +473,37 @@ namespace UnityEngine
                 return string.IsNullOrEmpty(setting) ? "device-" + Environment.MachineName.ToLowerInvariant() : setting;
             }
         }
+    }
+
+    /// <summary>The iOS device: its generation comes from the IOS_GENERATION setting (an iPhoneGeneration name; default iPad2Gen).</summary>
+    public static class iPhone
+    {
+        public static iPhoneGeneration generation
+        {
+            get
+            {
+                var setting = Environment.GetEnvironmentVariable("IOS_GENERATION");
+                iPhoneGeneration value;
+                return !string.IsNullOrEmpty(setting) && Enum.TryParse(setting, true, out value) ? value : iPhoneGeneration.iPad2Gen;
+            }
+        }
+    }
+
+    public enum iPhoneGeneration
+    {
+        Unknown = 0,
+        iPhone = 1,
+        iPhone3G = 2,
+        iPhone3GS = 3,
+        iPodTouch1Gen = 4,
+        iPodTouch2Gen = 5,
+        iPodTouch3Gen = 6,
+        iPad1Gen = 7,
+        iPhone4 = 8,
+        iPodTouch4Gen = 9,
+        iPad2Gen = 10,
+        iPhone4S = 11,
+        iPad3Gen = 12
     }
 
     public static class iPhoneSettings

@@ -144,7 +144,10 @@ namespace UnityEngine
                     }
                 }
             }
-            return found.ToArray();
+            // As in the engine, the array is of the asked type, so callers may cast it.
+            var typed = (Object[]) Array.CreateInstance(type, found.Count);
+            found.CopyTo(typed);
+            return typed;
         }
 
         public static Object Instantiate(Object original)

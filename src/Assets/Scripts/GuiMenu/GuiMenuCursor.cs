@@ -14,7 +14,7 @@ namespace Assets.Scripts.GuiMenu
             {
                 if (cursorTexture == null)
                 {
-                    cursorTexture = (Texture)Resources.Load("GUI/Textures/Menu3/MenuCursor");
+                    cursorTexture = (Texture)UnityEngine.Resources.Load("GUI/Textures/Menu3/MenuCursor");
                 }
                 return cursorTexture;
             }

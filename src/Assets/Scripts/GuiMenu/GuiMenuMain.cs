@@ -1,12 +1,9 @@
 using System;
 using Assets.Resources.Objects.Missions.Scripts.MissionDescriptions;
 using Assets.Scripts.Device;
-using Assets.Scripts.GuiMenu.Achievements;
 using Assets.Scripts.Localization;
 using Assets.Scripts.World;
 using Assets.Scripts.World.Players;
-using Assets.Scripts.World.PO;
-using Irrelevant.Assets.Scripts.Helper;
 using Irrelevant.Assets.Scripts.Menu;
 using UnityEngine;
 using ComplexityDegree = Irrelevant.Assets.Scripts.Menu.ComplexityDegree;

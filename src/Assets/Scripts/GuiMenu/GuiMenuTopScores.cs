@@ -6,6 +6,7 @@ using UnityEngine;
 using OrderBy = Assets.Scripts.World.Players.PilotData.OrderBy;
 
 namespace Assets.Scripts.GuiMenu {
+  using Device = global::Device;
   public static class GuiMenuTopScores {
     // ReSharper disable InconsistentNaming
 

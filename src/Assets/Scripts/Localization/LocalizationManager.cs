@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Assets.Scripts.Device;
 using UnityEngine;
 
 namespace Assets.Scripts.Localization

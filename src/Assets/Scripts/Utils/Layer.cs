@@ -1,4 +1,3 @@
-using Assets.Scripts.World.Helicopters;
 
 namespace Assets.Scripts.Utils
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Irrelevant.Assets.Scripts.HitUtils;
-using Irrelevant.Assets.Scripts.Projectile;
 using Irrelevant.Assets.Scripts.Utils.HitUtils;
 using UnityEngine;
 

@@ -25,7 +25,7 @@ namespace Irrelevant.Assets.Scripts.GUI
             return CreateText(text, position, TextAlignment.Center, TextAnchor.MiddleCenter, lifeTime, isShadowed);
         }
 
-        public static GuiText CreateText(string text, Vector2 position, Font font, float lifeTime, bool isShadowed = false)
+        public static GuiText CreateText(string text, Vector2 position, UnityEngine.Font font, float lifeTime, bool isShadowed = false)
         {
             return CreateText(text, position, defaultColor, font, lifeTime, isShadowed);
         }
@@ -35,7 +35,7 @@ namespace Irrelevant.Assets.Scripts.GUI
             return CreateText(text, position, color, TextAlignment.Center, TextAnchor.MiddleCenter, lifeTime, isShadowed);
         }
 
-        public static GuiText CreateText(string text, Vector2 position, Color color, Font font, float lifeTime = 0, bool isShadowed = false)
+        public static GuiText CreateText(string text, Vector2 position, Color color, UnityEngine.Font font, float lifeTime = 0, bool isShadowed = false)
         {
             return CreateText(text, position, color, TextAlignment.Center, TextAnchor.MiddleCenter, font, lifeTime, isShadowed);
         }
@@ -50,7 +50,7 @@ namespace Irrelevant.Assets.Scripts.GUI
             return CreateText(text, position, color, aligment, anchor, null, lifetime, isShadowed);
         }
 
-        public static GuiText CreateText(string text, Vector2 position, Color color, TextAlignment aligment, TextAnchor anchor, Font font, float lifetime = 0, bool isShadowed = false)
+        public static GuiText CreateText(string text, Vector2 position, Color color, TextAlignment aligment, TextAnchor anchor, UnityEngine.Font font, float lifetime = 0, bool isShadowed = false)
         {
             // Loading is repeated whenever any of the four is null, so a missing resource causes a
             // fresh Resources.Load on every call.
@@ -80,8 +80,8 @@ namespace Irrelevant.Assets.Scripts.GUI
         {
             // These paths are relative to a Resources folder. Renaming or moving the assets makes
             // Load return null.
-            shadowedTextPrefab = (GameObject)Resources.Load("GUI/Prefabs/GuiTextWithShadow");
-            simpleTextPrefab = (GameObject)Resources.Load("GUI/Prefabs/GuiText");
+            shadowedTextPrefab = (GameObject)UnityEngine.Resources.Load("GUI/Prefabs/GuiTextWithShadow");
+            simpleTextPrefab = (GameObject)UnityEngine.Resources.Load("GUI/Prefabs/GuiText");
 
             ShadowedText = Shader.Find("GuiShaders/GuiShadowedTextRendererShader");
             SimpleColoredText = Shader.Find("GuiShaders/GuiSimpleColorTextRendererShader");

@@ -6,12 +6,11 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
     using global::Assets.Resources.Objects.Helicopters.Scripts.Info;
     using global::Assets.Scripts.Device;
     using global::Assets.Scripts.Localization;
-    using Irrelevant.Assets.Scripts.Messages;
     using Irrelevant.Assets.Scripts.Utils.Network;
     using global::Assets.Scripts.World.Players.PilotData.Skins;
     using global::Assets.Scripts.World.Players.PilotData.UpgradeBonus;
+    using Version = global::Version;
 
-    using Delegates = Gui.Delegates;
 
     public static class GuiMenuCommon {
         public static void CreateNewServer(bool isLocal) {
@@ -194,7 +193,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
                 DelayHelper.Add(delay, GoBackDelayed, null);
             }
 
-            public static void OnNextDialogClick(GameDialog gameDialog, float delay) {
+            public static void OnNextDialogClick(GameDialog gameDialog, float delay = 0) {
                 OnNextDialogClick(new object[] {gameDialog, delay});
             }
 
@@ -394,7 +393,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
                 if (enabled) {
                     // The pushed texture is shown only in frames where ButtonHelper reports the
                     // button held.
-                    if (ButtonHelper.Button(rect, onClick)) {
+                    if (ButtonHelper.Button(rect, onClick, null)) {
                         texture = CommonGameObject.Instance.MenuAndGameTextures[
                             "GUI/Textures/Menu3/MenuCentralButtonPushed"];
                     }
@@ -1000,7 +999,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
             }
 
             public static void DrawIcon(Texture icon, string label, Delegates.DelegateWithoutParameters onClick,
-                                        int zeroBasedIndex, int numberOfIcons, bool isSelected,
+                                        int zeroBasedIndex, int numberOfIcons, bool isSelected = false,
                                         bool semiTransparentIfNotSelected = false, bool isClickable = true, float opacity = 1,
                                         bool semiTransparentLabelIfNotSelected = true, int paddingLeft = 0, bool onSlider = false) {
                 Rect rect = DrawIconPart(icon, label, zeroBasedIndex, numberOfIcons, isSelected, semiTransparentIfNotSelected,
@@ -1041,7 +1040,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
                 int top = onSlider ? Consts.CornersTopTouchSliderOffset : 514;
                 // On desktop, the first dialog's icon row sits 10 units lower, matching the
                 // navigation line offset.
-                if (!Version.IsMobileOs && DialogsHelper.CurrentDialog == GameDialog.FirstDialog) {
+                if (!Version.IsMobileOs && DialogsHelper.CurrentDialog == GameDialog.MainMenu) {
                     top += 10;
                 }
 
@@ -1275,7 +1274,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
                 // On mobile the box is a button that opens input, and it is blocked while the send
                 // cooldown runs. On desktop a text field is used directly.
                 if (Version.IsMobileOs && timeLeftToSendMessage <= 0) {
-                    ButtonHelper.Button(rect, onInputClick);
+                    ButtonHelper.Button(rect, onInputClick, null);
                 }
                 var style = GuiMenuManager.Instance.LabelStyle;
                 style.normal.textColor = ColorHelper.AlmostWhiteColor;
@@ -1437,7 +1436,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
                 Rect rect = RectHelper.CreateScaledRect(ScaleType.ScalePositionAndWidth, 0, Version.IsMobileOs
                                                                                             ? Consts.CornersBackLineTop
                                                                                             : (DialogsHelper.CurrentDialog ==
-                                                                                               GameDialog.FirstDialog
+                                                                                               GameDialog.MainMenu
                                                                                                    ? Consts.CornersBackLineTop + 5
                                                                                                    : Consts.CornersBackLineTop),
                                                         texture.width, texture.height);
@@ -1689,8 +1688,9 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
 
             public static void DrawRightButtonOnAnyWindow(Delegates.DelegateWithManyParameters onClick, object[] parameters,
                                                           string label, int windowLeft, int windowTop,
-                                                          int containerLeftNotScaleFrom, int containerTopNotScaleFrom,
-                                                          int buttonLeftOffset, int buttonTopOffset, TextAnchor textAnchor,
+                                                          int containerLeftNotScaleFrom = -1, int containerTopNotScaleFrom = -1,
+                                                          int buttonLeftOffset = 0, int buttonTopOffset = 0,
+                                                          TextAnchor textAnchor = TextAnchor.UpperCenter,
                                                           bool isEnabled = true, bool createButtonAnyway = false,
                                                           bool invertEnabledColor = false, bool isMarked = false) {
                 DrawRightButtonsOnAnyWindow(onClick, parameters, label, windowLeft, windowTop, containerLeftNotScaleFrom,
@@ -1818,10 +1818,11 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
 
             public static void DrawRightLeftButtonOnMainWindow(Delegates.DelegateWithManyParameters onClick, object[] parameters,
                                                                string label, bool invertEnabledColor = false,
-                                                               bool isMarked = false, bool createButtonAnyway = false) {
+                                                               bool isMarked = false, bool createButtonAnyway = false,
+                                                               bool isEnabled = true) {
                 DrawRightLeftButtonOnAnyWindow(onClick, parameters, label, 120, 63, Consts.MainWindowLeftNotScaleFrom,
                                                Consts.MainWindowTopNotScaleFrom, Consts.MainWindowRightLeftButtonLeftOffset,
-                                               Consts.MainWindowRightButtonTopOffset, TextAnchor.UpperCenter, false, false, true,
+                                               Consts.MainWindowRightButtonTopOffset, TextAnchor.UpperCenter, false, false, isEnabled,
                                                createButtonAnyway, invertEnabledColor, isMarked);
             }
 
@@ -1867,7 +1868,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
             }
 
             public static void DrawSlider(int left, int top, string label, string text, ref float value, float minValue,
-                                          float maxValue, bool isLong, bool isBigSlider, string hint = null,
+                                          float maxValue, bool isLong = false, bool isBigSlider = false, string hint = null,
                                           bool isLeftNotRight = true, bool notOnScroll = false) {
                 int containerLeft = 0, containerTop = 0;
                 if (notOnScroll) {
@@ -1940,8 +1941,8 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
 
             public static void DrawStatisticsItem(bool isMine, bool isBig, int topOffset, string number, Rank rank,
                                                   string captionRight, Color userColor, int earnedMoney,
-                                                  int earnedExperience, int frags, int death, string line1OrangePart,
-                                                  string line1WhitePart) {
+                                                  int earnedExperience, int frags, int death, string line1OrangePart = null,
+                                                  string line1WhitePart = null) {
                 string rankString = RankHelper.GetRankString(rank);
 
                 Texture texture = isBig
@@ -2134,7 +2135,11 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
 
             public static int DrawStatisticsParameter(int left, int top, string parameterName, string parameterValue,
                                                       int containerLeft = 0, int containerTop = 0, bool drawValue = true,
-                                                      bool isCentered = false, int widthForCentred = 700, int spacing = 10) {
+                                                      bool isCentered = false, int widthForCentred = 700, int spacing = 10,
+                                                      int nameMaxLength = 0) {
+                if (nameMaxLength > 0 && parameterName.Length > nameMaxLength) {
+                    parameterName = parameterName.Substring(0, nameMaxLength);
+                }
                 int sumWidth = 0;
                 GUIStyle style = StyleHelper.LabelStyle;
                 int width1 = (int)(style.CalcSize(StyleHelper.GuiContent(parameterName)).x /
@@ -2285,8 +2290,9 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
                 }
             }
 
-            public static void DrawWindowCaption(string label, bool isSmallWindow, bool inGame,
-                                                 int topOffset = 7, bool isLongTexture = false, bool onSlider = false) {
+            public static void DrawWindowCaption(string label, bool isSmallWindow = false, bool inGame = false,
+                                                 int topOffset = 7, bool isLongTexture = false, bool onSlider = false,
+                                                 bool showBorder = true) {
                 FontHelper.SetFontSize(FontSize.Pt36);
 
                 int left = isSmallWindow ? Consts.MainWindowSmallLeft : 120;
@@ -2310,7 +2316,9 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
                 Rect rect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, Consts.MainWindowHeadLeft + left + (isLongTexture ? -3 : 0) + (isSmallWindow ? -1 : -2),
                                                         topOffset + top, texture.width, texture.height, containerLeft,
                                                         containerTop);
-                GUI.DrawTexture(rect, texture);
+                if (showBorder) {
+                    GUI.DrawTexture(rect, texture);
+                }
 
                 GUIStyle style = StyleHelper.LabelStyle;
                 style.normal.textColor = ColorHelper.OrangeColor;
@@ -2420,7 +2428,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
 
             private static void DrawIconHighlight(Rect rect) {
                 if (!Version.IsMobileOs &&
-                    (DialogsHelper.CurrentDialog == GameDialog.FirstDialog ||
+                    (DialogsHelper.CurrentDialog == GameDialog.MainMenu ||
                      DialogsHelper.CurrentDialog == GameDialog.Game)) {
                     if (!AlertHelper.IsActive && RectHelper.IsMouseInRect(Input.mousePosition, rect)) {
                         // Loops a 0 to 1 phase every ~1.33 s. The halo grows up to 20 units and
@@ -2546,7 +2554,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
                                                         texture.height, 960, -1);
                 ColorHelper.SetOpacity(0.6f);
                 ColorHelper.SetOpacity(1);
-                ButtonHelper.Button(rect, onClick);
+                ButtonHelper.Button(rect, onClick, null);
             }
 
             private static int DrawPlayerStatusBarInfoParameter(int right, Texture icon, string label, Color color) {
@@ -2669,7 +2677,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
 
             private static void GoToProfilePage(object[] objects) {
                 // The profile is reachable from the name only on the first dialog.
-                if (DialogsHelper.CurrentDialog == GameDialog.FirstDialog) {
+                if (DialogsHelper.CurrentDialog == GameDialog.MainMenu) {
                     GuiMenuCommon.Click.OnNextDialogClick(new object[]
                                                               {GameDialog.Profile, 0.2f});
                 }
@@ -2802,7 +2810,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
 
                 GuiMenuCommon.Click.OnNextDialogClick(profileIsNotYetCreated
                                                           ? GameDialog.Profile
-                                                          : GameDialog.FirstDialog, 0);
+                                                          : GameDialog.MainMenu, 0);
             }
 
             private static Texture GetTextureForHelicopter(HelicopterModelType helicopterModelType) {
@@ -3021,7 +3029,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu {
                     InitializeHelicopter(Profile.Pilot.HelicopterModelType);
                     // The standard skin is whatever the prefab ships with, so only non-standard
                     // skins swap the body texture.
-                    if (Profile.Pilot.Helicopter.SelectedSkin != Skin.Standard) {
+                    if (Profile.Pilot.Helicopter.SelectedSkin != Skin.Default) {
                         ChangeTexture(Profile.Pilot.Helicopter.SelectedSkin);
                     }
                 } else {

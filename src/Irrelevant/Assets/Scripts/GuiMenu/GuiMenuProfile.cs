@@ -1,12 +1,8 @@
 namespace Irrelevant.Assets.Scripts.GuiMenu
 {
     using System.Collections.Generic;
-    using Assets.Scripts.Common;
-    using Assets.Scripts.Localization;
-    using Assets.Scripts.Network;
-    using Assets.Scripts.Ui;
-    using Assets.Scripts.Ui.Alert;
-    using Assets.Scripts.World.Players.Rewards;
+    using global::Assets.Scripts.Localization;
+    using global::Assets.Scripts.World.Players.Rewards;
     using Irrelevant.Assets.Scripts.GuiMenu;
 
     using UnityEngine;
@@ -433,7 +429,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
             int scaledFurtherOffset = tooBig ? 15 : 25;
             int nameMaxLength = tooBig ? 5 : MaxNameLength;
 
-            currentLeftOffset += GuiMenuCommon.Draw.DrawStatisticsParameter(Left + currentLeftOffset, Top + top, parameterName, parameterValue, LeftNotScaleFrom, TopNotScaleFrom, true, false, textWidth: 700, nameMaxLength: nameMaxLength);
+            currentLeftOffset += GuiMenuCommon.Draw.DrawStatisticsParameter(Left + currentLeftOffset, Top + top, parameterName, parameterValue, LeftNotScaleFrom, TopNotScaleFrom, true, false, widthForCentred: 700, nameMaxLength: nameMaxLength);
             currentLeftOffset += scaledFurtherOffset;
         }
 
@@ -597,7 +593,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
                     GUI.DrawTexture(pos, texture);
                     // Clicking any icon switches to the Rewards tab, the same as the Rewards
                     // button.
-                    ButtonHelper.Button(pos, OnRewardCilck);
+                    ButtonHelper.Button(pos, OnRewardCilck, null);
                 }
             }            
         }

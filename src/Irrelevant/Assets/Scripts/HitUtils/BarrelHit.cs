@@ -1,4 +1,3 @@
-using Irrelevant.Assets.Scripts.Projectile;
 using UnityEngine;
 
 namespace Irrelevant.Assets.Scripts.HitUtils
@@ -22,11 +21,11 @@ namespace Irrelevant.Assets.Scripts.HitUtils
 
             if (projectile.IsRocket)
             {
-                AudioManager.Play(AudioEvent.RocketHitMetal, raycastHit.point);
+                AudioManager.Play(AudioEvent.HitVehicleWithRocket, raycastHit.point);
             }
             else
             {
-                AudioManager.Play(AudioEvent.BulletHitMetal, raycastHit.point);
+                AudioManager.Play(AudioEvent.HitVehicleWithBullet, raycastHit.point);
             }
         }
     }

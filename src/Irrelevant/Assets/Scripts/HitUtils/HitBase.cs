@@ -1,4 +1,3 @@
-using Irrelevant.Assets.Scripts.Projectile;
 using UnityEngine;
 
 namespace Irrelevant.Assets.Scripts.HitUtils

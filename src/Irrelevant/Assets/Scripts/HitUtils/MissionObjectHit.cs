@@ -1,5 +1,3 @@
-using Irrelevant.Assets.Scripts.Player;
-using Irrelevant.Assets.Scripts.Projectile;
 using UnityEngine;
 
 namespace Irrelevant.Assets.Scripts.HitUtils
@@ -48,11 +46,11 @@ namespace Irrelevant.Assets.Scripts.HitUtils
             {
                 // Mission object hits play the water impact sounds, unlike the metal sounds used
                 // for vehicles.
-                AudioManager.Play(AudioEvent.RocketHitWater, raycastHit.point);
+                AudioManager.Play(AudioEvent.HitWaterWithRocket, raycastHit.point);
             }
             else
             {
-                AudioManager.Play(AudioEvent.BulletHitWater, raycastHit.point);
+                AudioManager.Play(AudioEvent.HitWaterWithBullet, raycastHit.point);
             }
         }
     }

@@ -55,7 +55,7 @@ namespace Irrelevant.Assets.Scripts.Utils
             // deadlock.
             lock (loadSynkObject)
 			{
-                this.value = Resources.Load(this.path) as T;
+                this.value = UnityEngine.Resources.Load(this.path) as T;
                 this.isLoaded = true;
             }
         }

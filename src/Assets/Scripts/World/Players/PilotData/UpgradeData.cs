@@ -76,7 +76,7 @@ namespace Assets.Scripts.World.Players.PilotData
 
             foreach (HelicopterUpgradeType upgradeType in Enum.GetValues(typeof (HelicopterUpgradeType)))
             {
-                if (Player.AllPilots.GetUpgradeLevel(pilotName, helicopterModelType, upgradeType) != HelicopterUpgradeLevel.D0)
+                if (Player.AllPilots.GetUpgradeLevel(pilotName, helicopterModelType, upgradeType) != HelicopterUpgradeLevel.WithoutUpgrade)
                 {
                     upgrades.Add(new UpgradeData(upgradeType, Player.AllPilots.GetUpgradeLevel(pilotName, helicopterModelType, upgradeType)));
                 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Irrelevant.Assets.Scripts.Network.Actors;
 using UnityEngine;
 
 namespace Irrelevant.Assets.Scripts.Utils.CollisionUtils

@@ -1,4 +1,3 @@
-using Irrelevant.Assets.Scripts.Network.Actors;
 using UnityEngine;
 
 namespace Irrelevant.Assets.Scripts.Utils.CollisionUtils

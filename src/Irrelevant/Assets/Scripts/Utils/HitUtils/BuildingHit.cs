@@ -1,4 +1,3 @@
-using Irrelevant.Assets.Scripts.Projectile;
 using UnityEngine;
 using Irrelevant.Assets.Scripts.HitUtils;
 
@@ -19,11 +18,11 @@ namespace Irrelevant.Assets.Scripts.Utils.HitUtils
 			if (projectile.IsRocket)
 			{
 				// The ground sounds are used for buildings as well as for terrain.
-				AudioManager.Play(AudioEvent.RocketHitGround, raycastHit.point);
+				AudioManager.Play(AudioEvent.HitObjectWithRocket, raycastHit.point);
 			}
 			else
 			{
-				AudioManager.Play(AudioEvent.BulletHitGround, raycastHit.point);
+				AudioManager.Play(AudioEvent.HitObjectWithBullet, raycastHit.point);
 			}
 		}
 	}

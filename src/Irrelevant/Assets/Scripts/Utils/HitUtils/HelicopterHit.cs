@@ -1,4 +1,3 @@
-using Irrelevant.Assets.Scripts.Projectile;
 using UnityEngine;
 using Irrelevant.Assets.Scripts.HitUtils;
 

@@ -1,4 +1,3 @@
-using Irrelevant.Assets.Scripts.Projectile;
 using UnityEngine;
 using Irrelevant.Assets.Scripts.HitUtils;
 
@@ -18,11 +17,11 @@ namespace Irrelevant.Assets.Scripts.Utils.HitUtils
 		{
 			if (projectile.IsRocket)
 			{
-				AudioManager.Play(AudioEvent.RocketHitWater, raycastHit.point);
+				AudioManager.Play(AudioEvent.HitWaterWithRocket, raycastHit.point);
 			}
 			else
 			{
-				AudioManager.Play(AudioEvent.BulletHitWater, raycastHit.point);
+				AudioManager.Play(AudioEvent.HitWaterWithBullet, raycastHit.point);
 			}
 		}
 	}

@@ -94,8 +94,8 @@ namespace Irrelevant.Assets.Scripts.Utils.Network
 
         public bool IsGameAvailableForPlayer(int experience)
         {
-            oRank serverRank = RankHelper.GetRankByExperience(OwnerExperience);
-            oRank playerRank = RankHelper.GetRankByExperience(experience);
+            Rank serverRank = RankHelper.GetRankByExperience(OwnerExperience);
+            Rank playerRank = RankHelper.GetRankByExperience(experience);
 
             // A player may join a server whose owner is at most one rank above them. For example,
             // player rank 3 admits owner ranks up to 4. Servers with an unimplemented map or game

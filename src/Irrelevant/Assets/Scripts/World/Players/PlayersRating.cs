@@ -1,9 +1,6 @@
 using Assets.Resources.Objects.Helicopters.Scripts;
-using Assets.Scripts.GUI;
-using Assets.Scripts.Globals;
 using Assets.Scripts.Localization;
 using Irrelevant.Assets.Scripts.GUI;
-using Irrelevant.Assets.Scripts.Network;
 using Irrelevant.Assets.Scripts.Utils;
 using System;
 using System.Collections.Generic;
@@ -144,7 +141,7 @@ namespace Irrelevant.Assets.Scripts.World.Players
                     float heliExperienceMultiplier = RankHelper.GetHelicopterExperienceMultiplier(helicopter.HelicopterModelType.GetValueOrDefault());
                     float heliMoneyMyltiplier = RankHelper.GetHelicopterMoneyMultiplier(helicopter.HelicopterModelType.GetValueOrDefault());
 
-                    Dictionary<int, Helicopter> helicopters = PlayerFactory.GetHelicoptersDictionary(includeSelf: true);
+                    Dictionary<int, Helicopter> helicopters = PlayerFactory.GetHelicoptersDictionary();
                     foreach (var pair in ratingTable)
                     {
                         int playerId = pair.Key;

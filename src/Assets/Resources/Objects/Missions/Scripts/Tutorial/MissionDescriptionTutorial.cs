@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Assets.Resources.Objects.Missions.Scripts.MissionDescriptions;
-using Assets.Resources.Objects.Missions.Scripts.States.Tutorial;
 using Assets.Scripts.Localization;
 using Irrelevant.Assets.Scripts.GUI.Elements;
+using Assets.Resources.Objects.Missions.Scripts.Tutorial;
 using UnityEngine;
 
-namespace Assets.Resources.Objects.Missions.Scripts.Tutorial
-{
 	/// <summary>
 	/// Tutorial mission: runs an ordered list of step states, draws the instructor's animated face
 	/// and, on mobile, exit and next buttons.
@@ -240,6 +238,17 @@ namespace Assets.Resources.Objects.Missions.Scripts.Tutorial
 			return result;
 		}
 
+		/// <summary>
+		/// Starts a new message: the box goes back to its place with no height, so that
+		/// AnimateGUIMessageSlide grows it again and measures the new text.
+		/// </summary>
+		public static void ReinitGUIMessage(ref Rect labelRect, ref bool animateSlide, ref float forceMessageHeight)
+		{
+			labelRect = new Rect(MessageLeft, MessageTop, MessageWidth, 0f);
+			animateSlide = true;
+			forceMessageHeight = 0f;
+		}
+
 		public static bool ButtonNext()
 		{
 			bool result = false;
@@ -392,4 +401,3 @@ namespace Assets.Resources.Objects.Missions.Scripts.Tutorial
 			}
 		}
 	}
-}

@@ -132,7 +132,7 @@ namespace Assets.Scripts.World.Players.PilotData.Skins
             else
             {
                 // Nothing is bought on this path. The message is given the full price of the skin.
-                GuiMenuCommon.Draw.ShowNotEnoughMoneyMessage(true, skinPrice);
+                GuiMenuCommon.Draw.ShowNotEnoughMoneyMessage(new object[] { true, skinPrice });
             }
         }
 

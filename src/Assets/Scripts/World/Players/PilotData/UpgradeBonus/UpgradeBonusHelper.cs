@@ -2,7 +2,7 @@
 
 using System;
 using System.Linq;
-using Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
+using Draw = Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon.Draw;
 using UnityEngine;
 
 #endregion
@@ -165,7 +165,7 @@ namespace Assets.Scripts.World.Players.PilotData.UpgradeBonus
             }
             else
             {
-                Draw.ShowNotEnoughMoneyMessage(true, costInGold);
+                Draw.ShowNotEnoughMoneyMessage(new object[] { true, costInGold });
             }
         }
 

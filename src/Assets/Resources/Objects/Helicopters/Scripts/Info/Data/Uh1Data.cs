@@ -1,8 +1,5 @@
 using Assets.Scripts.Utils.Price;
 using UnityEngine;
-using Assets.Resources.Objects.Helicopters.Scripts.Bullets;
-using Assets.Scripts.Utils.Localization.LocalizationData;
-using Assets.Scripts.Utils.Localization.Singleton;
 
 namespace Assets.Resources.Objects.Helicopters.Scripts.Info.Data
 {
