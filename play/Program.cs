@@ -71,6 +71,8 @@ namespace Play
                 Application.Quit();
                 Host.Frame();
             }
+            // As the engine's player does at quit, threads the game started end with it.
+            Environment.Exit(0);
             return 0;
         }
 

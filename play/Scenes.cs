@@ -14,6 +14,7 @@ namespace Play
         /// <summary>Registers the scenes and builds the boot scene.</summary>
         public static void Start()
         {
+            Prefabs.Register();
             Host.RegisterScene(Level.Menu.ToString(), BuildMenu);
             Host.RegisterScene(Level.Loading.ToString(), delegate { });
             Host.RegisterScene(Level.NotSupportedDevice.ToString(), BuildNotSupportedDevice);

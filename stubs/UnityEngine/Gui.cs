@@ -702,11 +702,16 @@ namespace UnityEngine.Hosting
             return text.ToString();
         }
 
-        /// <summary>The element drawn last whose text or texture name is the given text, else the last that holds it.</summary>
+        /// <summary>
+        /// The element drawn last whose text or texture name is the given text; else the last
+        /// text that holds it; else the last texture whose name holds it.
+        /// </summary>
         public static DrawnElement Find(string text)
         {
-            var exact = GUI.LastFrame.LastOrDefault(e => string.Equals(e.Text, text, StringComparison.OrdinalIgnoreCase) && e.Rect.width > 0);
-            return exact ?? GUI.LastFrame.LastOrDefault(e => e.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0 && e.Rect.width > 0);
+            var shown = GUI.LastFrame.Where(e => e.Rect.width > 0).ToList();
+            return shown.LastOrDefault(e => string.Equals(e.Text, text, StringComparison.OrdinalIgnoreCase))
+                ?? shown.LastOrDefault(e => !e.Kind.Contains("texture") && e.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
+                ?? shown.LastOrDefault(e => e.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
         public static bool Shows(string text)

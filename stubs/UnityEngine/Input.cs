@@ -390,8 +390,42 @@ namespace UnityEngine.Hosting
                 Debug.Log("click: nothing on the screen shows '" + text + "'");
                 return false;
             }
-            ClickAt(element.Rect.x + element.Rect.width / 2, element.Rect.y + element.Rect.height / 2);
+            // Text is drawn over the button that takes the click, often in a rect of another size:
+            // the click goes to the middle of where the text and the button that most covers it meet.
+            var target = element.Rect;
+            float best = 0;
+            foreach (var button in Screenshot.Elements.Where(e => e.Kind == "button"))
+            {
+                var overlap = Overlap(element.Rect, button.Rect);
+                if (overlap.width * overlap.height >= best && overlap.width > 0 && overlap.height > 0)
+                {
+                    best = overlap.width * overlap.height;
+                    target = overlap;
+                }
+            }
+            if (best == 0)
+            {
+                // Else the button nearest to the text, if one is near (the art the button is sized by is blank here).
+                float nearest = 150;
+                foreach (var button in Screenshot.Elements.Where(e => e.Kind == "button" && e.Rect.width > 0 && e.Rect.height > 0))
+                {
+                    float distance = Vector2.Distance(button.Rect.center, element.Rect.center);
+                    if (distance < nearest)
+                    {
+                        nearest = distance;
+                        target = button.Rect;
+                    }
+                }
+            }
+            ClickAt(target.x + target.width / 2, target.y + target.height / 2);
             return true;
+        }
+
+        private static Rect Overlap(Rect a, Rect b)
+        {
+            float left = Mathf.Max(a.xMin, b.xMin);
+            float top = Mathf.Max(a.yMin, b.yMin);
+            return new Rect(left, top, Mathf.Min(a.xMax, b.xMax) - left, Mathf.Min(a.yMax, b.yMax) - top);
         }
 
         /// <summary>Presses on one point, drags through frames to another and releases there.</summary>

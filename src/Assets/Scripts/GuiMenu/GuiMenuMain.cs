@@ -223,6 +223,7 @@ namespace Assets.Scripts.GuiMenu
                 }
 
                 DrawOnlineUsersCount();
+                DrawFuelTank();
                 if (!Version.IsPc)
                 {
                     DrawMoneyButton(LocalizationManager.ToLocalizedString(LocalizationKey.GetMore), 50);
