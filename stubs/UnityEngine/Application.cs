@@ -237,6 +237,8 @@ namespace UnityEngine
     {
         private static Dictionary<string, object> values;
 
+        private static string valuesPath;
+
         internal static string FilePath
         {
             get
@@ -250,9 +252,11 @@ namespace UnityEngine
         {
             get
             {
-                if (values == null)
+                // A new file named by the setting is read afresh.
+                if (values == null || valuesPath != FilePath)
                 {
-                    values = Read(FilePath);
+                    valuesPath = FilePath;
+                    values = Read(valuesPath);
                 }
                 return values;
             }
@@ -334,7 +338,7 @@ namespace UnityEngine
                 string value = pair.Value is float ? ((float) pair.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
                 text.Append(Escape(pair.Key)).Append('\t').Append(kind).Append('\t').Append(Escape(value)).Append('\n');
             }
-            File.WriteAllText(FilePath, text.ToString());
+            File.WriteAllText(valuesPath, text.ToString());
         }
 
         private static Dictionary<string, object> Read(string path)
