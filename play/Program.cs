@@ -12,7 +12,7 @@ namespace Play
     /// The start: builds the boot scene, runs frames (paced to real time unless PACED=0) and takes
     /// the user's actions from standard input, one a line:
     ///   click TEXT | click X Y | drag X1 Y1 X2 Y2 [FRAMES] | type TEXT | key KEYCODE | hold KEYCODE FRAMES
-    ///   axis NAME VALUE | tilt X Y Z | wait FRAMES | screen | quit
+    ///   axis NAME VALUE | tilt X Y Z | wait FRAMES | screen | where NAME (an object's place) | quit
     /// The game's own command-line arguments pass through to it.
     /// </summary>
     public static class Program
@@ -118,6 +118,17 @@ namespace Play
                     return 0;
                 case "wait":
                     return int.Parse(rest);
+                case "where":
+                    foreach (var found in UnityEngine.Object.FindObjectsOfType(typeof (Transform)))
+                    {
+                        var transform = (Transform) found;
+                        if (transform.name == rest)
+                        {
+                            var p = transform.position;
+                            Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "where {0}: position {1:0.0} {2:0.0} {3:0.0}, heading {4:0}", rest, p.x, p.y, p.z, transform.eulerAngles.y));
+                        }
+                    }
+                    return 0;
                 case "screen":
                     Console.WriteLine("--- screen, frame " + Host.FrameCount);
                     Console.Write(Screenshot.Text());

@@ -15,6 +15,7 @@ namespace Play
         public static void Start()
         {
             Prefabs.Register();
+            Levels.Register();
             Host.RegisterScene(Level.Menu.ToString(), BuildMenu);
             Host.RegisterScene(Level.Loading.ToString(), delegate { });
             Host.RegisterScene(Level.NotSupportedDevice.ToString(), BuildNotSupportedDevice);

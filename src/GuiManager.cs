@@ -417,6 +417,12 @@ public class GuiManager : UnityBehaviour
 	/// <returns>значение ускорения</returns>
 	public float GetAxisX()
 	{
+		// A PC build has no stick or accelerometer: its input axes and the game controller steer.
+		if (!Version.IsMobileOs)
+		{
+			return Input.GetAxis("Horizontal") + JoystickAxis.GetJoystickValue(JoystickAxis.ControlAxises.Horizontal);
+		}
+
 		//стандартное значение, если акселерометр не откалиброван
 		if (!IsCalibrated)
 		{
@@ -434,6 +440,11 @@ public class GuiManager : UnityBehaviour
 	/// <returns>значение ускорения</returns>
 	public float GetAxisY(bool checkControlType = true)
 	{
+		if (!Version.IsMobileOs)
+		{
+			return Input.GetAxis("Vertical") + JoystickAxis.GetJoystickValue(JoystickAxis.ControlAxises.Vertical);
+		}
+
 		// With control type 1, the Y and Z axes are swapped. The recursive call passes false so
 		// that GetAxisZ does not swap back, which would recurse forever.
 		if (checkControlType && Options.ControlType == 1)
@@ -476,6 +487,11 @@ public class GuiManager : UnityBehaviour
 
 	public float GetAxisZ(bool checkControlType = true)
 	{
+		if (!Version.IsMobileOs)
+		{
+			return Input.GetAxis("Forward") + JoystickAxis.GetJoystickValue(JoystickAxis.ControlAxises.Forward);
+		}
+
 		// This mirrors GetAxisY. Passing false stops the two methods from calling each other
 		// again.
 		if (checkControlType && Options.ControlType == 1)
@@ -542,6 +558,11 @@ public class GuiManager : UnityBehaviour
 	/// <returns>значение ускорения</returns>
 	public float GetAxisRotation()
 	{
+		if (!Version.IsMobileOs)
+		{
+			return Input.GetAxis("Rotation") + JoystickAxis.GetJoystickValue(JoystickAxis.ControlAxises.Rotation);
+		}
+
 		//стандартное значение, если акселерометр не откалиброван
 		if (!IsCalibrated)
 		{

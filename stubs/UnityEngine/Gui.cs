@@ -174,17 +174,28 @@ namespace UnityEngine
 
         public static void Label(Rect position, GUIContent content, GUIStyle style)
         {
-            Record("label", position, content == null ? string.Empty : content.text);
+            Label(position, content == null ? string.Empty : content.text, style);
         }
 
+        /// <summary>Recorded where its text shows: the text's own size, placed in the rect as the style aligns it.</summary>
         public static void Label(Rect position, string text, GUIStyle style)
         {
-            Record("label", position, text);
+            if (!recording)
+            {
+                return;
+            }
+            style = style ?? skin.label;
+            var size = style.CalcSize(new GUIContent(text));
+            size.x = Mathf.Min(size.x, Mathf.Abs(position.width));
+            size.y = Mathf.Min(size.y, Mathf.Abs(position.height));
+            int column = (int) style.alignment % 3;
+            int row = (int) style.alignment / 3;
+            Record("label", new Rect(position.x + (position.width - size.x) * column / 2f, position.y + (position.height - size.y) * row / 2f, size.x, size.y), text);
         }
 
         public static void Label(Rect position, string text)
         {
-            Record("label", position, text);
+            Label(position, text, skin.label);
         }
 
         public static void SetNextControlName(string name)

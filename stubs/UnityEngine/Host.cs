@@ -100,7 +100,7 @@ namespace UnityEngine.Hosting
             }
             foreach (var go in objects.Where(o => !before.Contains(o)).ToArray())
             {
-                if (go.transform.parent == null || before.Contains(go.transform.parent.gameObject))
+                if (!go.InPrefab && (go.transform.parent == null || before.Contains(go.transform.parent.gameObject)))
                 {
                     Activate(go);
                 }
@@ -255,7 +255,7 @@ namespace UnityEngine.Hosting
 
         internal static IEnumerable<GameObject> LiveObjects()
         {
-            return objects.Where(o => !o.isDestroyed && !o.isPrefab).ToArray();
+            return objects.Where(o => !o.isDestroyed && !o.InPrefab).ToArray();
         }
 
         private static MonoBehaviour[] Behaviours()
@@ -263,7 +263,7 @@ namespace UnityEngine.Hosting
             var list = new List<MonoBehaviour>();
             foreach (var go in objects.ToArray())
             {
-                if (go.isDestroyed || go.suspended)
+                if (go.isDestroyed || go.suspended || go.InPrefab)
                 {
                     continue;
                 }
@@ -340,7 +340,7 @@ namespace UnityEngine.Hosting
         internal static void OnComponentAdded(Component component)
         {
             var go = component.gameObject;
-            if (!go.suspended && go.activeInHierarchy)
+            if (!go.suspended && !go.InPrefab && go.activeInHierarchy)
             {
                 Wake(component as MonoBehaviour);
             }
@@ -348,7 +348,7 @@ namespace UnityEngine.Hosting
 
         internal static void OnActiveChanged(GameObject go, bool wasActive)
         {
-            if (go.suspended || go.activeInHierarchy == wasActive)
+            if (go.suspended || go.InPrefab || go.activeInHierarchy == wasActive)
             {
                 return;
             }
@@ -382,7 +382,7 @@ namespace UnityEngine.Hosting
         internal static void OnEnabledChanged(Behaviour behaviour)
         {
             var script = behaviour as MonoBehaviour;
-            if (script == null || script.gameObject == null || script.gameObject.suspended || !script.gameObject.activeInHierarchy)
+            if (script == null || script.gameObject == null || script.gameObject.suspended || script.gameObject.InPrefab || !script.gameObject.activeInHierarchy)
             {
                 return;
             }

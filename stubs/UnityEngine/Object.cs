@@ -176,6 +176,12 @@ namespace UnityEngine
 
         internal bool isPrefab;
 
+        /// <summary>Part of a prefab: kept out of the scene, its scripts never run.</summary>
+        internal bool InPrefab
+        {
+            get { return transformValue.root.gameObject.isPrefab; }
+        }
+
         private bool activeSelfValue = true;
 
         private Transform transformValue;
