@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.Hosting;
@@ -12,7 +13,7 @@ namespace Play
     /// The start: builds the boot scene, runs frames (paced to real time unless PACED=0) and takes
     /// the user's actions from standard input, one a line:
     ///   click TEXT | click X Y | drag X1 Y1 X2 Y2 [FRAMES] | type TEXT | key KEYCODE | hold KEYCODE FRAMES
-    ///   axis NAME VALUE | tilt X Y Z | wait FRAMES | screen | where NAME (an object's place) | quit
+    ///   axis NAME VALUE | tilt X Y Z | wait FRAMES | screen | where NAME | place NAME X Y Z [HEADING] | quit
     /// The game's own command-line arguments pass through to it.
     /// </summary>
     public static class Program
@@ -128,6 +129,20 @@ namespace Play
                             Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "where {0}: position {1:0.0} {2:0.0} {3:0.0}, heading {4:0}", rest, p.x, p.y, p.z, transform.eulerAngles.y));
                         }
                     }
+                    return 0;
+                case "place":
+                    // Moves (and turns) the first object of that name, as a player's hands would.
+                    var at = numbers.Skip(1).Select(Float).ToArray();
+                    var placed = UnityEngine.Object.FindObjectsOfType(typeof (Transform)).Cast<Transform>().FirstOrDefault(t => t.name == numbers[0]);
+                    if (placed != null)
+                    {
+                        placed.position = new Vector3(at[0], at[1], at[2]);
+                        if (at.Length > 3)
+                        {
+                            placed.rotation = Quaternion.Euler(0, at[3], 0);
+                        }
+                    }
+                    Host.Frame();
                     return 0;
                 case "screen":
                     Console.WriteLine("--- screen, frame " + Host.FrameCount);
