@@ -51,6 +51,11 @@ namespace Play
                 {
                     break;
                 }
+                if (!paced)
+                {
+                    // Unpaced frames take no real time: a web request's answer is awaited before the next.
+                    WebTraffic.WaitForReplies(TimeSpan.FromSeconds(20));
+                }
                 Host.Frame();
                 if (waiting > 0)
                 {

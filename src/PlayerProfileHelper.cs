@@ -14,8 +14,9 @@ using UnityEngine;
 /// <remarks>
 /// The root "profile" holds "pilots" (as PilotData writes them), "data" (the settings, one
 /// attribute each) and "prices" (the PriceManager string as text).
-/// The server keeps one profile per device id: a POST of the xml to StoreProfileHandler?id=ID is
-/// answered "SUCCESS" when kept; a GET of GetProfileHandler?id=ID is answered with the kept xml,
+/// The server keeps one profile per device id: a POST of the xml to
+/// StoreProfileHandler?id=ID&amp;device=DEVICE (the Device name, shown in the top scores) is answered
+/// "SUCCESS" when kept; a GET of GetProfileHandler?id=ID is answered with the kept xml,
 /// or with nothing when none is kept.
 /// </remarks>
 public static class PlayerProfileHelper
@@ -217,7 +218,7 @@ public static class PlayerProfileHelper
         string xml = GenerateProfileXmlForStorringOnPlayerPrefs(Profile.Pilots, data, Profile.GetPricesStringFromProfile());
 
         WebRequestManager.AddWebRequest(
-            GetProfileUrl(Options.StoreProfileHandler),
+            GetProfileUrl(Options.StoreProfileHandler) + "&device=" + Version.Device,
             xml,
             WebRequestTimeoutSeconds,
             (sender, result) =>
