@@ -3,17 +3,22 @@
 // test's own call has set the stand-in to pay. Settings: BUNDLE_ID (the bundle identifier),
 // FREE_MEMORY (megabytes, default 512), JAILBROKEN (1 for a jailbroken device; default 0).
 // On Android the store answers through IABAndroidManager's events, as the billing plugin does there.
+// As the native store does, a purchase is answered later (a second of game time), not in the call.
 using System;
+using System.Collections;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
 public static class StoreKitBinding
 {
-    /// <summary>Prices of the store's tiers, the n-th product of a list taking the n-th.</summary>
+    /// <summary>Prices of the store's tiers: an id whose last number is n takes the n-th.</summary>
     private static readonly float[] PriceTiers = { 0.99f, 1.99f, 4.99f, 9.99f, 19.99f, 49.99f, 99.99f };
 
-    /// <summary>Set by a test's own call: the next purchases are paid.</summary>
+    /// <summary>Seconds of game time before the store answers a purchase, as its own dialog would.</summary>
+    private const float PurchaseAnswerSeconds = 1f;
+
+    /// <summary>Set by a test's own call: the next purchase is paid (one only; the flag is then cleared).</summary>
     internal static bool PaysPurchases;
 
     private static bool IsAndroid
@@ -64,8 +69,9 @@ public static class StoreKitBinding
 
     /// <summary>
     /// Answers, as the plugin does through the StoreKitManager object, one product for each asked
-    /// id: "id|||title|||amount|||price|||currency", the products joined by "||||". The n-th id of
-    /// the list takes the n-th price tier, and its amount is 100 for each whole unit of the price.
+    /// id: "id|||title|||amount|||price|||currency", the products joined by "||||". The last number
+    /// in an id, n, picks the n-th price tier; the amount is 100 for each whole unit of the price,
+    /// and 10000 times that for a silver id (the ratio of the game's own list off the stores).
     /// </summary>
     public static void RequestProductData(string productIdentifiers)
     {
@@ -74,32 +80,36 @@ public static class StoreKitBinding
             {
                 int tier = Tier(id);
                 float price = PriceTiers[Math.Min(tier, PriceTiers.Length - 1)];
-                int amount = (int) Math.Round(price) * 100;
+                int amount = (int) Math.Round(price) * (id.Contains("silver") ? 1000000 : 100);
                 return string.Join("|||", new[] {id, amount + " pack", amount.ToString(CultureInfo.InvariantCulture), price.ToString(CultureInfo.InvariantCulture), "USD"});
             });
         Answer("productsReceived", string.Join("||||", products.ToArray()));
     }
 
-    /// <summary>Unpaid: the purchase is cancelled, unless a test has set the stand-in to pay.</summary>
+    /// <summary>Unpaid: the purchase is cancelled, unless a test has set the stand-in to pay for it.</summary>
     public static void PurchaseProduct(string productIdentifier, int quantity)
     {
         Debug.Log("StoreKitBinding.PurchaseProduct: " + productIdentifier);
+        bool pays = PaysPurchases;
+        PaysPurchases = false;
         if (IsAndroid)
         {
-            var handler = PaysPurchases ? IABAndroidManager.purchaseSucceededEvent : IABAndroidManager.purchaseCancelledEvent;
-            if (handler != null)
-            {
-                handler(productIdentifier);
-            }
-            return;
+            Later(delegate
+                {
+                    var handler = pays ? IABAndroidManager.purchaseSucceededEvent : IABAndroidManager.purchaseCancelledEvent;
+                    if (handler != null)
+                    {
+                        handler(productIdentifier);
+                    }
+                });
         }
-        if (PaysPurchases)
+        else if (pays)
         {
-            Answer("productPurchased", productIdentifier + "|||receipt-" + productIdentifier + "|||" + quantity);
+            Later(delegate { Answer("productPurchased", productIdentifier + "|||receipt-" + productIdentifier + "|||" + quantity); });
         }
         else
         {
-            Answer("productPurchaseCancelled", "Purchase cancelled: " + productIdentifier);
+            Later(delegate { Answer("productPurchaseCancelled", "Purchase cancelled: " + productIdentifier); });
         }
     }
 
@@ -109,6 +119,22 @@ public static class StoreKitBinding
         var digits = new string(id.Reverse().SkipWhile(c => !char.IsDigit(c)).TakeWhile(char.IsDigit).Reverse().ToArray());
         int number;
         return int.TryParse(digits, out number) && number > 0 ? number - 1 : 0;
+    }
+
+    /// <summary>Runs the answer a while later, on the StoreKitManager object's frames.</summary>
+    private static void Later(Action answer)
+    {
+        var manager = GameObject.Find("StoreKitManager");
+        if (manager != null)
+        {
+            manager.GetComponent<MonoBehaviour>().StartCoroutine(AfterDelay(answer));
+        }
+    }
+
+    private static IEnumerator AfterDelay(Action answer)
+    {
+        yield return new WaitForSeconds(PurchaseAnswerSeconds);
+        answer();
     }
 
     private static void Answer(string message, string value)

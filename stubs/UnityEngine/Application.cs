@@ -20,13 +20,17 @@ namespace UnityEngine
 
         private static RuntimePlatform? platformValue;
 
+        private static string platformSetting;
+
         public static RuntimePlatform platform
         {
             get
             {
-                if (!platformValue.HasValue)
+                // A changed setting is read afresh (a test that boots the game in its own process sets it first).
+                var setting = Environment.GetEnvironmentVariable("PLATFORM");
+                if (!platformValue.HasValue || setting != platformSetting)
                 {
-                    var setting = Environment.GetEnvironmentVariable("PLATFORM");
+                    platformSetting = setting;
                     platformValue = string.IsNullOrEmpty(setting) ? RuntimePlatform.WindowsPlayer : (RuntimePlatform) Enum.Parse(typeof (RuntimePlatform), setting, true);
                 }
                 return platformValue.Value;

@@ -292,6 +292,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
             string text = LocalizationManager.ToLocalizedString(LocalizationKey.Delete);
 
             GuiMenuCommon.Draw.DrawRightButtonOnMainWindow(OnDeleteClick, null, text);
+            DrawFacebookButton();
         }
 
         /// <summary>
