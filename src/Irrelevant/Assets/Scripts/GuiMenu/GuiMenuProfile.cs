@@ -293,6 +293,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 
             GuiMenuCommon.Draw.DrawRightButtonOnMainWindow(OnDeleteClick, null, text);
             DrawStoreRestoreButtons();
+            DrawFacebookButton();
         }
 
         /// <summary>
