@@ -50,6 +50,12 @@ namespace Play
             Host.RegisterResource("GUI/Prefabs/GuiButtonLabelPrefab", delegate { return GuiElement<GuiButtonLabel>("GuiButtonLabelPrefab", true); });
             Host.RegisterResource("GUI/Prefabs/GuiTexturePrefab", delegate { return ScreenPrefab("GuiTexturePrefab").AddComponent<GUITexture>().gameObject; });
             Host.RegisterResource("Prefabs/ggui pricel", delegate { return CrossHair(); });
+            Host.RegisterResource("Prefabs/eff shar_kill", delegate { return Explosion("eff shar_kill"); });
+            foreach (var target in new[] { "target 1", "target 2", "target 3" })
+            {
+                var name = target;
+                Host.RegisterResource("Objects/Missions/Prefabs/" + name, delegate { return MissionObject<MissionObject>(name, new Vector3(20, 20, 20)); });
+            }
             Host.RegisterResource("GUI/Prefabs/GuiText", delegate { return Text("GuiText"); });
             Host.RegisterResource("GUI/Prefabs/GuiTextWithShadow", delegate { return Text("GuiTextWithShadow"); });
         }
@@ -221,16 +227,25 @@ namespace Play
             return prefab;
         }
 
-        /// <summary>An explosion: its particles and the blast sphere that the game grows and names ExplosionWave.</summary>
+        /// <summary>An effect on the Ignore Raycast layer: an explosion's particles (its blast sphere the game adds itself).</summary>
         private static GameObject Explosion(string name)
         {
-            var prefab = Host.CreatePrefab("ExplosionWave");
+            var prefab = Host.CreatePrefab(name);
+            prefab.layer = 2;
             prefab.AddComponent<ParticleEmitter>();
             prefab.AddComponent<ParticleAnimator>();
             prefab.AddComponent<ParticleRenderer>();
-            var blast = prefab.AddComponent<SphereCollider>();
-            blast.isTrigger = true;
             Scenes.Add<Explosion>(prefab);
+            return prefab;
+        }
+
+        /// <summary>A mission's object: its script, and the box named "collider" that projectiles hit, as a child.</summary>
+        private static GameObject MissionObject<T>(string name, Vector3 size) where T : Component
+        {
+            var prefab = Host.CreatePrefab(name);
+            prefab.AddComponent<MeshRenderer>();
+            Prefabs.Child(prefab, "collider").AddComponent<BoxCollider>().size = size;
+            Scenes.Add<T>(prefab);
             return prefab;
         }
 

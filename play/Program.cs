@@ -13,7 +13,7 @@ namespace Play
     /// The start: builds the boot scene, runs frames (paced to real time unless PACED=0) and takes
     /// the user's actions from standard input, one a line:
     ///   click TEXT | click X Y | drag X1 Y1 X2 Y2 [FRAMES] | type TEXT | key KEYCODE | hold KEYCODE FRAMES
-    ///   axis NAME VALUE | tilt X Y Z | wait FRAMES | screen | where NAME | place NAME X Y Z [HEADING] | quit
+    ///   axis NAME VALUE | tilt X Y Z | wait FRAMES | screen | where NAME | place[all] NAME X Y Z [HEADING] | quit
     /// The game's own command-line arguments pass through to it.
     /// </summary>
     public static class Program
@@ -136,10 +136,10 @@ namespace Play
                     }
                     return 0;
                 case "place":
-                    // Moves (and turns) the first object of that name, as a player's hands would.
+                case "placeall":
+                    // Moves (and turns) the first object of that name, or all of them, as a player's hands would.
                     var at = numbers.Skip(1).Select(Float).ToArray();
-                    var placed = UnityEngine.Object.FindObjectsOfType(typeof (Transform)).Cast<Transform>().FirstOrDefault(t => t.name == numbers[0]);
-                    if (placed != null)
+                    foreach (var placed in UnityEngine.Object.FindObjectsOfType(typeof (Transform)).Cast<Transform>().Where(t => t.name == numbers[0]).Take(verb == "place" ? 1 : int.MaxValue))
                     {
                         placed.position = new Vector3(at[0], at[1], at[2]);
                         if (at.Length > 3)

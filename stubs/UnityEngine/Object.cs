@@ -806,10 +806,17 @@ namespace UnityEngine
             set { localPositionValue = value; }
         }
 
+        /// <summary>As in the engine, a rotation set on a transform is kept normalized.</summary>
         public Quaternion localRotation
         {
             get { return localRotationValue; }
-            set { localRotationValue = value; }
+            set { localRotationValue = Unit(value); }
+        }
+
+        private static Quaternion Unit(Quaternion q)
+        {
+            float length = Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+            return length < 1e-8f ? Quaternion.identity : new Quaternion(q.x / length, q.y / length, q.z / length, q.w / length);
         }
 
         public Vector3 localScale
@@ -835,7 +842,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return parentValue == null ? localRotationValue : parentValue.rotation * localRotationValue; }
-            set { localRotationValue = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
+            set { localRotationValue = Unit(parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * Unit(value)); }
         }
 
         public Vector3 eulerAngles

@@ -1,7 +1,7 @@
 // Part of the plain stand-in for the Unity engine (which can't be had here): physics, plain but
 // real. Rigidbodies move by their velocity, forces and gravity, with drag; colliders are spheres
 // and boxes (a box turned with its transform; a mesh collider without a mesh is left out);
-// Raycast and SphereCast hit them; overlaps send OnCollisionEnter/Stay/Exit (pushing a moving
+// Raycast and SphereCast hit them (but for the Ignore Raycast layer); overlaps send OnCollisionEnter/Stay/Exit (pushing a moving
 // body out of what it hit) and OnTriggerEnter/Stay/Exit, to the collider's object and to the
 // object of its rigidbody. No friction, no rotation from contacts, no joints.
 using System;
@@ -179,7 +179,8 @@ namespace UnityEngine
         {
             foreach (Collider collider in Object.FindObjectsOfType(typeof (Collider)))
             {
-                if (!collider.enabled || collider.Shape == null)
+                // As the engine's default mask does, casts pass through the Ignore Raycast layer (2).
+                if (!collider.enabled || collider.Shape == null || collider.gameObject.layer == 2)
                 {
                     continue;
                 }

@@ -15,6 +15,18 @@ namespace Game.Tests
                 "wait 100", "click MULTIPLAYER", "wait 5", "click Offline", "wait 30", "click TO CONTINUE", "wait 10"
             };
 
+        /// <summary>From the main menu: the Dogfight mission at its easy level, past the loading screen.</summary>
+        public static readonly string[] DogFight =
+            {
+                "wait 100", "click MISSIONS", "wait 30", "click DOGFIGHT", "wait 5", "click Easy", "wait 5", "click PLAY", "wait 40", "click TO CONTINUE", "wait 10"
+            };
+
+        /// <summary>From the main menu: the Firing (targets) mission at its easy level, past the loading screen.</summary>
+        public static readonly string[] Firing =
+            {
+                "wait 100", "click MISSIONS", "wait 30", "click FIRING", "wait 5", "click Easy", "wait 5", "click PLAY", "wait 40", "click TO CONTINUE", "wait 10"
+            };
+
         private static string[] Play(params string[][] parts)
         {
             return parts.SelectMany(p => p).ToArray();
@@ -83,11 +95,11 @@ namespace Game.Tests
                 var aim = new List<string> {"place HelicopterBase(Clone) 0 200 0 0"};
                 for (int i = 0; i < 14; i++)
                 {
-                    aim.Add("place HelicopterAiBase(Clone) 0 200 150 180");
+                    aim.Add("place HelicopterAiBase(Clone) 0 200 150 0");
                     aim.Add("wait 10");
                 }
 
-                var output = play.Run(Play(FreeFly, aim.ToArray(), new[]
+                var output = play.Run(Play(DogFight, aim.ToArray(), new[]
                     {
                         "axis AutoRocket 1", "wait 5", "axis AutoRocket 0", "axis Bullet 1", "axis Rocket 1", "wait 30", "axis Bullet 0", "axis Rocket 0", "screen",
                         "hold X 3", "where IRCM(Clone)", "place HelicopterBase(Clone) 0 120 200", "wait 5", "screen"
@@ -130,10 +142,10 @@ namespace Game.Tests
             using (var play = new PlayRun())
             {
                 play.Run(StartTests.NewPilotWithHelicopter);
-                play.Run(Play(FreeFly, new[]
+                play.Run(Play(Firing, new[]
                     {
-                        "place HelicopterBase(Clone) 0 200 0 0", "place HelicopterAiBase(Clone) 0 200 60 180", "axis Bullet 1", "wait 15",
-                        "place HelicopterAiBase(Clone) 0 200 60 180", "wait 15", "axis Bullet 0", "wait 1800", "key Escape", "wait 5", "click MAIN MENU", "wait 60"
+                        "place HelicopterBase(Clone) -250 150 640 0", "wait 30", "axis Bullet 1", "wait 20", "axis Bullet 0", "wait 1800",
+                        "key Escape", "wait 5", "click MAIN MENU", "wait 60"
                     }));
 
                 var profile = PlayRun.LastScreen(play.Run("wait 100", "click PROFILE", "wait 30", "screen"));

@@ -292,8 +292,8 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
             string text = LocalizationManager.ToLocalizedString(LocalizationKey.Delete);
 
             GuiMenuCommon.Draw.DrawRightButtonOnMainWindow(OnDeleteClick, null, text);
-            DrawStoreRestoreButtons();
             DrawFacebookButton();
+            DrawStoreRestoreButtons();
         }
 
         /// <summary>
