@@ -91,6 +91,8 @@ public static class GuiMenuHangar
 
             DrawRepairButton();
 
+            DrawSellButton();
+
             DrawHelicopterParameters();
 
             DrawIcons();
@@ -310,7 +312,7 @@ public static class GuiMenuHangar
                                                             type,
                                                             nextUpgradeLevel,
                                                             LocalizationManager.ToLocalizedString(LocalizationKey.Buy),
-                                                            MoneyHelper.GetCostOfUpgrade(Profile.Pilot.HelicopterModelType, type, nextUpgradeLevel),
+                                                            MoneyHelper.GetCostOfUpgrade(Profile.Pilot.HelicopterModelType, type, nextUpgradeLevel, true),
                                                             isMaxLevelUpgrade,
                                                             drawPosition,
                                                             totalIconsDraw,
@@ -376,6 +378,18 @@ public static class GuiMenuHangar
         if (Profile.Pilot.Helicopter.NeedToRepair)
         {
             GuiMenuCommon.Draw.DrawBottomCentralButton(LocalizationManager.ToLocalizedString(LocalizationKey.Repair), OnRepairClick, 690, 121, 960, 70, Profile.Pilot.Helicopter.NeedToRepair);
+        }
+    }
+
+    /// <summary>
+    /// Gives OnSellClick its first click, which opens the confirmation; nothing else started a sale.
+    /// The last helicopter can't be sold, so the button shows only while there are more.
+    /// </summary>
+    private static void DrawSellButton()
+    {
+        if (Profile.Pilot.HelicoptersCount > 1)
+        {
+            GuiMenuCommon.Draw.DrawBottomCentralButton(LocalizationManager.ToLocalizedString(LocalizationKey.Sell), OnSellClick, 690, 191, 960, 70);
         }
     }
 

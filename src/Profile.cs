@@ -1162,8 +1162,16 @@ public static class ProfileHelicopterHelper
             UpgradeHelper.SellAllUpgrades();
             int helicopterCost = 
                 HelicopterModelTypeDataFactory.GetHelicopterModelTypeData(Profile.Pilot.HelicopterModelType).Cost;
-            // Refund is cut down to a whole number, e.g. cost 1000 at a 0.5 share gives 500.
-            Profile.Pilot.Money += (int)(helicopterCost * MoneyHelper.MoneyBackPercentage);
+            // Refund is cut down to a whole number, e.g. cost 1000 at a 0.5 share gives 500. A gold
+            // model's cost is in gold, so it is refunded in gold, as it was paid.
+            if (HelicopterModelTypeDataFactory.GetHelicopterModelTypeData(Profile.Pilot.HelicopterModelType).IsGold)
+            {
+                Profile.Pilot.Gold += (int)(helicopterCost * MoneyHelper.MoneyBackPercentage);
+            }
+            else
+            {
+                Profile.Pilot.Money += (int)(helicopterCost * MoneyHelper.MoneyBackPercentage);
+            }
             RemoveHelicopter();
             Profile.SynchronizeWithPlayerPrefs();
         }
