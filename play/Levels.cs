@@ -51,6 +51,8 @@ namespace Play
             Host.RegisterResource("GUI/Prefabs/GuiTexturePrefab", delegate { return ScreenPrefab("GuiTexturePrefab").AddComponent<GUITexture>().gameObject; });
             Host.RegisterResource("Prefabs/ggui pricel", delegate { return CrossHair(); });
             Host.RegisterResource("Prefabs/eff shar_kill", delegate { return Explosion("eff shar_kill"); });
+            TrainingPrefabs.Register();
+            MissionPrefabs.Register();
             foreach (var target in new[] { "target 1", "target 2", "target 3" })
             {
                 var name = target;
@@ -228,7 +230,7 @@ namespace Play
         }
 
         /// <summary>An effect on the Ignore Raycast layer: an explosion's particles (its blast sphere the game adds itself).</summary>
-        private static GameObject Explosion(string name)
+        public static GameObject Explosion(string name)
         {
             var prefab = Host.CreatePrefab(name);
             prefab.layer = 2;
@@ -240,7 +242,7 @@ namespace Play
         }
 
         /// <summary>A mission's object: its script, and the box named "collider" that projectiles hit, as a child.</summary>
-        private static GameObject MissionObject<T>(string name, Vector3 size) where T : Component
+        public static GameObject MissionObject<T>(string name, Vector3 size) where T : Component
         {
             var prefab = Host.CreatePrefab(name);
             prefab.AddComponent<MeshRenderer>();
@@ -260,7 +262,7 @@ namespace Play
         }
 
         /// <summary>A pickup: its "active" and "side" parts and the sphere a helicopter flies into.</summary>
-        private static GameObject Bonus<T>(string name) where T : Component
+        public static GameObject Bonus<T>(string name) where T : Component
         {
             var prefab = Host.CreatePrefab(name);
             Prefabs.Child(prefab, "active").AddComponent<MeshRenderer>();
