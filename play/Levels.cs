@@ -94,7 +94,13 @@ namespace Play
             {
                 if (field.FieldType == typeof (GameObject) && field.Name.EndsWith("Explosion"))
                 {
-                    field.SetValue(content, Explosion(field.Name));
+                    var explosion = Explosion(field.Name);
+                    if (field.Name == "BulletExplosion" || field.Name == "Explosion" || field.Name == "RocketExplosion")
+                    {
+                        // A projectile's impact: the game shows it only near the viewer, so its blast is a trigger that strikes no one.
+                        explosion.AddComponent<SphereCollider>().isTrigger = true;
+                    }
+                    field.SetValue(content, explosion);
                 }
             }
 

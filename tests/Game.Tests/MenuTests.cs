@@ -264,13 +264,13 @@ namespace Game.Tests
             }
         }
 
-        private static string[] Screens(string output)
+        internal static string[] Screens(string output)
         {
             return output.Split(new[] {"--- screen"}, StringSplitOptions.None);
         }
 
         /// <summary>The pilot kept in the run's prefs, read through the game's own profile code.</summary>
-        private static PilotData Pilot(PlayRun play)
+        internal static PilotData Pilot(PlayRun play)
         {
             return PilotData.Deserialize(ProfileNode(play))[0];
         }
@@ -290,7 +290,7 @@ namespace Game.Tests
         /// Has the game's profile read the run's prefs afresh, as a new start does (in this process
         /// it keeps what it first loaded).
         /// </summary>
-        private static void FreshProfile(PlayRun play)
+        internal static void FreshProfile(PlayRun play)
         {
             ProfileNode(play);
             foreach (var name in new[] {"xml", "profileXmlNode", "pilots", "currentPilot", "profileData"})
@@ -303,7 +303,7 @@ namespace Game.Tests
         /// Changes the pilot kept in the run's prefs through the game's own profile code, as the next
         /// start will read it (saving is held off meanwhile, as the game does for a batch of changes).
         /// </summary>
-        private static void ChangePilot(PlayRun play, Action<PilotData> change)
+        internal static void ChangePilot(PlayRun play, Action<PilotData> change)
         {
             var node = ProfileNode(play);
             var pilots = PilotData.Deserialize(node);
