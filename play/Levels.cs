@@ -21,6 +21,9 @@ namespace Play
 
         public static readonly Vector3 MapLimitMax = new Vector3(2000, 600, 2000);
 
+        /// <summary>The airfield reaches further south: the rescue mission's fire burns at z -2200.</summary>
+        public static readonly Vector3 AirFieldLimitMin = new Vector3(-2000, 0, -2500);
+
         public static void Register()
         {
             foreach (var level in All)
@@ -79,7 +82,7 @@ namespace Play
 
             var content = Scenes.Add<GameContent>(new GameObject("GameContent"));
             content.Map = map;
-            content.MapLimitMin = MapLimitMin;
+            content.MapLimitMin = map == Level.AirField ? AirFieldLimitMin : MapLimitMin;
             content.MapLimitMax = MapLimitMax;
             content.GuiObject = guiObject;
             content.TutorialGuiObject = tutorialGui;
@@ -97,6 +100,8 @@ namespace Play
                     field.SetValue(content, Explosion(field.Name));
                 }
             }
+            // A bullet's hit is a spark, not a blast (the game's blasts kill any helicopter they touch).
+            content.BulletExplosion = Effect<ParticleEmitter>("BulletExplosion");
 
             var gui = Scenes.Add<GuiManager>(new GameObject("GuiManager"));
             gui.JoystickPrefab = JoystickPrefab();

@@ -196,6 +196,8 @@ namespace UnityEngine.Hosting
                     Call(behaviour, "LateUpdate");
                 }
             }
+            // As the engine does, particles are simulated after the scripts' updates.
+            ParticleEmitter.Step(Time.deltaTime);
 
             GUI.BeginFrame();
             foreach (var guiEvent in Input.FrameEvents())

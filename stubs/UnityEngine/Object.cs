@@ -998,9 +998,10 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The engine's old form: the angle is in radians (the form with a point takes degrees).</summary>
         public void RotateAround(Vector3 axis, float angle)
         {
-            rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+            rotation = Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * rotation;
         }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)

@@ -1,6 +1,7 @@
 // Part of the plain stand-in for the Unity engine (which can't be had here): rendering, cameras,
 // lights, particles and animation. Nothing is drawn: these objects keep the values set on them and
-// do nothing else, except Camera's projection between world and screen, which the HUD reads.
+// do nothing else, except Camera's projection between world and screen, which the HUD reads, and
+// the particles an emitter emits, which live out their energy.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Hosting;
@@ -367,8 +368,49 @@ namespace UnityEngine
             set { particlesValue = value ?? new Particle[0]; }
         }
 
+        private static readonly List<ParticleEmitter> living = new List<ParticleEmitter>();
+
+        /// <summary>Emits a burst at the emitter: minEmission to maxEmission particles, each living minEnergy to maxEnergy seconds.</summary>
         public void Emit()
         {
+            int count = Mathf.RoundToInt(Random.Range(minEmission, maxEmission));
+            var burst = new List<Particle>(particlesValue);
+            for (int i = 0; i < count; i++)
+            {
+                burst.Add(new Particle {position = transform.position, size = Random.Range(minSize, maxSize), energy = Random.Range(minEnergy, maxEnergy), color = Color.white});
+            }
+            particlesValue = burst.ToArray();
+            if (count > 0 && !living.Contains(this))
+            {
+                living.Add(this);
+            }
+        }
+
+        /// <summary>Ages the emitted particles by a frame, as the engine does: they move by their velocity and go when their energy runs out.</summary>
+        internal static void Step(float deltaTime)
+        {
+            foreach (var emitter in living.ToArray())
+            {
+                var alive = new List<Particle>();
+                if (emitter != null)
+                {
+                    foreach (var particle in emitter.particlesValue)
+                    {
+                        var aged = particle;
+                        aged.energy -= deltaTime;
+                        aged.position += aged.velocity * deltaTime;
+                        if (aged.energy > 0)
+                        {
+                            alive.Add(aged);
+                        }
+                    }
+                    emitter.particlesValue = alive.ToArray();
+                }
+                if (alive.Count == 0)
+                {
+                    living.Remove(emitter);
+                }
+            }
         }
 
         public void ClearParticles()

@@ -270,7 +270,7 @@ namespace Game.Tests
         }
 
         /// <summary>The pilot kept in the run's prefs, read through the game's own profile code.</summary>
-        private static PilotData Pilot(PlayRun play)
+        internal static PilotData Pilot(PlayRun play)
         {
             return PilotData.Deserialize(ProfileNode(play))[0];
         }
@@ -303,7 +303,7 @@ namespace Game.Tests
         /// Changes the pilot kept in the run's prefs through the game's own profile code, as the next
         /// start will read it (saving is held off meanwhile, as the game does for a batch of changes).
         /// </summary>
-        private static void ChangePilot(PlayRun play, Action<PilotData> change)
+        internal static void ChangePilot(PlayRun play, Action<PilotData> change)
         {
             var node = ProfileNode(play);
             var pilots = PilotData.Deserialize(node);
