@@ -78,6 +78,8 @@ namespace Play
             Scenes.Add<MissionTutorialGui>(tutorialGui);
 
             var content = Scenes.Add<GameContent>(new GameObject("GameContent"));
+            // The round's RPCs (and the flares' through IRCMManager, on this object) go through this view.
+            content.gameObject.AddComponent<NetworkView>();
             content.Map = map;
             content.MapLimitMin = MapLimitMin;
             content.MapLimitMax = MapLimitMax;
@@ -103,6 +105,9 @@ namespace Play
                     field.SetValue(content, explosion);
                 }
             }
+
+            // The shared clips, as in the menu (a dedicated server never loads the menu).
+            Scenes.Add<AudioSources>(new GameObject("AudioSources"));
 
             var gui = Scenes.Add<GuiManager>(new GameObject("GuiManager"));
             gui.JoystickPrefab = JoystickPrefab();
@@ -157,15 +162,21 @@ namespace Play
             return prefab;
         }
 
-        /// <summary>The base the game puts a helicopter's model under: the script, engine sound and a body that moves by its script.</summary>
+        /// <summary>
+        /// The base the game puts a helicopter's model under: the script, engine sound, a body that
+        /// moves by its script, and its view whose state NetworkRigidbody syncs (on the other peers'
+        /// copies only, as NetworkInit sets it).
+        /// </summary>
         private static GameObject HelicopterBase<T>(string name) where T : Helicopter
         {
             var prefab = Host.CreatePrefab(name);
             prefab.AddComponent<AudioSource>();
             var body = prefab.AddComponent<Rigidbody>();
             body.useGravity = false;
-            prefab.AddComponent<NetworkView>();
+            var view = prefab.AddComponent<NetworkView>();
             Scenes.Add<T>(prefab);
+            view.observed = Scenes.Add<NetworkRigidbody>(prefab);
+            Scenes.Add<NetworkInit>(prefab);
             return prefab;
         }
 

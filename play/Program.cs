@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
@@ -10,8 +11,9 @@ using UnityEngine.Hosting;
 namespace Play
 {
     /// <summary>
-    /// The start: builds the boot scene, runs frames (paced to real time unless PACED=0) and takes
-    /// the user's actions from standard input, one a line:
+    /// The start: builds the boot scene, runs frames (paced to real time unless PACED=0, when they run
+    /// only as the actions need them, except in a network game, which goes on with its peers) and
+    /// takes the user's actions from standard input, one a line:
     ///   click TEXT | click X Y | drag X1 Y1 X2 Y2 [FRAMES] | type TEXT | key KEYCODE | hold KEYCODE FRAMES
     ///   axis NAME VALUE | tilt X Y Z | wait FRAMES | screen | where NAME | place[all] NAME X Y Z [HEADING] | quit
     /// The game's own command-line arguments pass through to it.
@@ -43,7 +45,7 @@ namespace Play
             while (!Host.QuitRequested)
             {
                 string line = null;
-                if (waiting == 0 && (paced ? lines.TryTake(out line) : lines.TryTake(out line, Timeout.Infinite)))
+                if (waiting == 0 && (paced || NetworkTraffic.Connected ? lines.TryTake(out line) : lines.TryTake(out line, Timeout.Infinite)))
                 {
                     waiting = Perform(line);
                     continue;
@@ -54,8 +56,10 @@ namespace Play
                 }
                 if (!paced)
                 {
-                    // Unpaced frames take no real time: a web request's answer is awaited before the next.
+                    // Unpaced frames take no real time: a web request's answer is awaited before the
+                    // next, and a network game's peers are kept in step (a frame waits for theirs).
                     WebTraffic.WaitForReplies(TimeSpan.FromSeconds(20));
+                    NetworkTraffic.WaitForPeers(TimeSpan.FromSeconds(FrameSeconds));
                 }
                 Host.Frame();
                 if (waiting > 0)
@@ -125,21 +129,17 @@ namespace Play
                 case "wait":
                     return int.Parse(rest);
                 case "where":
-                    foreach (var found in UnityEngine.Object.FindObjectsOfType(typeof (Transform)))
+                    foreach (var transform in Named(rest))
                     {
-                        var transform = (Transform) found;
-                        if (transform.name == rest)
-                        {
-                            var p = transform.position;
-                            Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "where {0}: position {1:0.0} {2:0.0} {3:0.0}, heading {4:0}", rest, p.x, p.y, p.z, transform.eulerAngles.y));
-                        }
+                        var p = transform.position;
+                        Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "where {0}: position {1:0.0} {2:0.0} {3:0.0}, heading {4:0}", rest, p.x, p.y, p.z, transform.eulerAngles.y));
                     }
                     return 0;
                 case "place":
                 case "placeall":
                     // Moves (and turns) the first object of that name, or all of them, as a player's hands would.
                     var at = numbers.Skip(1).Select(Float).ToArray();
-                    foreach (var placed in UnityEngine.Object.FindObjectsOfType(typeof (Transform)).Cast<Transform>().Where(t => t.name == numbers[0]).Take(verb == "place" ? 1 : int.MaxValue))
+                    foreach (var placed in Named(numbers[0]).Take(verb == "place" ? 1 : int.MaxValue))
                     {
                         placed.position = new Vector3(at[0], at[1], at[2]);
                         if (at.Length > 3)
@@ -162,6 +162,14 @@ namespace Play
                     Console.WriteLine("unknown action: " + line);
                     return 0;
             }
+        }
+
+        /// <summary>The objects of that name; in a network game the player's own before other peers' copies.</summary>
+        private static IEnumerable<Transform> Named(string name)
+        {
+            return UnityEngine.Object.FindObjectsOfType(typeof (Transform)).Cast<Transform>()
+                .Where(t => t.name == name)
+                .OrderBy(t => t.networkView != null && !t.networkView.isMine);
         }
 
         private static bool Number(string text, out float value)

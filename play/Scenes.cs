@@ -22,13 +22,17 @@ namespace Play
             Host.BuildScene(BuildBoot);
         }
 
+        /// <summary>
+        /// The boot scene. CommonGameObject wakes first: it reads the command line, which decides
+        /// whether PlayerFactory loads the menu or this is a dedicated server.
+        /// </summary>
         private static void BuildBoot()
         {
-            Add<PlayerFactory>(new GameObject("PlayerFactory"));
-
             var common = new GameObject("CommonGameObject");
             Add<CommonGameObject>(common).AudioListenerObject = AudioListener();
             Add<CommonGuiObject>(common);
+
+            Add<PlayerFactory>(new GameObject("PlayerFactory")).gameObject.AddComponent<NetworkView>();
 
             Add<NetworkManager>(new GameObject("NetworkManager"));
             Add<StoreKitManager>(new GameObject("StoreKitManager"));

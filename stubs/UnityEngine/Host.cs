@@ -1,6 +1,7 @@
 // Part of the plain stand-in for the Unity engine (which can't be had here): the frame loop that the
-// engine's player runs, and the few calls through which the start program (play/) and the tests
-// drive it: register scenes and resources, build a scene, run frames, act as the user.
+// engine's player runs (each frame also takes in and sends the network's traffic, Network.cs), and
+// the few calls through which the start program (play/) and the tests drive it: register scenes and
+// resources, build a scene, run frames, act as the user.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -98,6 +99,7 @@ namespace UnityEngine.Hosting
             {
                 buildDepth--;
             }
+            Network.NumberSceneViews(objects.Where(o => !before.Contains(o)).ToArray());
             foreach (var go in objects.Where(o => !before.Contains(o)).ToArray())
             {
                 if (!go.InPrefab && (go.transform.parent == null || before.Contains(go.transform.parent.gameObject)))
@@ -163,6 +165,7 @@ namespace UnityEngine.Hosting
                 }
             }
             Input.BeginFrame();
+            Network.BeginFrame();
 
             foreach (var behaviour in Behaviours())
             {
@@ -214,6 +217,7 @@ namespace UnityEngine.Hosting
             GUI.EndFrame();
 
             ProcessDestroys();
+            Network.EndFrame();
             Input.EndFrame();
             if (QuitRequested)
             {
@@ -470,6 +474,12 @@ namespace UnityEngine.Hosting
             return sceneNames.IndexOf(name);
         }
 
+        /// <summary>The prefab of that name made last (the current level's), for Network.Instantiate.</summary>
+        internal static GameObject FindPrefab(string name)
+        {
+            return objects.LastOrDefault(o => o.isPrefab && !o.isDestroyed && o.name == name);
+        }
+
         internal static Object LoadResource(string path)
         {
             Func<Object> factory;
@@ -562,7 +572,7 @@ namespace UnityEngine.Hosting
             return true;
         }
 
-        private static void Run(MonoBehaviour behaviour, MethodInfo method, object[] args)
+        internal static void Run(MonoBehaviour behaviour, MethodInfo method, object[] args)
         {
             try
             {

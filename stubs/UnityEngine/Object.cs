@@ -1079,7 +1079,8 @@ namespace UnityEngine
     /// </summary>
     internal static class Cloner
     {
-        public static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+        /// <summary>The copy; prepare (if given) sees the copied hierarchy before its scripts wake.</summary>
+        public static Object Clone(Object original, Vector3? position, Quaternion? rotation, Action<GameObject> prepare = null)
         {
             if (original == null)
             {
@@ -1113,6 +1114,10 @@ namespace UnityEngine
             if (rotation.HasValue)
             {
                 clone.transform.rotation = rotation.Value;
+            }
+            if (prepare != null)
+            {
+                prepare(clone);
             }
             Host.Activate(clone);
             return component != null ? (Object) map[component] : clone;

@@ -33,7 +33,7 @@ namespace Game.Tests
         }
 
         /// <summary>The x, y, z and heading of each `where` line for that object, in order.</summary>
-        private static List<float[]> Places(string output, string name)
+        internal static List<float[]> Places(string output, string name)
         {
             return Regex.Matches(output, "where " + Regex.Escape(name) + @": position (\S+) (\S+) (\S+), heading (\S+)")
                 .Cast<Match>()

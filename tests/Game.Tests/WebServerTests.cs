@@ -92,21 +92,22 @@ namespace Game.Tests
             return string.Join(" ", Regex.Matches(table, @"^label \[[^\]]*\] (\d+\.|Ace|Bee|Cid)$", RegexOptions.Multiline).Cast<Match>().Select(m => m.Groups[1].Value));
         }
 
-        /// <summary>The web server stand-in, started on a free loopback port that the game is pointed at.</summary>
-        private sealed class GameServerRun : IDisposable
+        /// <summary>The server stand-in (web and master server), started on free loopback ports that the game is pointed at.</summary>
+        internal sealed class GameServerRun : IDisposable
         {
             private readonly Process process;
 
             private readonly string address;
 
+            private readonly int masterPort = FreePort();
+
+            private readonly StringBuilder output = new StringBuilder();
+
             public GameServerRun(PlayRun play)
             {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint) probe.LocalEndpoint).Port;
-                probe.Stop();
+                int port = FreePort();
                 address = "http://127.0.0.1:" + port + "/";
-                play.Settings["GAME_WEB_SERVER"] = address;
+                Point(play);
 
                 var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "GameServer.dll"))
                     {
@@ -114,18 +115,61 @@ namespace Game.Tests
                         UseShellExecute = false
                     };
                 info.Environment["WEB_PORT"] = port.ToString();
-                var ready = new ManualResetEventSlim();
+                info.Environment["MASTER_PORT"] = masterPort.ToString();
                 process = new Process {StartInfo = info};
                 process.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e)
                     {
-                        if (e.Data != null && e.Data.StartsWith("web server listening"))
+                        lock (output)
                         {
-                            ready.Set();
+                            output.AppendLine(e.Data);
                         }
                     };
                 process.Start();
                 process.BeginOutputReadLine();
-                Assert.True(ready.Wait(30000), "the web server stand-in did not start");
+                WaitFor("master server listening");
+            }
+
+            /// <summary>What the server has printed so far.</summary>
+            public string Output
+            {
+                get
+                {
+                    lock (output)
+                    {
+                        return output.ToString();
+                    }
+                }
+            }
+
+            /// <summary>Points another run of the game at this server.</summary>
+            public void Point(PlayRun play)
+            {
+                play.Settings["GAME_WEB_SERVER"] = address;
+                play.Settings["MASTER_SERVER"] = "127.0.0.1:" + masterPort;
+            }
+
+            /// <summary>Waits until the server has printed the text.</summary>
+            public void WaitFor(string text)
+            {
+                var until = DateTime.UtcNow.AddSeconds(60);
+                while (true)
+                {
+                    if (Output.Contains(text))
+                    {
+                        return;
+                    }
+                    Assert.True(DateTime.UtcNow < until, "the server stand-in did not print " + text + ": " + Output);
+                    Thread.Sleep(50);
+                }
+            }
+
+            public static int FreePort()
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                int port = ((IPEndPoint) probe.LocalEndpoint).Port;
+                probe.Stop();
+                return port;
             }
 
             public void Post(string path, string body)
