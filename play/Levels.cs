@@ -81,6 +81,8 @@ namespace Play
             Scenes.Add<MissionTutorialGui>(tutorialGui);
 
             var content = Scenes.Add<GameContent>(new GameObject("GameContent"));
+            // The round's RPCs (and the flares' through IRCMManager, on this object) go through this view.
+            content.gameObject.AddComponent<NetworkView>();
             content.Map = map;
             content.MapLimitMin = map == Level.AirField ? AirFieldLimitMin : MapLimitMin;
             content.MapLimitMax = MapLimitMax;
@@ -108,6 +110,9 @@ namespace Play
             }
             // A bullet's hit is a spark, not a blast (the game's blasts kill any helicopter they touch).
             content.BulletExplosion = Effect<ParticleEmitter>("BulletExplosion");
+
+            // The shared clips, as in the menu (a dedicated server never loads the menu).
+            Scenes.Add<AudioSources>(new GameObject("AudioSources"));
 
             var gui = Scenes.Add<GuiManager>(new GameObject("GuiManager"));
             gui.JoystickPrefab = JoystickPrefab();
@@ -162,15 +167,21 @@ namespace Play
             return prefab;
         }
 
-        /// <summary>The base the game puts a helicopter's model under: the script, engine sound and a body that moves by its script.</summary>
+        /// <summary>
+        /// The base the game puts a helicopter's model under: the script, engine sound, a body that
+        /// moves by its script, and its view whose state NetworkRigidbody syncs (on the other peers'
+        /// copies only, as NetworkInit sets it).
+        /// </summary>
         private static GameObject HelicopterBase<T>(string name) where T : Helicopter
         {
             var prefab = Host.CreatePrefab(name);
             prefab.AddComponent<AudioSource>();
             var body = prefab.AddComponent<Rigidbody>();
             body.useGravity = false;
-            prefab.AddComponent<NetworkView>();
+            var view = prefab.AddComponent<NetworkView>();
             Scenes.Add<T>(prefab);
+            view.observed = Scenes.Add<NetworkRigidbody>(prefab);
+            Scenes.Add<NetworkInit>(prefab);
             return prefab;
         }
 
