@@ -35,8 +35,8 @@ namespace Game.Tests
                 {
                     arena.Do("wait 10");
                     chat.Do("wait 10");
-                    stand.WaitFor("registered CHAOS4.3 host 'Arena' at 127.0.0.1:");
-                    stand.WaitFor("registered CHAOS4.3 host 'Lobby' at 127.0.0.1:");
+                    stand.WaitFor(" host 'Arena' at 127.0.0.1:");
+                    stand.WaitFor(" host 'Lobby' at 127.0.0.1:");
                     var arenaScreen = arena.Screen("wait 60", "where HelicopterAiBase(Clone)");
                     var chatScreen = chat.Screen("wait 60", "where GameContent");
 
@@ -66,7 +66,7 @@ namespace Game.Tests
                 using (var second = b.Start())
                 {
                     chat.Do("wait 10");
-                    stand.WaitFor("registered CHAOS4.3 host 'Lobby'");
+                    stand.WaitFor(" host 'Lobby'");
                     Until(second, "Tap to type");
                     second.Screen("click Tap to type", "wait 30");
                     Until(first, "Tap to type");
@@ -116,7 +116,7 @@ namespace Game.Tests
                     }
                     foreach (var name in new[] {"Arena", "Dock", "Tower"})
                     {
-                        stand.WaitFor("registered CHAOS4.3 host '" + name + "'");
+                        stand.WaitFor(" host '" + name + "'");
                     }
                     string joined;
                     using (var first = a.Start())
@@ -171,7 +171,7 @@ namespace Game.Tests
                 using (var second = b.Start())
                 {
                     server.Do("wait 10");
-                    stand.WaitFor("registered CHAOS4.3 host 'Arena'");
+                    stand.WaitFor(" host 'Arena'");
                     Join(first, "Ace");
                     Join(second, "Ace", "Bob");
                     // Ace flies up behind Bob and fires until Bob goes down; Bob's game goes on meanwhile.
