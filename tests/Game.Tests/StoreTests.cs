@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
@@ -14,8 +15,15 @@ namespace Game.Tests
     {
         private readonly string prefs = Path.Combine(Path.GetTempPath(), "store-" + Guid.NewGuid().ToString("N") + ".txt");
 
+        private readonly PlayRun settings = new PlayRun();
+
+        private readonly WebServerTests.GameServerRun server;
+
+        /// <summary>With the server stand-in answering the game's ping, which the purchase screen and the product list wait for.</summary>
         public IosGame()
         {
+            server = new WebServerTests.GameServerRun(settings);
+            Environment.SetEnvironmentVariable("GAME_WEB_SERVER", settings.Settings["GAME_WEB_SERVER"]);
             Environment.SetEnvironmentVariable("PLATFORM", "IPhonePlayer");
             Environment.SetEnvironmentVariable("PLAYER_PREFS", prefs);
             Play.Scenes.Start();
@@ -28,24 +36,18 @@ namespace Game.Tests
             Actions.Click("Yes");
             Host.RunFrames(30);
             Actions.Click("No");
-            for (int i = 0; i < 20 && StoreKitManager.StoreKitProducts.Count == 0; i++)
+            for (int i = 0; i < 1000 && StoreKitManager.StoreKitProducts.Count == 0; i++)
             {
-                Online();
-                Host.RunFrames(30);
+                Host.RunFrames(5);
+                Thread.Sleep(20);
             }
-        }
-
-        /// <summary>
-        /// The web-server stand-in is not here yet: this stands in for its answer to the game's ping,
-        /// which the purchase screen (on iOS) and the product list wait for.
-        /// </summary>
-        public static void Online()
-        {
-            typeof (NetworkManager).GetProperty("IsInternetAvailable").SetValue(null, true);
         }
 
         public void Dispose()
         {
+            server.Dispose();
+            settings.Dispose();
+            Environment.SetEnvironmentVariable("GAME_WEB_SERVER", null);
             Environment.SetEnvironmentVariable("PLATFORM", null);
             Environment.SetEnvironmentVariable("PLAYER_PREFS", null);
             File.Delete(prefs);
@@ -163,7 +165,6 @@ namespace Game.Tests
 
         private static string OpenPurchaseScreen()
         {
-            IosGame.Online();
             Actions.Click("MenuSilverBig");
             Host.RunFrames(30);
             return Screenshot.Text();
