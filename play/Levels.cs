@@ -54,7 +54,6 @@ namespace Play
             Host.RegisterResource("GUI/Prefabs/GuiTexturePrefab", delegate { return ScreenPrefab("GuiTexturePrefab").AddComponent<GUITexture>().gameObject; });
             Host.RegisterResource("Prefabs/ggui pricel", delegate { return CrossHair(); });
             Host.RegisterResource("Prefabs/eff shar_kill", delegate { return Explosion("eff shar_kill"); });
-            TrainingPrefabs.Register();
             MissionPrefabs.Register();
             foreach (var target in new[] { "target 1", "target 2", "target 3" })
             {
