@@ -13,9 +13,9 @@ namespace Game.Tests
     /// <summary>
     /// The campaign's later missions from the start (play), each played to its win at the easy level:
     /// the pilot is set up between two starts as one who has completed the mission before it. Bots
-    /// are aimed at by placing them in front of the player, facing away; elsewhere the player's
-    /// helicopter is placed as its pilot would fly it (to the pickups, the fire, the hospital, away
-    /// from the bots). Blasts kill any helicopter they touch, so rockets are held near the ground.
+    /// are shot down by real hits, placed in front of the player; elsewhere the player's helicopter
+    /// is placed as its pilot would fly it (to the pickups, the fire, the hospital, away from the
+    /// bots). A projectile's impact strikes no one; a helicopter's own blast as it crashes does.
     /// </summary>
     [Collection("Game")]
     public class CampaignMissionTests
@@ -27,24 +27,26 @@ namespace Game.Tests
         /// <summary>Flying through the ammunition pickups of the levels play builds.</summary>
         private static readonly string[] Pickups = {Player + "0 120 200", Player + "200 120 0"};
 
-        /// <summary>A rocket into the building's wall from close by: its blast kills the pilot, as every blast does.</summary>
-        private static readonly string[] OwnBlast = {Player + "300 40 525 0", "wait 30", "axis Rocket 1", "wait 4", "axis Rocket 0", "wait 100"};
+        /// <summary>The repair kit's place.</summary>
+        private const string Repair = Player + "-200 120 0";
+
+        /// <summary>
+        /// Full speed into the building's wall from 100 away: a crash costs more than half a full
+        /// health (0.6 of the speed), so that two in a row kill the pilot, who comes back at a
+        /// respawn point before the next.
+        /// </summary>
+        private static readonly string[] Crash = {Player + "300 40 450 0", "axis Forward 1", "wait 80", "axis Forward 0", "wait 60"};
 
         [Fact]
         public void DefenceIsWonByShootingDownThreeWavesAndPaysARankAndUnlocksTheAttack()
         {
             using (var play = new PlayRun())
             {
-                var actions = new List<string> {Player + "0 200 0 0", "wait 30", "axis Bullet 1", "axis Rocket 1"};
-                for (int i = 0; i < 45; i++)
-                {
-                    actions.AddRange(i == 25 ? Pickups.Concat(new[] {Player + "0 200 0 0"}) : new string[0]);
-                    actions.AddRange(new[] {Bot + "0 200 150 0", "wait 10"});
-                }
                 Pilot(play, "Combat", delegate(PilotData pilot) { pilot.Experience = 25000; });
                 var campaign = new[] {"wait 100", "click MISSIONS", "wait 30", "screen"};
                 var before = play.Run(campaign);
-                var output = Play(play, "DEFENSE", actions);
+                // The three waves of three bots, one after the other.
+                var output = Play(play, "DEFENSE", ShootDown(84));
                 var after = play.Run(campaign);
 
                 var screen = Completed(play, output, "Defense", "10,000", "15,000");
@@ -132,15 +134,11 @@ namespace Game.Tests
         {
             using (var play = new PlayRun())
             {
-                var actions = new List<string> {Player + "0 60 0 0", "wait 30"};
-                for (int i = 0; i < 24; i++)
+                // Ten bots or more shot down (each one shot down is replaced), then three deaths or more in six crashes.
+                var actions = ShootDown(84);
+                for (int i = 0; i < 6; i++)
                 {
-                    actions.AddRange(i == 12 ? Pickups.Concat(new[] {Player + "0 60 0 0", "wait 30"}) : new string[0]);
-                    actions.AddRange(new[] {Bot + "0 60 150 0", "axis Bullet 1", "axis Rocket 1", "wait 12", "axis Bullet 0", "axis Rocket 0", "wait 38"});
-                }
-                for (int i = 0; i < 3; i++)
-                {
-                    actions.AddRange(OwnBlast);
+                    actions.AddRange(Crash);
                 }
                 // The medal is shown before the money is counted.
                 actions.AddRange(new[] {"wait 30", "screen", "click NEXT"});
@@ -184,6 +182,26 @@ namespace Game.Tests
                 Assert.Contains("] Lives penalty:\n", screen);
                 Assert.DoesNotContain("New mission available", screen);
             }
+        }
+
+        /// <summary>
+        /// Rounds of shooting at the first bot: the player held at 0 100 0 facing north and the bot
+        /// 40 ahead, side on, for 20 frames (the camera settles), then both guns fired for 16 more;
+        /// then the bot is sent 1500 away for 30 frames: a bot shot down falls there, and it dies
+        /// (the mission counts it) as it strikes the ground. Before every 28th round the pickups
+        /// and the repair kit, which come back a minute after they were taken.
+        /// </summary>
+        private static List<string> ShootDown(int rounds)
+        {
+            var hands = new[] {Player + "0 100 0 0", Bot + "0 100 40 90"};
+            var actions = new List<string> {Player + "0 100 0 0", "wait 30"};
+            for (int i = 1; i <= rounds; i++)
+            {
+                actions.AddRange(i % 28 == 0 ? Pickups.Concat(new[] {Repair}) : new string[0]);
+                actions.AddRange(Enumerable.Repeat(hands, 10).SelectMany(h => h).Concat(new[] {"axis Bullet 1", "axis Rocket 1"}));
+                actions.AddRange(Enumerable.Repeat(hands, 8).SelectMany(h => h).Concat(new[] {"axis Bullet 0", "axis Rocket 0", Bot + "0 100 1500 0", "wait 30"}));
+            }
+            return actions;
         }
 
         /// <summary>How many missions the campaign screen shows locked.</summary>

@@ -47,12 +47,16 @@ namespace Game.Tests
                 };
         }
 
-        /// <summary>Keeps the bot 60 units ahead, facing away, and fires that weapon for 20 frames.</summary>
+        /// <summary>
+        /// Keeps the bot 60 units ahead, side on, for 40 frames (the camera settles), then fires that
+        /// weapon for 80 more: the game scatters each shot within 5 units of the aim, so that only
+        /// about half the rockets strike even the bot's long side.
+        /// </summary>
         private static IEnumerable<string> FireAtBot(string weapon)
         {
-            var hands = new[] {"place " + Me + " -340 150 -380 180", "place " + Bot + " -340 150 -440 180"};
+            var hands = new[] {"place " + Me + " -340 150 -380 180", "place " + Bot + " -340 150 -440 90"};
             var aimed = Enumerable.Repeat(hands, 20).SelectMany(h => h);
-            return aimed.Concat(new[] {"axis " + weapon + " 1"}).Concat(Enumerable.Repeat(hands, 20).SelectMany(h => h)).Concat(new[] {"axis " + weapon + " 0", "screen"});
+            return aimed.Concat(new[] {"axis " + weapon + " 1"}).Concat(Enumerable.Repeat(hands, 40).SelectMany(h => h)).Concat(new[] {"axis " + weapon + " 0", "screen"});
         }
 
         private static void InOrder(string output, params string[] texts)
