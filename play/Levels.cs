@@ -107,7 +107,7 @@ namespace Play
                     field.SetValue(content, explosion);
                 }
             }
-            // A bullet's hit is a spark, not a blast (the game's blasts kill any helicopter they touch).
+            // A bullet's hit is a spark, not a blast (a helicopter's or a barrel's blast strikes what it touches).
             content.BulletExplosion = Effect<ParticleEmitter>("BulletExplosion");
 
             // The shared clips, as in the menu (a dedicated server never loads the menu).
