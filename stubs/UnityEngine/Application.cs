@@ -58,16 +58,6 @@ namespace UnityEngine
 
         public static ThreadPriority backgroundLoadingPriority { get; set; }
 
-        public static string loadedLevelName
-        {
-            get { return Host.LoadedScene; }
-        }
-
-        public static int loadedLevel
-        {
-            get { return Host.SceneIndex(Host.LoadedScene); }
-        }
-
         public static AsyncOperation LoadLevelAsync(string levelName)
         {
             var operation = new AsyncOperation();
@@ -110,11 +100,6 @@ namespace UnityEngine
             get { return FrameTime; }
         }
 
-        public static float fixedDeltaTime
-        {
-            get { return FrameTime; }
-        }
-
         public static float smoothDeltaTime
         {
             get { return FrameTime; }
@@ -123,11 +108,6 @@ namespace UnityEngine
         public static float time
         {
             get { return frames * FrameTime; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return time; }
         }
 
         public static int frameCount
@@ -181,8 +161,6 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-
-        public const int SystemSetting = -2;
     }
 
     public static class Debug
@@ -274,11 +252,6 @@ namespace UnityEngine
         public static void DeleteKey(string key)
         {
             Values.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
         }
 
         public static int GetInt(string key)

@@ -46,10 +46,6 @@ namespace UnityEngine
         {
             playing = false;
         }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-        }
     }
 
     public class AudioListener : Behaviour

@@ -157,11 +157,6 @@ namespace UnityEngine
             return Button(position, content.text, style);
         }
 
-        public static void Box(Rect position, string text)
-        {
-            Record("box", position, text);
-        }
-
         public static void DrawTexture(Rect position, Texture image)
         {
             Record("texture", position, image == null ? string.Empty : image.name);
@@ -300,8 +295,6 @@ namespace UnityEngine
         public string text;
 
         public Texture image;
-
-        public string tooltip;
 
         public GUIContent()
         {
@@ -528,11 +521,6 @@ namespace UnityEngine
                 var p = transform.position;
                 return new Rect(p.x * Screen.width, p.y * Screen.height, 0, 0);
             }
-        }
-
-        public Rect GetScreenRect()
-        {
-            return ScreenRect;
         }
 
         public bool HitTest(Vector3 screenPosition)

@@ -52,7 +52,6 @@ namespace UnityEngine.Hosting
             public MonoBehaviour Owner;
             public string Method;
             public float Time;
-            public float Repeat;
         }
 
         #endregion
@@ -375,7 +374,7 @@ namespace UnityEngine.Hosting
                         {
                             Call(behaviour, "OnDisable");
                         }
-                        StopCoroutines(behaviour, null);
+                        StopCoroutines(behaviour);
                     }
                     else if (each.activeInHierarchy)
                     {
@@ -454,7 +453,7 @@ namespace UnityEngine.Hosting
                     Call(behaviour, "OnDestroy");
                 }
                 CancelInvoke(behaviour, null);
-                StopCoroutines(behaviour, null);
+                StopCoroutines(behaviour);
             }
             var component = obj as Component;
             if (component != null && component.gameObject != null)
@@ -469,11 +468,6 @@ namespace UnityEngine.Hosting
         {
             pendingScene = name;
             pendingOperation = operation;
-        }
-
-        internal static int SceneIndex(string name)
-        {
-            return sceneNames.IndexOf(name);
         }
 
         /// <summary>The prefab of that name made last (the current level's), for Network.Instantiate.</summary>
@@ -582,7 +576,7 @@ namespace UnityEngine.Hosting
                 var routine = result as IEnumerator;
                 if (routine != null)
                 {
-                    StartCoroutine(behaviour, routine, method.Name);
+                    StartCoroutine(behaviour, routine);
                 }
             }
             catch (TargetInvocationException e)
@@ -591,9 +585,9 @@ namespace UnityEngine.Hosting
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add(new InvokeEntry {Owner = owner, Method = method, Time = Time.time + time, Repeat = repeat});
+            invokes.Add(new InvokeEntry {Owner = owner, Method = method, Time = Time.time + time});
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
@@ -619,29 +613,22 @@ namespace UnityEngine.Hosting
                 {
                     continue;
                 }
-                if (entry.Repeat < 0)
-                {
-                    invokes.Remove(entry);
-                }
-                else
-                {
-                    entry.Time += Math.Max(entry.Repeat, 0.0001f);
-                }
+                invokes.Remove(entry);
                 SendMessageTo(entry.Owner, entry.Method, new object[0]);
             }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var coroutine = new Coroutine(owner, routine, name);
+            var coroutine = new Coroutine(owner, routine);
             coroutines.Add(coroutine);
             Step(coroutine);
             return coroutine;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, string name)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (var coroutine in coroutines.Where(c => c.Owner == owner && (name == null || c.Name == name)).ToArray())
+            foreach (var coroutine in coroutines.Where(c => c.Owner == owner).ToArray())
             {
                 coroutine.Done = true;
                 coroutines.Remove(coroutine);
@@ -711,8 +698,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour Owner;
 
-        internal readonly string Name;
-
         internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
 
         internal bool Done;
@@ -721,10 +706,9 @@ namespace UnityEngine
 
         private float resumeAt;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string name)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             Owner = owner;
-            Name = name;
             Stack.Push(routine);
         }
 
@@ -775,14 +759,6 @@ namespace UnityEngine
         {
             Seconds = seconds;
         }
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
     }
 
     public class AsyncOperation : YieldInstruction

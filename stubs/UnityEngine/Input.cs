@@ -167,11 +167,6 @@ namespace UnityEngine
             return axes.TryGetValue(axisName, out value) ? value : 0f;
         }
 
-        public static float GetAxisRaw(string axisName)
-        {
-            return GetAxis(axisName);
-        }
-
         public static bool GetKey(KeyCode key)
         {
             return held.Contains(key);
@@ -192,30 +187,10 @@ namespace UnityEngine
             return button == 0 && mouseHeld;
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && current.Press.HasValue;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && current.Release.HasValue;
-        }
-
         /// <summary>In screen pixels from the bottom left, as the engine gives it.</summary>
         public static Vector3 mousePosition
         {
             get { return new Vector3(mouseGui.x, Screen.height - mouseGui.y, 0); }
-        }
-
-        public static bool anyKey
-        {
-            get { return held.Count > 0 || mouseHeld; }
-        }
-
-        public static bool anyKeyDown
-        {
-            get { return down.Count > 0 || current.Press.HasValue; }
         }
 
         public static int touchCount
@@ -248,8 +223,6 @@ namespace UnityEngine
         public int fingerId;
 
         public Vector2 position;
-
-        public Vector2 deltaPosition;
 
         public TouchPhase phase;
 

@@ -796,43 +796,9 @@ namespace UnityEngine
             return f >= 0f ? 1f : -1f;
         }
 
-        public static bool Approximately(float a, float b)
-        {
-            return Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8f);
-        }
-
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            if (Abs(target - current) <= maxDelta)
-            {
-                return target;
-            }
-            return current + Sign(target - current) * maxDelta;
-        }
-
         public static float Repeat(float t, float length)
         {
             return t - Floor(t / length) * length;
-        }
-
-        public static float DeltaAngle(float current, float target)
-        {
-            float d = Repeat(target - current, 360f);
-            if (d > 180f)
-            {
-                d -= 360f;
-            }
-            return d;
-        }
-
-        public static float LerpAngle(float a, float b, float t)
-        {
-            float d = Repeat(b - a, 360f);
-            if (d > 180f)
-            {
-                d -= 360f;
-            }
-            return a + d * Clamp01(t);
         }
     }
 
@@ -998,7 +964,6 @@ namespace UnityEngine
         public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
         public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
         public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
-        public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
         public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
         public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
@@ -1142,21 +1107,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 p = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                    if (p.x * p.x + p.y * p.y <= 1f)
-                    {
-                        return p;
-                    }
-                }
-            }
-        }
     }
 
     public struct Ray
@@ -1280,56 +1230,6 @@ namespace UnityEngine
                 case 14: m23 = value; break;
                 default: m33 = value; break;
             }
-        }
-
-        public Vector3 MultiplyPoint(Vector3 v)
-        {
-            float px = m00 * v.x + m01 * v.y + m02 * v.z + m03;
-            float py = m10 * v.x + m11 * v.y + m12 * v.z + m13;
-            float pz = m20 * v.x + m21 * v.y + m22 * v.z + m23;
-            float pw = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-            float inv = 1f / pw;
-            return new Vector3(px * inv, py * inv, pz * inv);
-        }
-
-        public Vector3 MultiplyPoint3x4(Vector3 v)
-        {
-            return new Vector3(
-                m00 * v.x + m01 * v.y + m02 * v.z + m03,
-                m10 * v.x + m11 * v.y + m12 * v.z + m13,
-                m20 * v.x + m21 * v.y + m22 * v.z + m23);
-        }
-
-        public Vector3 MultiplyVector(Vector3 v)
-        {
-            return new Vector3(
-                m00 * v.x + m01 * v.y + m02 * v.z,
-                m10 * v.x + m11 * v.y + m12 * v.z,
-                m20 * v.x + m21 * v.y + m22 * v.z);
-        }
-
-        // Scales, then rotates, then moves.
-        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
-        {
-            float xx = q.x * q.x, yy = q.y * q.y, zz = q.z * q.z;
-            float xy = q.x * q.y, xz = q.x * q.z, yz = q.y * q.z;
-            float wx = q.w * q.x, wy = q.w * q.y, wz = q.w * q.z;
-
-            Matrix4x4 m = new Matrix4x4();
-            m.m00 = (1f - 2f * (yy + zz)) * s.x;
-            m.m10 = (2f * (xy + wz)) * s.x;
-            m.m20 = (2f * (xz - wy)) * s.x;
-            m.m01 = (2f * (xy - wz)) * s.y;
-            m.m11 = (1f - 2f * (xx + zz)) * s.y;
-            m.m21 = (2f * (yz + wx)) * s.y;
-            m.m02 = (2f * (xz + wy)) * s.z;
-            m.m12 = (2f * (yz - wx)) * s.z;
-            m.m22 = (1f - 2f * (xx + yy)) * s.z;
-            m.m03 = pos.x;
-            m.m13 = pos.y;
-            m.m23 = pos.z;
-            m.m33 = 1f;
-            return m;
         }
 
         public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs)
@@ -1494,17 +1394,6 @@ namespace UnityEngine
         public void Encapsulate(Vector3 point)
         {
             SetMinMax(Vector3.ComponentMin(min, point), Vector3.ComponentMax(max, point));
-        }
-
-        public bool Intersects(Bounds bounds)
-        {
-            Vector3 aMin = min;
-            Vector3 aMax = max;
-            Vector3 bMin = bounds.min;
-            Vector3 bMax = bounds.max;
-            return aMin.x <= bMax.x && aMax.x >= bMin.x
-                && aMin.y <= bMax.y && aMax.y >= bMin.y
-                && aMin.z <= bMax.z && aMax.z >= bMin.z;
         }
 
         public override string ToString()

@@ -61,8 +61,6 @@ namespace UnityEngine
 
         private const int Mark = 9;
 
-        private const int Bye = 10;
-
         /// <summary>The mode of an RPC sent to one player.</summary>
         internal const int ToPlayer = -1;
 
@@ -226,19 +224,6 @@ namespace UnityEngine
             Host.Broadcast("OnDisconnectedFromServer", NetworkDisconnection.Disconnected);
         }
 
-        public static void CloseConnection(NetworkPlayer target, bool sendDisconnectionNotification)
-        {
-            var link = Joined().FirstOrDefault(l => l.Player == target);
-            if (link != null)
-            {
-                if (sendDisconnectionNotification)
-                {
-                    link.Send(Bye);
-                }
-                Ended(link);
-            }
-        }
-
         public static bool HavePublicAddress()
         {
             return false;
@@ -306,7 +291,7 @@ namespace UnityEngine
             }
             else
             {
-                Host.Broadcast("OnDisconnectedFromServer", link.SaidBye ? NetworkDisconnection.Disconnected : NetworkDisconnection.LostConnection);
+                Host.Broadcast("OnDisconnectedFromServer", NetworkDisconnection.LostConnection);
             }
         }
 
@@ -736,9 +721,6 @@ namespace UnityEngine
                 case DropCalls:
                     RemoveRPCs((NetworkViewID) message[1]);
                     break;
-                case Bye:
-                    link.SaidBye = true;
-                    break;
             }
         }
 
@@ -815,8 +797,6 @@ namespace UnityEngine
             public bool Dropped;
 
             public bool EndQueued;
-
-            public bool SaidBye;
 
             public int Marks;
 
@@ -1077,11 +1057,6 @@ namespace UnityEngine
         public bool isWriting
         {
             get { return writer != null; }
-        }
-
-        public bool isReading
-        {
-            get { return reader != null; }
         }
 
         public void Serialize(ref Vector3 value)

@@ -86,14 +86,6 @@ namespace UnityEngine
             Host.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj != null)
-            {
-                Host.DestroyNow(obj);
-            }
-        }
-
         public static void DestroyObject(Object obj)
         {
             Destroy(obj);
@@ -682,8 +674,6 @@ namespace UnityEngine
 
         internal bool started;
 
-        public bool useGUILayout { get; set; }
-
         public static void print(object message)
         {
             Debug.Log(message);
@@ -691,12 +681,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Host.AddInvoke(this, methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Host.AddInvoke(this, methodName, time, repeatRate);
+            Host.AddInvoke(this, methodName, time);
         }
 
         public void CancelInvoke()
@@ -716,7 +701,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Host.StartCoroutine(this, routine, null);
+            return Host.StartCoroutine(this, routine);
         }
 
         public Coroutine StartCoroutine(string methodName)
@@ -733,17 +718,7 @@ namespace UnityEngine
                 return null;
             }
             var routine = (IEnumerator) method.Invoke(this, value == null ? new object[0] : new[] {value});
-            return Host.StartCoroutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Host.StopCoroutines(this, methodName);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Host.StopCoroutines(this, null);
+            return Host.StartCoroutine(this, routine);
         }
     }
 
@@ -897,11 +872,6 @@ namespace UnityEngine
             return rotation * direction;
         }
 
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
         public Transform Find(string name)
         {
             Transform current = this;
@@ -924,14 +894,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return children[index];
-        }
-
-        public void DetachChildren()
-        {
-            foreach (var child in children.ToArray())
-            {
-                child.parent = null;
-            }
         }
 
         public bool IsChildOf(Transform other)

@@ -720,8 +720,6 @@ namespace UnityEngine
         public Vector3 force;
 
         public Vector3 relativeForce;
-
-        public Vector3 torque;
     }
 
     public enum ForceMode

@@ -291,8 +291,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public Color color = Color.white;
-
-        public float intensity = 1f;
     }
 
     public class Skybox : Behaviour
@@ -307,13 +305,6 @@ namespace UnityEngine
         public Vector3[] normals = new Vector3[0];
 
         public int[] triangles = new int[0];
-    }
-
-    public class MeshFilter : Component
-    {
-        public Mesh mesh;
-
-        public Mesh sharedMesh;
     }
 
     public struct Particle
@@ -412,11 +403,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public void ClearParticles()
-        {
-            particlesValue = new Particle[0];
-        }
     }
 
     public class ParticleAnimator : Component
@@ -424,8 +410,6 @@ namespace UnityEngine
         public bool doesAnimateColor;
 
         public float sizeGrow;
-
-        public bool autodestruct;
     }
 
     /// <summary>Plays nothing: it keeps the name of the clip asked to play.</summary>
@@ -464,11 +448,6 @@ namespace UnityEngine
 
         public void Sample()
         {
-        }
-
-        public bool IsPlaying(string name)
-        {
-            return playing == name;
         }
     }
 }
