@@ -1019,7 +1019,6 @@ public static class ProfileHelicopterHelper
             Profile.Pilot.BoughtHelicopters.Add(helicopter);
             Profile.Pilot.Helicopter = helicopter;
 
-            // NeedToPresent always returns false, so this reward is never given here.
             if (RewardAirmansMedal.NeedToPresent())
             {
                 Assets.Scripts.World.Players.Rewards.RewardHelper.PresentReward(Reward.AirmansMedal);

@@ -1,4 +1,7 @@
+using System.Linq;
 
+using Assets.Scripts.World.Players.Rewards;
+using Irrelevant.Assets.Scripts.Menu;
 
 /// <summary>
 /// Reward presents to player when he accomplishes all missions on all difficulty levels
@@ -54,10 +57,12 @@ public class RewardAirMedal : RewardBase
     }
 
   /// <summary>
-  /// Always false, so callers never present this reward on their own.
+  /// True once every mission of the campaign screen is completed on Hard, which counts for the
+  /// easier levels too, until the pilot has the medal.
   /// </summary>
   public static bool NeedToPresent()
   {
-    return false;
+    return GuiMenuChooseMission.AllMissions.All(mission => MissionHelper.IsMissionCompleted(mission.Key, ComplexityDegree.Hard))
+        && !RewardHelper.HasCurrentPilotGotReward(Reward.AirMedal);
   }
 }

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+using Assets.Scripts.World.Players.Rewards;
+
 /// <summary>
 /// Reward presents to player when he buys all helicopters
 /// </summary>
@@ -54,11 +56,11 @@ public class RewardAirmansMedal : RewardBase
     }
 
   /// <summary>
-  /// Always false, so BuyHelicopter never presents this medal, even after the last helicopter is
-  /// bought.
+  /// True once the pilot owns every helicopter the shop sells, until the pilot has the medal.
   /// </summary>
   public static bool NeedToPresent()
   {
-    return false;
+    return Profile.Pilot.HelicoptersCount >= GuiMenuShop.HelicoptersForShopCount
+        && !RewardHelper.HasCurrentPilotGotReward(Reward.AirmansMedal);
   }
 }

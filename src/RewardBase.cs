@@ -51,6 +51,16 @@ public abstract class RewardBase
         get { return string.Empty; }
     }
 
+    /// <summary>
+    /// True once the current pilot has destroyed that many helicopters with at least that
+    /// efficiency, read as the kills' share of kills and deaths (60% is three kills to two deaths).
+    /// </summary>
+    protected static bool HasDestroyed(int helicopters, int efficiencyPercent)
+    {
+        int frags = Profile.Pilot.Frags;
+        return frags >= helicopters && frags * 100 >= efficiencyPercent * (frags + Profile.Pilot.Deaths);
+    }
+
     protected string GetDegreeEn()
     {
         return this.Degree.ToString();

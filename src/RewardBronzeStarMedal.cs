@@ -1,10 +1,10 @@
 using UnityEngine;
 
 using Assets.Scripts.Localization;
+using Assets.Scripts.World.Players.Rewards;
 
 /// <summary>
-/// Medal for taking part in 500 multiplayer combats. It has only fixed strings and a texture, with
-/// no award check here.
+/// Medal for taking part in 500 multiplayer combats.
 /// </summary>
 public class RewardBronzeStarMedal : RewardBase
 {
@@ -41,10 +41,11 @@ public class RewardBronzeStarMedal : RewardBase
     }
 
     /// <summary>
-    /// Always false, so this medal is never presented automatically.
+    /// True once the pilot has joined 500 multiplayer games of any type, until the pilot has the medal.
     /// </summary>
     public static bool NeedToPresent()
     {
-        return false;
+        return Profile.Pilot.DeathMatchJoined + Profile.Pilot.TeamJoined + Profile.Pilot.VictimJoined >= 500
+            && !RewardHelper.HasCurrentPilotGotReward(global::Reward.BronzeStarMedal);
     }
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using Assets.Scripts.Localization;
+using Assets.Scripts.World.Players.Rewards;
 
 /// <summary>
 /// Medal for 20 flight hours. RewardExperienced grades flight time separately, in its own tiers.
@@ -39,10 +40,11 @@ public class RewardDistinguishedFlyingCross : RewardBase
     }
 
     /// <summary>
-    /// Always false, so this medal is never awarded through a NeedToPresent check.
+    /// True once the pilot has 20 flight hours, until the pilot has the medal.
     /// </summary>
     public static bool NeedToPresent()
     {
-        return false;
+        return Profile.Pilot.FlightSeconds >= 20 * 60 * 60
+            && !RewardHelper.HasCurrentPilotGotReward(global::Reward.DistinguishedFlyingCross);
     }
 }

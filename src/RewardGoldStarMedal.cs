@@ -1,9 +1,10 @@
 using UnityEngine;
 
 using Assets.Scripts.Localization;
+using Assets.Scripts.World.Players.Rewards;
 
 /// <summary>
-/// Medal for 500 kills at 60% efficiency. Only the display data is defined here.
+/// Medal for 500 kills at 60% efficiency.
 /// </summary>
 public class RewardGoldStarMedal : RewardBase
 {
@@ -39,11 +40,11 @@ public class RewardGoldStarMedal : RewardBase
     }
 
     /// <summary>
-    /// Always false, so the automatic presentation flow skips this medal and it has to be granted
-    /// elsewhere.
+    /// True once 500 helicopters are destroyed at 60% efficiency, until the pilot has the medal.
     /// </summary>
     public static bool NeedToPresent()
     {
-        return false;
+        return HasDestroyed(500, 60)
+            && !RewardHelper.HasCurrentPilotGotReward(global::Reward.GoldStarMedal);
     }
 }

@@ -1,9 +1,10 @@
 using UnityEngine;
 
 using Assets.Scripts.Localization;
+using Assets.Scripts.World.Players.Rewards;
 
 /// <summary>
-/// Medal for 1500 kills at 65% efficiency. This class supplies only the display data.
+/// Medal for 1500 kills at 65% efficiency.
 /// </summary>
 public class RewardGoldStarOfHero : RewardBase
 {
@@ -39,10 +40,11 @@ public class RewardGoldStarOfHero : RewardBase
     }
 
     /// <summary>
-    /// Always false, so the automatic presentation never picks up this medal.
+    /// True once 1500 helicopters are destroyed at 65% efficiency, until the pilot has the medal.
     /// </summary>
     public static bool NeedToPresent()
     {
-        return false;
+        return HasDestroyed(1500, 65)
+            && !RewardHelper.HasCurrentPilotGotReward(global::Reward.GoldStarOfHero);
     }
 }

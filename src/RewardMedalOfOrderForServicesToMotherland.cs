@@ -1,10 +1,10 @@
 using UnityEngine;
 
 using Assets.Scripts.Localization;
+using Assets.Scripts.World.Players.Rewards;
 
 /// <summary>
-/// Medal for 700 kills at 60% efficiency. The display data is fixed, and the automatic presentation
-/// is turned off below.
+/// Medal for 700 kills at 60% efficiency.
 /// </summary>
 public class RewardMedalOfOrderForServicesToMotherland : RewardBase
 {
@@ -41,10 +41,11 @@ public class RewardMedalOfOrderForServicesToMotherland : RewardBase
     }
 
     /// <summary>
-    /// Always false, so the automatic flow never grants this medal.
+    /// True once 700 helicopters are destroyed at 60% efficiency, until the pilot has the medal.
     /// </summary>
     public static bool NeedToPresent()
     {
-        return false;
+        return HasDestroyed(700, 60)
+            && !RewardHelper.HasCurrentPilotGotReward(global::Reward.MedalOfOrderForServicesToMotherland);
     }
 }

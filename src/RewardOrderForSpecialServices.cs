@@ -1,9 +1,10 @@
 using UnityEngine;
 
 using Assets.Scripts.Localization;
+using Assets.Scripts.World.Players.Rewards;
 
 /// <summary>
-/// Medal for 200 total kills. This class defines only the display strings and the texture.
+/// Medal for 200 total kills.
 /// </summary>
 public class RewardOrderForSpecialServices : RewardBase
 {
@@ -39,10 +40,11 @@ public class RewardOrderForSpecialServices : RewardBase
     }
 
     /// <summary>
-    /// Always false, so this medal is not presented by the automatic check.
+    /// True once 200 helicopters are destroyed, until the pilot has the medal.
     /// </summary>
     public static bool NeedToPresent()
     {
-        return false;
+        return HasDestroyed(200, 0)
+            && !RewardHelper.HasCurrentPilotGotReward(global::Reward.OrderForSpecialServices);
     }
 }

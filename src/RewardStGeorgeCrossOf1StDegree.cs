@@ -1,9 +1,10 @@
 using UnityEngine;
 
 using Assets.Scripts.Localization;
+using Assets.Scripts.World.Players.Rewards;
 
 /// <summary>
-/// Medal for 1000 total kills. Only its display data is defined.
+/// Medal for 1000 total kills.
 /// </summary>
 public class RewardStGeorgeCrossOf1StDegree : RewardBase
 {
@@ -39,10 +40,11 @@ public class RewardStGeorgeCrossOf1StDegree : RewardBase
     }
 
     /// <summary>
-    /// Always false, so the automatic presentation leaves this medal out.
+    /// True once 1000 helicopters are destroyed, until the pilot has the medal.
     /// </summary>
     public static bool NeedToPresent()
     {
-        return false;
+        return HasDestroyed(1000, 0)
+            && !RewardHelper.HasCurrentPilotGotReward(global::Reward.StGeorgeCrossOf1StDegree);
     }
 }

@@ -1,9 +1,10 @@
 using UnityEngine;
 
 using Assets.Scripts.Localization;
+using Assets.Scripts.World.Players.Rewards;
 
 /// <summary>
-/// Medal for 500 total kills. Its display data sits beside the 1st Degree cross.
+/// Medal for 500 total kills.
 /// </summary>
 public class RewardStGeorgeCrossOf4ThDegree : RewardBase
 {
@@ -39,10 +40,11 @@ public class RewardStGeorgeCrossOf4ThDegree : RewardBase
     }
 
     /// <summary>
-    /// Always false, so this medal never goes through the automatic award path.
+    /// True once 500 helicopters are destroyed, until the pilot has the medal.
     /// </summary>
     public static bool NeedToPresent()
     {
-        return false;
+        return HasDestroyed(500, 0)
+            && !RewardHelper.HasCurrentPilotGotReward(global::Reward.StGeorgeCrossOf4ThDegree);
     }
 }

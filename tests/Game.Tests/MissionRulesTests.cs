@@ -1,9 +1,11 @@
+using System.Linq;
+using Assets.Scripts.World.Players.Rewards;
 using Irrelevant.Assets.Scripts.Menu;
 using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The rules the mission results rest on: kept completion by level, the campaign's locks, the rank thresholds.</summary>
+    /// <summary>The rules the mission results rest on: kept completion by level, the campaign's locks, the rank thresholds, the medals.</summary>
     [Collection("Game")]
     public class MissionRulesTests
     {
@@ -45,6 +47,48 @@ namespace Game.Tests
                 Assert.True(MissionHelper.CanPlayMission("Attack", ComplexityDegree.Easy));
                 Assert.False(MissionHelper.CanPlayMission("Attack", ComplexityDegree.Normal));
                 Assert.False(MissionHelper.CanPlayMission("Chase", ComplexityDegree.Easy));
+            }
+        }
+
+        [Fact]
+        public void MedalsComeAtTheirKillsEfficiencyHoursAndHardMissionsOnlyWhileNotGot()
+        {
+            using (var play = new PlayRun())
+            {
+                play.Run(StartTests.NewPilotWithHelicopter);
+                MenuTests.FreshProfile(play);
+                var pilot = Profile.Pilot;
+                pilot.Frags = 199;
+                bool specialAt199 = RewardOrderForSpecialServices.NeedToPresent();
+                pilot.Frags = 200;
+                bool specialAt200 = RewardOrderForSpecialServices.NeedToPresent();
+                RewardHelper.PresentReward(Reward.OrderForSpecialServices);
+                // 60% efficiency: 500 kills to 333 deaths at most.
+                pilot.Frags = 500;
+                pilot.Deaths = 333;
+                bool goldStarAt333 = RewardGoldStarMedal.NeedToPresent();
+                pilot.Deaths = 334;
+                pilot.FlightSeconds = 20 * 3600 - 1;
+                bool crossShort = RewardDistinguishedFlyingCross.NeedToPresent();
+                pilot.FlightSeconds = 20 * 3600;
+                foreach (var mission in GuiMenuChooseMission.AllMissions)
+                {
+                    MissionHelper.SetMissionCompleted(mission.Key, ComplexityDegree.Hard);
+                }
+                bool airMedal = RewardAirMedal.NeedToPresent();
+                pilot.CompletedMissions.Last().CompletedAtComplexityLevel = ComplexityDegree.Normal;
+                RewardHelper.ClearRewardsToShow();
+
+                Assert.False(specialAt199);
+                Assert.True(specialAt200);
+                Assert.False(RewardOrderForSpecialServices.NeedToPresent());
+                Assert.True(goldStarAt333);
+                Assert.False(RewardGoldStarMedal.NeedToPresent());
+                Assert.True(RewardStGeorgeCrossOf4ThDegree.NeedToPresent());
+                Assert.False(crossShort);
+                Assert.True(RewardDistinguishedFlyingCross.NeedToPresent());
+                Assert.True(airMedal);
+                Assert.False(RewardAirMedal.NeedToPresent());
             }
         }
 

@@ -157,26 +157,34 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>The dogfight's five bots shot down, with the bot held 60 ahead, and the pickups taken between.</summary>
+        private static List<string> FiveKills()
+        {
+            var hands = new[] {"place " + Me + " 0 200 0 0", "place " + Bot + " 0 200 60 0"};
+            var actions = new List<string>();
+            for (int i = 0; i < 12; i++)
+            {
+                if (i % 3 == 2)
+                {
+                    // The pickups come back a minute after they were taken.
+                    actions.AddRange(new[] {"wait 1800", "place " + Me + " 0 120 200", "wait 5", "place " + Me + " 200 120 0", "wait 5"});
+                }
+                actions.AddRange(Enumerable.Repeat(hands, 20).SelectMany(h => h).Concat(new[] {"axis Rocket 1", "axis Bullet 1"}));
+                actions.AddRange(Enumerable.Repeat(hands, 15).SelectMany(h => h).Concat(new[] {"axis Rocket 0", "axis Bullet 0", "wait 40"}));
+            }
+            actions.AddRange(new[] {"wait 100", "screen"});
+            return actions;
+        }
+
         [Fact]
         public void FiveKillsWinTheDogfightWithItsLivesBonusTheNextRankAndDefenseUnlocked()
         {
-            var hands = new[] {"place " + Me + " 0 200 0 0", "place " + Bot + " 0 200 60 0"};
             using (var play = new PlayRun())
             {
                 play.Run(StartTests.NewPilotWithHelicopter);
                 MenuTests.ChangePilot(play, delegate(PilotData pilot) { pilot.Experience = 30000; });
-                var actions = Mission("DOGFIGHT").Concat(new[] {"screen"}).ToList();
-                for (int i = 0; i < 12; i++)
-                {
-                    if (i % 3 == 2)
-                    {
-                        // The pickups come back a minute after they were taken.
-                        actions.AddRange(new[] {"wait 1800", "place " + Me + " 0 120 200", "wait 5", "place " + Me + " 200 120 0", "wait 5"});
-                    }
-                    actions.AddRange(Enumerable.Repeat(hands, 20).SelectMany(h => h).Concat(new[] {"axis Rocket 1", "axis Bullet 1"}));
-                    actions.AddRange(Enumerable.Repeat(hands, 15).SelectMany(h => h).Concat(new[] {"axis Rocket 0", "axis Bullet 0", "wait 40"}));
-                }
-                actions.AddRange(new[] {"wait 100", "screen", "click MISSIONS", "wait 60", "screen"});
+                var actions = Mission("DOGFIGHT").Concat(new[] {"screen"}).Concat(FiveKills()).ToList();
+                actions.AddRange(new[] {"click MISSIONS", "wait 60", "screen"});
 
                 var output = play.Run(actions.ToArray());
 
@@ -191,6 +199,31 @@ namespace Game.Tests
                 var pilot = MenuTests.Pilot(play);
                 Assert.Equal(45000, pilot.Experience);
                 Assert.True(Completed(pilot, "Combat", ComplexityDegree.Easy));
+            }
+        }
+
+        /// <summary>
+        /// The medal is shown on the result screen and kept in the profile (the profile's tabs list
+        /// only the rewards numbered 17 and up, the degree medals).
+        /// </summary>
+        [Fact]
+        public void The200thKillPresentsTheOrderForSpecialServicesOnceAndKeepsIt()
+        {
+            using (var play = new PlayRun())
+            {
+                play.Run(StartTests.NewPilotWithHelicopter);
+                MenuTests.ChangePilot(play, delegate(PilotData pilot) { pilot.Frags = 199; });
+                var again = new[] {"click NEXT", "wait 200", "click RESTART", "wait 40", "click TO CONTINUE", "wait 10"};
+
+                var output = play.Run(Mission("DOGFIGHT").Concat(FiveKills()).Concat(again).Concat(FiveKills()).ToArray());
+
+                var screens = MenuTests.Screens(output);
+                Assert.Contains("] GUI/Textures/Menu3/MenuRewardOrderForSpecialServices\n", screens[1]);
+                Assert.Contains("] MISSION COMPLETED\n", screens[2]);
+                Assert.DoesNotContain("MenuReward", screens[2]);
+                var pilot = MenuTests.Pilot(play);
+                Assert.Equal(209, pilot.Frags);
+                Assert.Single(pilot.Rewards, r => r.RewardKey == ((int) Reward.OrderForSpecialServices).ToString());
             }
         }
 
