@@ -172,7 +172,7 @@ public static class AlertHelper
         DrawMainWindowMini(title);
         DrawWindowBackgroundAndText();
 
-        GuiMenuCommon.Draw.DrawRightButtonOnAnyWindow(OnOkClick, null, "Ok", 120, 63, Consts.MainWindowLeftNotScaleFrom, Consts.MainWindowTopNotScaleFrom, Consts.MainWindowRightButtonLeftOffset, Consts.MainWindowRightButtonTopOffset + documentLinkLabelOffset);
+        GuiMenuCommon.Draw.DrawRightButtonOnAnyWindow(OnOkClick, null, "Ok", 120, 63, Consts.MainWindowLeftNotScaleFrom, Consts.MainWindowTopNotScaleFrom, Consts.MainWindowRightButtonLeftOffset, Consts.MainWindowRightButtonTopOffset + documentLinkLabelOffset, createButtonAnyway: true);
         GuiMenuCommon.Draw.DrawFacebookButton(true, documentLinkLabelOffset, true);
         GuiMenuCommon.Draw.DrawSiteButton(true, documentLinkLabelOffset);
         GuiMenuCommon.Draw.DrawFaqButton(true, documentLinkLabelOffset);

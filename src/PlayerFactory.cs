@@ -252,7 +252,7 @@ public class PlayerFactory : UnityBehaviour
 
 	public static void SendPing(NetworkPlayer networkPlayer)
 	{
-		Instance.RpcCall(RpcFunction.RpcSendPing, networkPlayer);
+		Instance.RpcCall(RpcFunction.RpcSendPing, new object[] { networkPlayer });
 	}
 
 	public static void UpdateUserName(int userId, string userName)

@@ -87,6 +87,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFlightOnAnIPhoneDrainsTheFuelByItsSeconds()
+        {
+            using (var play = new PlayRun())
+            {
+                play.Run(StartTests.NewPilotWithHelicopter);
+                play.Settings["PLATFORM"] = "IPhonePlayer";
+
+                // Twenty seconds of flight (the helicopter counts them ten at a time).
+                play.Run(Play(new[] {"wait 30"}, FreeFly.Skip(1).ToArray(), new[] {"wait 620", "quit"}));
+                var menu = play.Run("wait 30", "screen");
+
+                Assert.Contains("] 0h 19m\n", PlayRun.LastScreen(menu));
+                Assert.Equal(1180, MenuTests.Pilot(play).FuelLevel);
+            }
+        }
+
+        [Fact]
         public void ShotsCostAmmoAndHitALockedTargetTakesTheGuidedMissileFlaresFlyAndPickupsRefill()
         {
             using (var play = new PlayRun())

@@ -72,16 +72,16 @@ namespace Game.Tests
                     Until(first, "Tap to type");
                     var empty = first.Screen("click Tap to type", "wait 30", "click Send", "wait 3");
                     var sent = first.Screen("type Hello pilots", "click Send", "wait 3");
-                    var rude = first.Screen("wait 100", "type you arse", "click Send", "wait 3");
+                    var rude = first.Screen("wait 100", "type Hello hell", "click Send", "wait 3");
                     var shown = second.Screen("wait 30");
 
                     Assert.Contains("] Send\n", empty);
                     Assert.Contains("] Hello pilots\n", sent);
                     Assert.Contains("] Send 3\n", sent);
-                    Assert.Contains("] you ****\n", rude);
+                    Assert.Contains("] Hello ****\n", rude);
                     Assert.Contains("] Send 60\n", rude);
                     Assert.Contains("] Hello pilots\n", shown);
-                    Assert.Contains("] you ****\n", shown);
+                    Assert.Contains("] Hello ****\n", shown);
                     Assert.Equal(2, shown.Split('\n').Count(l => l.EndsWith("] Ace:")));
                 }
             }
@@ -208,6 +208,35 @@ namespace Game.Tests
                 var silver = int.Parse(Regex.Match(resultA, "\\] Silver\nlabel [^\n]*\\] ([0-9,]+)\n").Groups[1].Value, NumberStyles.AllowThousands, CultureInfo.InvariantCulture);
                 Assert.True(silver > 0, resultA);
                 Assert.Contains(string.Format(CultureInfo.InvariantCulture, "] {0:N0}\n", 5000 + silver), menu);
+            }
+        }
+
+        /// <summary>
+        /// A client whose server says nothing for more than ten seconds pings it once a second; the
+        /// server answers, and the client plays on.
+        /// </summary>
+        [Fact]
+        public void AClientPingsAQuietServerAndPlaysOnOnceItAnswers()
+        {
+            using (var host = new PlayRun())
+            using (var a = new PlayRun())
+            using (var stand = new WebServerTests.GameServerRun(host))
+            {
+                stand.Point(a);
+                a.Run(NewPilot("Ace"));
+                using (var server = host.Start(Dedicated("Arena", Port(0), GameType.DeathMatch)))
+                using (var first = a.Start())
+                {
+                    server.Do("wait 10");
+                    stand.WaitFor(" host 'Arena'");
+                    Join(first, "Ace");
+                    // Fifteen seconds of the client's game while the server is held still.
+                    server.Freeze(first, "wait 450");
+                    var after = first.Screen("wait 300");
+
+                    Assert.Contains("Textures/ggui web gun", after);
+                    Assert.DoesNotContain("Exception", first.Output);
+                }
             }
         }
 

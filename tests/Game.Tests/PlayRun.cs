@@ -137,6 +137,20 @@ namespace Game.Tests
                 return LastScreen(Output);
             }
 
+            /// <summary>Holds the process still (stopped, then continued) until the other run has shown a screen after those actions.</summary>
+            public string Freeze(Running other, params string[] actions)
+            {
+                Process.Start("kill", "-STOP " + process.Id).WaitForExit();
+                try
+                {
+                    return other.Screen(actions);
+                }
+                finally
+                {
+                    Process.Start("kill", "-CONT " + process.Id).WaitForExit();
+                }
+            }
+
             /// <summary>Ends the run (the end of input quits it) and returns all it printed.</summary>
             public string Finish()
             {

@@ -52,6 +52,8 @@ namespace Assets.Scripts.Utils
         public static string ReplaceDirtyWords(this string text)
         {
             var words = text.Split(WordSeparators);
+            // Each token starts one separator after the end of the one before it.
+            var position = 0;
 
             foreach (var word in words)
             {
@@ -59,18 +61,15 @@ namespace Assets.Scripts.Utils
                 {
                     if (word.Equals(dirtyWord, StringComparison.OrdinalIgnoreCase))
                     {
-                        // Looks up the position of the first occurrence in the current text,
-                        // ignoring case, to recover the original casing for Replace.
-                        var index = text.IndexOf(dirtyWord, StringComparison.OrdinalIgnoreCase);
-                        var textToHide = text.Substring(index, dirtyWord.Length);
-                        var hiddenText = GetHiddenString(textToHide, SymbolToHideDirtyWord);
-                        if (!string.IsNullOrEmpty(textToHide))
-                            text = text.Replace(textToHide, hiddenText);
+                        // The token itself is masked where it stands; the mask keeps its length,
+                        // so the later tokens keep their positions.
+                        text = text.Substring(0, position) + GetHiddenString(word, SymbolToHideDirtyWord) + text.Substring(position + word.Length);
                         // Stops after the first match. Each token can equal at most one list entry
                         // ignoring case, so scanning further is unnecessary.
                         break;
                     }
                 }
+                position += word.Length + 1;
             }
 
             return text;

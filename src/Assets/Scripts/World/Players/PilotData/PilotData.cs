@@ -1313,7 +1313,7 @@ namespace Assets.Scripts.World.Players.PilotData
                                               TagPilot, 
                                               pilotAttribute, 
                                               AttributePilotName, 
-                                              pilotToAdd.Name, 
+                                              System.Security.SecurityElement.Escape(pilotToAdd.Name), 
                                               AttributeMoney, 
                                               pilotToAdd.Money, 
                                               AttributeExperience, 
@@ -1489,6 +1489,7 @@ namespace Assets.Scripts.World.Players.PilotData
         {
             this.FlightSeconds += extraFlightSecondsOfHelicopter;
             this.TodayFlightSeconds += extraFlightSecondsOfHelicopter;
+            this.ManageFuel(extraFlightSecondsOfHelicopter);
         }
 
         /// <summary>
