@@ -68,6 +68,7 @@ namespace Play
         private static void BuildNotSupportedDevice()
         {
             Add<GuiMenuNotSupportedDevice>(new GameObject("GuiMenuNotSupportedDevice"));
+            Add<AudioSources>(new GameObject("AudioSources"));
         }
 
         /// <summary>Adds a script and fills the asset fields its inspector would hold with blank placeholders.</summary>

@@ -156,7 +156,7 @@ namespace UnityEngine
             get { return down.Contains(KeyCode.Return) || down.Contains(KeyCode.KeypadEnter); }
         }
 
-        private static bool IsMobile
+        internal static bool IsMobile
         {
             get { return Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android; }
         }
@@ -238,7 +238,10 @@ namespace UnityEngine
         Canceled = 4
     }
 
-    /// <summary>The on-screen keyboard of iOS: the typed text goes into it while it is open; Return closes it as done.</summary>
+    /// <summary>
+    /// The on-screen keyboard of iOS: the typed text goes into it while it is open; Return closes it
+    /// as done. A PC build has none (Open gives null), so what is typed goes to the focused text field.
+    /// </summary>
     public sealed class iPhoneKeyboard
     {
         private static iPhoneKeyboard open;
@@ -290,7 +293,7 @@ namespace UnityEngine
 
         public static iPhoneKeyboard Open(string text, iPhoneKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder)
         {
-            open = new iPhoneKeyboard {text = text ?? string.Empty};
+            open = Input.IsMobile ? new iPhoneKeyboard {text = text ?? string.Empty} : null;
             return open;
         }
     }

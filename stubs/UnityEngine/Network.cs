@@ -865,6 +865,11 @@ namespace UnityEngine
                 {
                     closed = true;
                 }
+                catch (InvalidOperationException)
+                {
+                    // GetStream on a socket whose peer has already gone.
+                    closed = true;
+                }
                 return NetworkWire.Unpack(received);
             }
 

@@ -183,6 +183,8 @@ namespace Game.Tests
                     statsA = first.Screen("key Escape", "wait 3", "click STATISTICS", "wait 3");
                     first.Screen("click CHAT", "wait 3", "type Good fight", "click Send", "wait 3");
                     statsB = second.Screen("key Escape", "wait 3", "click STATISTICS", "wait 3");
+                    // Send again once the wait after a message is over: the field is empty, so nothing is sent.
+                    first.Screen("wait 100", "click Send", "wait 3");
                     chatB = second.Screen("click CHAT", "wait 3");
                     // The round runs to its end (the server's round time, 240 to 360 seconds).
                     first.Do("wait 12000");
@@ -198,7 +200,7 @@ namespace Game.Tests
                     Assert.Equal("1 0", Row(stats, "Ace"));
                     Assert.Equal("0 1", Row(stats, "Bob"));
                 }
-                Assert.Contains("] Ace: Good fight\n", chatB);
+                Assert.Single(Regex.Matches(chatB, "^label .*\\] Ace: Good fight$", RegexOptions.Multiline));
                 Assert.Equal(Row(resultA, "Bob"), Row(resultB, "Bob"));
                 foreach (var result in new[] {resultA, resultB})
                 {

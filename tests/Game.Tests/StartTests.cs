@@ -119,6 +119,7 @@ namespace Game.Tests
 
                 Assert.Contains("your device can't handle the load", PlayRun.LastScreen(output));
                 Assert.Contains("Application.Quit", output);
+                Assert.DoesNotContain("Exception", output);
                 Assert.DoesNotContain("--- screen, frame 3", output.Substring(output.IndexOf("--- end")));
             }
         }
