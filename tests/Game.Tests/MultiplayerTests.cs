@@ -214,11 +214,13 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A client whose server says nothing for more than ten seconds pings it once a second; the
-        /// server answers, and the client plays on.
+        /// A client whose server says nothing for more than ten seconds pings it once a second: the
+        /// ping goes to the server (not back into the client, which threw on it), and the client
+        /// plays on once the server is back. (What the server answers is not told apart from its
+        /// other traffic here.)
         /// </summary>
         [Fact]
-        public void AClientPingsAQuietServerAndPlaysOnOnceItAnswers()
+        public void AClientPingsAQuietServerWithoutErrorAndPlaysOnWhenItIsBack()
         {
             using (var host = new PlayRun())
             using (var a = new PlayRun())
