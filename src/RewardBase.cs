@@ -12,12 +12,12 @@ public abstract class RewardBase
 
     public virtual string Description
     {
-        get { return string.Empty; }
+        get { return Profile.ProfileData.Language == Language.Russian ? DescriptionRus : DescriptionEng; }
     }
 
     public virtual string Name
     {
-        get { return string.Empty; }
+        get { return Profile.ProfileData.Language == Language.Russian ? NameRus : NameEng; }
     }
 
     /// <summary>

@@ -224,6 +224,9 @@ namespace Game.Tests
                 var pilot = MenuTests.Pilot(play);
                 Assert.Equal(209, pilot.Frags);
                 Assert.Single(pilot.Rewards, r => r.RewardKey == ((int) Reward.OrderForSpecialServices).ToString());
+                var rewardsTab = PlayRun.LastScreen(play.Run("wait 100", "click PROFILE", "wait 30", "click Rewards", "wait 5", "screen"));
+                Assert.Contains("] Order for Special Services\n", rewardsTab);
+                Assert.Contains("] Issued to the player who destroyed 200 helicopters.\n", rewardsTab);
             }
         }
 

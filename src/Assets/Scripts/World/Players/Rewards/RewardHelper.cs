@@ -27,9 +27,7 @@ namespace Assets.Scripts.World.Players.Rewards
                 foreach (Reward reward in Enum.GetValues(typeof(Reward)))
                 {
                     RewardBase rewardBase = GetCurrentPlayerReward(reward);
-                    // Only enum values of 17 and above are listed. Lower values are left out of
-                    // both lists.
-                    if (rewardBase != null && (int)reward >= 17)
+                    if (rewardBase != null)
                     {
                         allRewards.Add(rewardBase);
                     }
