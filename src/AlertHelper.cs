@@ -46,14 +46,14 @@ public static class AlertHelper
         bool dontFadeBackground = false,
         bool isBig = false)
     {
-        // The countdown is reset only when title, message and delay all differ (delay by more than
-        // 0.2 s), so re-adding the same alert every frame does not restart its timer. A value
+        // The countdown is reset when the title or message differs and so does the delay (by more
+        // than 0.2 s), so re-adding the same alert every frame does not restart its timer. A value
         // above 900000 marks an expired timer and always resets.
-        if (((titleParam != title) && (messageParam != message) && (Mathf.Abs(timeToHidePositive - hideAfter) > 0.2)) ||
+        if ((((titleParam != title) || (messageParam != message)) && (Mathf.Abs(timeToHidePositive - hideAfter) > 0.2)) ||
             (timeToHidePositive > 900000))
         {
             // Example: an old 3 s alert re-added with a 5 s delay and new texts restarts at 5; the
-            // same texts with 5 s keep counting down from the old value.
+            // same texts and delay keep counting down from the old value.
             timeToHidePositive = hideAfter;
         }
 
@@ -217,6 +217,7 @@ public static class AlertHelper
     public static void RemoveAlert()
     {
         shouldDraw = false;
+        timeToHidePositive = 1000000f;
     }
 
     /// <summary>
