@@ -464,6 +464,7 @@ public class NetworkManager : UnityBehaviour
 
     protected override void OnFailedToConnectToMasterServer(UnityEngine.NetworkConnectionError info)
     {
+        NetworkManager.isRefreshingOnlineServers = false;
         NetworkManager.LastErrors.Push(info.ToString());
         NetworkManager.StopServer();
     }
