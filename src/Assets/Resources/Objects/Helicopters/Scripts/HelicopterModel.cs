@@ -136,9 +136,14 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                     {
                         GuiManager.Instance.CrossHairVisibility = value;
                     }
-                    // BodyFarest is not in this list, so hiding leaves the far model's renderer as
-                    // the quality switch set it.
+                    // BodyFarest is not in this list. Its renderer and the body's own renderer are
+                    // set below from both the visibility and the quality level.
                     ShowOrHideTransformations(value, Body, _mainRotor, _mainRotor2, _tailRotor);
+                    if (BodyFarest != null)
+                    {
+                        BodyFarest.renderer.enabled = value && QualityLevel == ModelQualityLevel.Farest;
+                        Body.renderer.enabled = value && QualityLevel == ModelQualityLevel.Nearest;
+                    }
                     _visible = value;
                 }
             }
@@ -730,8 +735,8 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                     QualityLevel = qualityLevel;
                     if (BodyFarest != null)
                     {
-                        BodyFarest.renderer.enabled = QualityLevel == ModelQualityLevel.Farest;
-                        Body.renderer.enabled = QualityLevel == ModelQualityLevel.Nearest;
+                        BodyFarest.renderer.enabled = _visible && QualityLevel == ModelQualityLevel.Farest;
+                        Body.renderer.enabled = _visible && QualityLevel == ModelQualityLevel.Nearest;
                     }
                 }
             }
