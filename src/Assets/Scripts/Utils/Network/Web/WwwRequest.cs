@@ -18,7 +18,8 @@ namespace Assets.Scripts.Utils.Network.Web
 
         private readonly int timeout = DefaultTimeout;
         private float requestTime;
-        private string result = string.Empty;
+        private volatile string result = string.Empty;
+        private volatile bool finished;
         private WWW www;
 
         /// <summary>
@@ -108,12 +109,14 @@ namespace Assets.Scripts.Utils.Network.Web
                     // Clearing www makes IsDone false, so the completion branch cannot fire again
                     // for this request.
                     www = null;
+                    finished = true;
                 }
             }
             else if (requestTime > timeout)
             {
                 www = null;
                 result = "Web request timeout.";
+                finished = true;
                 OnRequestError(this, result);
             }
         }
@@ -121,8 +124,8 @@ namespace Assets.Scripts.Utils.Network.Web
         public string WaitResult()
         {
             // Only CheckProgress sets result, so this must wait on a thread other than the one
-            // polling. An empty response body keeps it waiting.
-            while (string.IsNullOrEmpty(result))
+            // polling. It waits until the request has finished, even with an empty response body.
+            while (!finished)
             {
                 Thread.Sleep(100);
             }
