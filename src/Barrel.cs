@@ -38,9 +38,8 @@ public class Barrel : UnityBehaviour
 
     public void Hit(int playerId, int damage)
     {
-        // HitPoints at exactly 0 still passes, so Explode can run again for an already exploded
-        // barrel.
-        if (HitPoints < 0)
+        // An already exploded barrel ignores further hits.
+        if (HitPoints <= 0 || isExploded)
         {
             return;
         }
