@@ -12,6 +12,7 @@ public abstract class BonusObjectBase : UnityBehaviour
     protected float animationTime;
     protected Transform bonusObjectBody;
     protected Transform bonusObjectSide;
+    private bool discarded;
 
     public event EventHandler PickedUp;
 
@@ -75,8 +76,9 @@ public abstract class BonusObjectBase : UnityBehaviour
     {
         foreach (BonusObjectBase bonusObject in objects)
         {
-            if (bonusObject != this && Vector3.Distance(Transform.position, bonusObject.Transform.position) < 10)
+            if (bonusObject != this && !discarded && !bonusObject.discarded && Vector3.Distance(Transform.position, bonusObject.Transform.position) < 10)
             {
+                bonusObject.discarded = true;
                 Destroy(bonusObject.gameObject);
             }
         }
