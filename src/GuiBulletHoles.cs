@@ -50,11 +50,14 @@ public class GuiBulletHoles
         {
             int newHoleIndex;
 
-            // Until the pool fills, the next index equals the count; this holds only while expiry
-            // removes slots in order.
+            // Until the pool fills, the next index is the lowest slot not in use.
             if (usedHoles.Count < TotalHolesCount)
             {
-                newHoleIndex = usedHoles.Count;
+                newHoleIndex = 0;
+                while (usedHoles.Contains(newHoleIndex))
+                {
+                    newHoleIndex++;
+                }
             }
             else
             {
