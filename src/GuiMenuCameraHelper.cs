@@ -22,7 +22,7 @@ public static class GuiMenuCameraHelper
 
     #region Properties
 
-    public static bool IsCompleted { get { return animationProgress >= animationTime; } }
+    public static bool IsCompleted { get { return IsDelayCompleted && animationProgress >= animationTime; } }
     /// <summary>
     /// A zero animationTime counts as instantly done, so Slerp gets 1 and there is no division by
     /// zero.
@@ -249,7 +249,7 @@ public static class GuiMenuCameraHelper
 
     private static void UpdateCamera()
     {
-        if (IsDelayCompleted && !IsCompleted && GuiMenuManager.Instance.CameraObject != null)
+        if (IsDelayCompleted && GuiMenuManager.Instance.CameraObject != null)
         {
             GuiMenuManager.Instance.CameraObject.transform.rotation =
                 Quaternion.Slerp(quaternionFrom, quaternionTo, AnimationPercentage);
