@@ -592,7 +592,7 @@ public static class GuiMenuHangar
             }
             else
             {
-                isBuyingSkin = true;
+                isBuyingSkin = false;
             }
 
             selectedSkinIndex = possibleSkinListIncludingDefaultSkin.IndexOf(skin);

@@ -68,7 +68,7 @@ namespace Game.Tests
                 actions.AddRange(new[]
                     {
                         "screen", "click Repair", "click Yes", "wait 3", "screen", "click SKIN", "wait 3", "click MenuSkinCamouflage",
-                        "wait 3", "screen", "click BUY", "wait 3", "screen", "click MenuRightArrow", "wait 5", "screen", "click Sell",
+                        "wait 3", "click MenuSkinCamouflage", "wait 3", "screen", "click BUY", "wait 3", "screen", "click MenuRightArrow", "wait 5", "screen", "click Sell",
                         "wait 3", "screen", "click Yes", "wait 3", "screen"
                     });
                 var output = play.Run(actions.ToArray());
