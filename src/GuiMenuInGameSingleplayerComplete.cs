@@ -124,7 +124,7 @@ public static class GuiMenuInGameSingleplayerComplete
         {
             // A money sum of zero gives zero time, so progress jumps to infinity and is clamped to
             // 1 in the same frame.
-            float moneySum = earnedMoney + bonus1Value + bonus2Value;
+            float moneySum = Mathf.Abs(earnedMoney) + Mathf.Abs(bonus1Value) + Mathf.Abs(bonus2Value);
             float animationTime = moneySum / AnimationMoneySpeed;
             animationProgress += (Time.deltaTime / animationTime);
         }
