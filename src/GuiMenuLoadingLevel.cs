@@ -65,8 +65,8 @@ public static class GuiMenuLoadingLevel
         float multiplier = Mathf.Max(DeviceMultipliers.ScreenWidth / 1024f, DeviceMultipliers.ScreenHeight / 768f);
         rect.width = backTexture.width * multiplier;
         rect.height = backTexture.height * multiplier;
-        rect.xMin = (DeviceMultipliers.ScreenWidth - rect.width) / 2;
-        rect.yMin = (DeviceMultipliers.ScreenHeight - rect.height) / 2;
+        rect.x = (DeviceMultipliers.ScreenWidth - rect.width) / 2;
+        rect.y = (DeviceMultipliers.ScreenHeight - rect.height) / 2;
 
         GUI.DrawTexture(rect, backTexture);
 
