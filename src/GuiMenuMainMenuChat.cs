@@ -103,8 +103,10 @@ public static class GuiMenuMainMenuChat
                         wasCutted = true;
                         // Shrinks in proportion to overflow, never below 3 chars: a 120-char
                         // message measuring 400 becomes 90 chars, then is cut back to the last
-                        // space. Repeats until the name plus text fit in 300.
-                        int newLength = Mathf.Max(3, Mathf.FloorToInt(message.Length*(300f/width)));
+                        // space. Repeats until the name plus text fit in 300 or the text can get no
+                        // shorter.
+                        int oldLength = message.Length;
+                        int newLength = Mathf.Min(message.Length, Mathf.Max(3, Mathf.FloorToInt(message.Length*(300f/width))));
                         message = message.Substring(0, newLength);
 
                         int lastSpace = message.LastIndexOf(' ');
@@ -112,6 +114,11 @@ public static class GuiMenuMainMenuChat
                         if (lastSpace != -1)
                         {
                             message = message.Substring(0, lastSpace).TrimEnd();
+                        }
+
+                        if (message.Length >= oldLength)
+                        {
+                            break;
                         }
                     }
                 } while (width > 300);
