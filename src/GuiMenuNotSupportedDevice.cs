@@ -65,8 +65,8 @@ public class GuiMenuNotSupportedDevice : UnityBehaviour, IGui
         float scale = DeviceMultipliers.ScreenWidth / 1024f;
         backgroundRect.width = texture.width * scale;
         backgroundRect.height = texture.height * scale;
-        backgroundRect.xMin = (DeviceMultipliers.ScreenWidth - backgroundRect.width) / 2f;
-        backgroundRect.yMin = (DeviceMultipliers.ScreenHeight - backgroundRect.height) / 2f;
+        backgroundRect.x = (DeviceMultipliers.ScreenWidth - backgroundRect.width) / 2f;
+        backgroundRect.y = (DeviceMultipliers.ScreenHeight - backgroundRect.height) / 2f;
 
         GUI.DrawTexture(backgroundRect, texture);
     }
