@@ -406,6 +406,7 @@ public class HelicopterControlBot : PlayerGameObject {
 			}
 		}
 		
+		axisHorizontal = 0;
 		float MaxMoveAngle = 90;
 		
 		float MaxMoveDistance = 5.0f;
