@@ -235,6 +235,10 @@ public class InputBox
             if (wrongLanguage)
             {
                 AlertHelper.AddNotification(LocalizationManager.ToLocalizedString(LocalizationKey.UseEnglish), true, 5f, true);
+                if (keyboard != null)
+                {
+                    keyboard.text = text;
+                }
                 // Cancels auto-submit after stripping, so the user sees the cleaned text before
                 // confirming.
                 keyboardDone = false;
