@@ -366,7 +366,7 @@ namespace Irrelevant.Assets.Scripts.GUI
       }
 
       // A change in the player count forces a rebuild of the bars before they are positioned.
-      if (sliders == null || sliders.Length != playersRating.Count)
+      if (sliders == null || sliders.Length != playersRating.Count || HasUnbuiltRows(playersRating))
       {
         InitSliders(playersRating);
       }
@@ -441,6 +441,18 @@ namespace Irrelevant.Assets.Scripts.GUI
       return playersRating
         .Where(kvp => helicopters.ContainsKey(kvp.Key) && helicopters[kvp.Key].PlayerTeam == team)
         .Sum(kvp => kvp.Value.Rating);
+    }
+
+    private bool HasUnbuiltRows(List<KeyValuePair<int, RatingRecord>> playersRating)
+    {
+      if (playersSliders == null || PlayerFactory.GetMineHelicopter() == null)
+      {
+        return false;
+      }
+
+      Dictionary<int, Helicopter> helicopters = PlayerFactory.GetHelicoptersDictionary();
+      return playersRating.Any(kvp => helicopters.ContainsKey(kvp.Key) && helicopters[kvp.Key] != null &&
+                                      !playersSliders.ContainsKey(kvp.Key));
     }
 
     /// <summary>
@@ -528,7 +540,7 @@ namespace Irrelevant.Assets.Scripts.GUI
     /// </summary>
     private void UpdateRatingTableWithTeam(List<KeyValuePair<int, RatingRecord>> playersRating)
     {
-      if (sliders == null || sliders.Length != playersRating.Count)
+      if (sliders == null || sliders.Length != playersRating.Count || HasUnbuiltRows(playersRating))
       {
         InitSliders(playersRating);
       }
@@ -542,6 +554,10 @@ namespace Irrelevant.Assets.Scripts.GUI
 
       int playersToRate = 0;
       Helicopter helicopter = PlayerFactory.GetMineHelicopter();
+      if (helicopter == null)
+      {
+        return;
+      }
       int teamPlayer = 0;
       foreach (KeyValuePair<int, RatingRecord> playerKeyValuePair in playersRating)
       {
