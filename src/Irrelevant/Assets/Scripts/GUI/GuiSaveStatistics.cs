@@ -96,6 +96,7 @@ namespace Irrelevant.Assets.Scripts.GUI
       if (names == null || points == null)
       {
         InitRatings();
+        ShowOrHideGuiElements(enabled);
       }
 
       points[0].Text = inFire.ToString();
