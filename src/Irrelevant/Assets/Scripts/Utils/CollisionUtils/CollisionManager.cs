@@ -22,6 +22,7 @@ namespace Irrelevant.Assets.Scripts.Utils.CollisionUtils
                 new DefaultCollision(), 
                 new WaterCollision(),
                 new ExplosionWaveCollision(),
+                new HelicopterCollision(),
             };
 
             // Each handler is keyed by its ColiderName. ToDictionary throws if two handlers report
