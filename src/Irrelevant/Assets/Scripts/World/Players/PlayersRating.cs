@@ -4,6 +4,7 @@ using Irrelevant.Assets.Scripts.GUI;
 using Irrelevant.Assets.Scripts.Utils;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -229,7 +230,7 @@ namespace Irrelevant.Assets.Scripts.World.Players
                 bool first = true;
                 foreach (var pair in players)
                 {
-                    sb.AppendFormat("{0}{1}{2}{3}{4}{5}{4}{6}",
+                    sb.AppendFormat(CultureInfo.InvariantCulture, "{0}{1}{2}{3}{4}{5}{4}{6}",
                         !first ? ItemsDelimiter.ToString() : string.Empty,
                         pair.Key, ValuesDelimiter,
                         pair.Value.Rating, EnumerationDelimiter,
@@ -667,7 +668,7 @@ namespace Irrelevant.Assets.Scripts.World.Players
                             float recordRating;
                             int hitCount;
                             int deathCount;
-                            if (!float.TryParse(ratingHitDeathCount[0], out recordRating) ||
+                            if (!float.TryParse(ratingHitDeathCount[0], NumberStyles.Float, CultureInfo.InvariantCulture, out recordRating) ||
                                 !int.TryParse(ratingHitDeathCount[1], out hitCount) ||
                                 !int.TryParse(ratingHitDeathCount[2], out deathCount))
                             {
