@@ -34,7 +34,7 @@ public class MissionAttackBot : MissionStateBase
                 break;
 
             case Irrelevant.Assets.Scripts.Menu.ComplexityDegree.Normal:
-                earning = countBotDied * 100;
+                earning = countBotDied * 1000;
                 break;
 
             case Irrelevant.Assets.Scripts.Menu.ComplexityDegree.Hard:
