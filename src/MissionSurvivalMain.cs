@@ -108,6 +108,9 @@ public class MissionSurvivalMain : MissionStateBase
         base.Init(manager);
         
         isUpgrade = false;
+        countEnemyDeath = 0;
+        countSelfDeath = 0;
+        timer = 0;
         // Starts at one, because one bot is spawned at the end of Init.
         countBots = 1;
         complexityDegree = MissionManager.MissionDescription.ComplexityDegree;
@@ -129,7 +132,7 @@ public class MissionSurvivalMain : MissionStateBase
     /// </summary>
     public override void OnUpdate()
     {
-        // timer is not reset in Init, so a reused instance carries its old value forward.
+        // timer is reset in Init, so each game starts its intervals from zero.
         timer += Time.deltaTime;
         if (!isUpgrade)
         {
