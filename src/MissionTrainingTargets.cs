@@ -205,8 +205,8 @@ public class MissionTrainingTargets : MissionStateBase
     }
 
     /// <summary>
-    /// The mission ends once every target on the list is destroyed; with no end flag here, extra
-    /// destroy events go past the total and could raise the end again.
+    /// The mission ends once every target on the list is destroyed, and the end flag stops the
+    /// timer; extra destroy events go past the total and could raise the end again.
     /// </summary>
     private void OnTargetDestroyed(object sender, EventArgs e)
     {
@@ -214,6 +214,7 @@ public class MissionTrainingTargets : MissionStateBase
         GuiManager.Instance.SetSharText(string.Format("{0}\\{1}", countDestroyed, targetsPositions.Length));
         if (countDestroyed >= targetsPositions.Length)
         {
+            isEnd = true;
             OnMissionStateEnded(new EventArgs());
         }
     }
