@@ -121,6 +121,12 @@ public class MissionTutorialCamera : MissionStateBase
         if (backCameraPressedTime > backCameraTime)
         {
             isCurrentMission = false;
+            GuiManager.Instance.OnCamera -= OnCamera;
+            if (this.fingerImage != null)
+            {
+                GameObject.Destroy(fingerImage.gameObject);
+            }
+
             if (this.backCameraArea != null)
             {
                 GameObject.Destroy(backCameraArea.gameObject);
