@@ -576,7 +576,7 @@ public class Player
         }
         public static HelicopterModelType[] GetHelicopterModelsForPilot(string pilotName)
         {
-            string helicopterModelsInStrings = PlayerPrefsHelper.GetString(GetKeyForHelicoptersForPilot(pilotName));
+            string helicopterModelsInStrings = PlayerPrefsHelper.GetString(GetKeyForHelicoptersForPilot(pilotName), string.Empty);
             string[] helicoptersInString = helicopterModelsInStrings.Split(Keys.HelicoptersSeparator.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             HelicopterModelType[] helicopterModels = new HelicopterModelType[helicoptersInString.Length];
             int helicopterModelsCount = 0;
@@ -662,9 +662,9 @@ public class Player
             bool containsInList = ContainsHelicopterModelForPilot(helicopterModelType, pilotName);
             if (!containsInList)
             {
-                // This read passes null as the default, so Split would throw on a pilot who has no
-                // stored list.
-                string helicopterModelsInStrings = PlayerPrefsHelper.GetString(GetKeyForHelicoptersForPilot(pilotName), null);
+                // This read passes an empty string as the default, so a pilot who has no stored
+                // list starts from an empty list.
+                string helicopterModelsInStrings = PlayerPrefsHelper.GetString(GetKeyForHelicoptersForPilot(pilotName), string.Empty);
                 System.Collections.Generic.List<string> helicopterModelsList = new System.Collections.Generic.List<string>(helicopterModelsInStrings.Split(Keys.HelicoptersSeparator.ToCharArray(), (StringSplitOptions.RemoveEmptyEntries)));
                 helicopterModelsList.Add(((int)helicopterModelType).ToString());
                 SetHelicopterModelsForPilot(helicopterModelsList.ToArray(), pilotName);
