@@ -62,7 +62,7 @@ public static class Profile
             for (int i = 0; i < Pilots.Count; i++)
             {
                 // No break, so if the same pilot appears twice the last match wins.
-                if (Pilot.Equals(Pilots[i]))
+                if (object.Equals(Pilot, Pilots[i]))
                 {
                     index = i;
                 }
