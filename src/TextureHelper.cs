@@ -35,17 +35,16 @@ public static class TextureHelper
 
             for (j = 0; j < tex.height; j++)
             {
-                // The step is applied before sampling, so row j reads one unit vector further
-                // along than its start point.
-                columnU += dx_x;
-                columnV += dx_y;
+                // The step is applied after sampling, so row j reads from its own start point.
                 result.SetPixel(
                     (int)Mathf.Floor(i),
                     (int)Mathf.Floor(j),
                     GetPixel(tex, columnU, columnV));
+                columnU += dy_x;
+                columnV += dy_y;
             }
-            u0 += dy_x;
-            v0 += dy_y;
+            u0 += dx_x;
+            v0 += dx_y;
         }
 
         result.Apply();
