@@ -350,16 +350,18 @@ public static class UpgradeHelper
         var isUpgradeSaled = false;
         if (currentHelicopterUpgradeLevel != HelicopterUpgradeLevel.WithoutUpgrade)
         {
-            // The refund is based on the cost of all upgrades bought for this type, not on the
-            // single level being removed.
-            var priceOfUpgrade = MoneyHelper.GetCostOfAllUpgradesForCurrentPilotForUpgradeType(helicopterUpgradeType);
+            // The refund is based on the cost of the levels removed by this sale: the cost of all
+            // upgrades bought for this type before the sale, minus the cost remaining after it.
+            var priceOfAllUpgradesBeforeSale = MoneyHelper.GetCostOfAllUpgradesForCurrentPilotForUpgradeType(helicopterUpgradeType);
 
             isUpgradeSaled = true;
 
+            Upgrade(helicopterUpgradeType).UpgradeLevel = (currentHelicopterUpgradeLevel - 1);
+
+            var priceOfUpgrade = priceOfAllUpgradesBeforeSale - MoneyHelper.GetCostOfAllUpgradesForCurrentPilotForUpgradeType(helicopterUpgradeType);
+
             // The cast to int drops the fraction, so refunds round down.
             Profile.Pilot.Money += (int)(priceOfUpgrade * MoneyHelper.MoneyBackPercentage);
-
-            Upgrade(helicopterUpgradeType).UpgradeLevel = (currentHelicopterUpgradeLevel - 1);
         }
 
         return isUpgradeSaled;
