@@ -244,6 +244,37 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// A client that asked for the server list while the master server was down asks again
+        /// later: once the master server is up with a server on it, the quick match joins that server.
+        /// </summary>
+        [Fact]
+        public void AfterTheMasterServerWasDownTheServerListRefreshesAndTheQuickMatchJoins()
+        {
+            int masterPort = Port(0);
+            using (var host = new PlayRun())
+            using (var a = new PlayRun())
+            using (new WebServerTests.GameServerRun(a))
+            {
+                a.Settings["MASTER_SERVER"] = "127.0.0.1:" + masterPort;
+                a.Run(NewPilot("Ace"));
+                using (var first = a.Start())
+                {
+                    first.Screen("wait 3000");
+                    using (var stand = new WebServerTests.GameServerRun(host, masterPort))
+                    using (var server = host.Start(Dedicated("Arena", Port(0), GameType.DeathMatch)))
+                    {
+                        server.Do("wait 10");
+                        stand.WaitFor(" host 'Arena'");
+                        first.Screen("wait 450");
+                        Join(first, "Ace");
+
+                        stand.WaitFor("host 'Arena' has 1 players");
+                    }
+                }
+            }
+        }
+
         /// <summary>A first start that creates a pilot of that name and buys the first helicopter.</summary>
         private static string[] NewPilot(string name)
         {

@@ -99,12 +99,13 @@ namespace Game.Tests
 
             private readonly string address;
 
-            private readonly int masterPort = FreePort();
+            private readonly int masterPort;
 
             private readonly StringBuilder output = new StringBuilder();
 
-            public GameServerRun(PlayRun play)
+            public GameServerRun(PlayRun play, int masterPort = 0)
             {
+                this.masterPort = masterPort > 0 ? masterPort : FreePort();
                 int port = FreePort();
                 address = "http://127.0.0.1:" + port + "/";
                 Point(play);
@@ -115,7 +116,7 @@ namespace Game.Tests
                         UseShellExecute = false
                     };
                 info.Environment["WEB_PORT"] = port.ToString();
-                info.Environment["MASTER_PORT"] = masterPort.ToString();
+                info.Environment["MASTER_PORT"] = this.masterPort.ToString();
                 process = new Process {StartInfo = info};
                 process.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e)
                     {
