@@ -131,12 +131,12 @@ public class NetworkManager : UnityBehaviour
     {
         get
         {
-            int num = 0;
+            int capacity = 0;
             for (int i = 0; i < NetworkManager.OnlineServers.Count; i++)
             {
-                num += NetworkManager.OnlineServers[i].MaxConnections;
+                capacity += NetworkManager.OnlineServers[i].MaxConnections;
             }
-            return num;
+            return capacity;
         }
     }
 
@@ -144,12 +144,12 @@ public class NetworkManager : UnityBehaviour
     {
         get
         {
-            int num = 0;
+            int usersCount = 0;
             for (int i = 0; i < NetworkManager.OnlineServers.Count; i++)
             {
-                num += NetworkManager.OnlineServers[i].ConnectedPlayers;
+                usersCount += NetworkManager.OnlineServers[i].ConnectedPlayers;
             }
-            return num;
+            return usersCount;
         }
     }
 
@@ -161,42 +161,42 @@ public class NetworkManager : UnityBehaviour
 
     static NetworkManager()
     {
-        Dictionary<string, Action<string>> strs = new Dictionary<string, Action<string>>();
-        strs.Add("SUCCESS", (string pingResult) => {
+        Dictionary<string, Action<string>> pingCommands = new Dictionary<string, Action<string>>();
+        pingCommands.Add("SUCCESS", (string pingResult) => {
             NetworkManager.IsInternetAvailable = true;
             NetworkManager.UpdatePath = string.Empty;
         });
-        strs.Add("UPDATEPATH", (string pingResult) => {
+        pingCommands.Add("UPDATEPATH", (string pingResult) => {
             NetworkManager.IsInternetAvailable = true;
             NetworkManager.UpdatePath = pingResult.Replace("UPDATEPATH:", string.Empty);
         });
-        strs.Add("NEEDTORESTORE", (string pingResult) => {
+        pingCommands.Add("NEEDTORESTORE", (string pingResult) => {
             NetworkManager.IsInternetAvailable = true;
             NetworkManager.UpdatePath = string.Empty;
             PlayerProfileHelper.RestoreProfile(false);
         });
-        strs.Add("NEWS", (string pingResult) => {
+        pingCommands.Add("NEWS", (string pingResult) => {
             NetworkManager.IsInternetAvailable = true;
             NetworkManager.UpdatePath = string.Empty;
-            string str = pingResult.Replace("NEWS:", string.Empty);
-            if (NetworkManager.lastNews != str)
+            string news = pingResult.Replace("NEWS:", string.Empty);
+            if (NetworkManager.lastNews != news)
             {
-                NetworkManager.lastNews = str;
-                AlertHelper.AddNotification(str, false, 0f, true);
+                NetworkManager.lastNews = news;
+                AlertHelper.AddNotification(news, false, 0f, true);
             }
         });
-        strs.Add("PRICES", (string pingResult) => {
+        pingCommands.Add("PRICES", (string pingResult) => {
             NetworkManager.IsInternetAvailable = true;
             NetworkManager.UpdatePath = string.Empty;
-            string str = pingResult.Replace("PRICES:", string.Empty);
-            PriceManager.SetPrices(str);
+            string prices = pingResult.Replace("PRICES:", string.Empty);
+            PriceManager.SetPrices(prices);
         });
-        NetworkManager.PingCommands = strs;
+        NetworkManager.PingCommands = pingCommands;
         NetworkManager.ReceiveLocalServersInterval = TimeSpan.FromSeconds(0.2);
         NetworkManager.SendBroadcastInterval = TimeSpan.FromSeconds(1);
         NetworkManager.lastNews = string.Empty;
         NetworkManager.OnlineServers = new List<OnlineServerInformation>();
-        NetworkManager.IsOnlineServerStarted = new bool?(false);
+        NetworkManager.IsOnlineServerStarted = false;
     }
 
     public static void CheckInternetAvailability(int timeoutSeconds)
@@ -433,7 +433,7 @@ public class NetworkManager : UnityBehaviour
                 UnityEngine.MasterServer.UnregisterHost();
             }
             UnityEngine.Network.Disconnect();
-            NetworkManager.IsOnlineServerStarted = new bool?(false);
+            NetworkManager.IsOnlineServerStarted = false;
             NetworkManager.createdServer = null;
         }
     }
@@ -477,7 +477,7 @@ public class NetworkManager : UnityBehaviour
             {
                 if (!NetworkManager.IsOnlineServerStarted.HasValue)
                 {
-                    NetworkManager.IsOnlineServerStarted = new bool?(true);
+                    NetworkManager.IsOnlineServerStarted = true;
                     return;
                 }
                 break;
@@ -488,7 +488,7 @@ public class NetworkManager : UnityBehaviour
             {
                 if (!NetworkManager.IsOnlineServerStarted.HasValue)
                 {
-                    NetworkManager.IsOnlineServerStarted = new bool?(false);
+                    NetworkManager.IsOnlineServerStarted = false;
                     UnityEngine.Network.Disconnect();
                     NetworkManager.LastErrors.Push(string.Concat("Failed to create server:", masterServerEvent));
                     return;
@@ -501,10 +501,9 @@ public class NetworkManager : UnityBehaviour
                 lock (NetworkManager.OnlineServers)
                 {
                     NetworkManager.OnlineServers.Clear();
-                    UnityEngine.HostData[] hostDataArray = hostList;
-                    for (int i = 0; i < (int)hostDataArray.Length; i++)
+                    for (int i = 0; i < hostList.Length; i++)
                     {
-                        UnityEngine.HostData hostData = hostDataArray[i];
+                        UnityEngine.HostData hostData = hostList[i];
                         try
                         {
                             OnlineServerInformation onlineServerInformation = new OnlineServerInformation(hostData);
@@ -517,9 +516,9 @@ public class NetworkManager : UnityBehaviour
                                 NetworkManager.chatToInit = onlineServerInformation;
                             }
                         }
-                        catch (Exception exception1)
+                        catch (Exception caught)
                         {
-                            Exception exception = exception1.GetBaseException();
+                            Exception exception = caught.GetBaseException();
                             UnityBehaviour.ProcessException(exception.Message, exception.StackTrace);
                         }
                     }
@@ -628,14 +627,14 @@ public class NetworkManager : UnityBehaviour
         double totalSeconds = (DateTime.Now - now).TotalSeconds;
         if ((int)timeoutSeconds > totalSeconds)
         {
-            Thread.Sleep(TimeSpan.FromSeconds((double)((int)timeoutSeconds) - totalSeconds));
+            Thread.Sleep(TimeSpan.FromSeconds((int)timeoutSeconds - totalSeconds));
         }
         NetworkManager.threadCheckInternetAvailability = null;
     }
 
     private static int GetAvailablePort()
     {
-        return (!AutoLoadedServer.IsAutoLoadedServer ? UnityEngine.Random.Range(20000, 50000) : AutoLoadedServer.ServerPort);
+        return (!AutoLoadedServer.IsAutoLoadedServer ? UnityEngine.Random.Range(StartGamePort, EndGamePort) : AutoLoadedServer.ServerPort);
     }
 
     private static ServerInformation GetGameServer()
@@ -644,37 +643,37 @@ public class NetworkManager : UnityBehaviour
         lock (NetworkManager.OnlineServers)
         {
             List<OnlineServerInformation> serversToSkip = NetworkManager.GetServersToSkip();
-            ServerInformation serverInformation1 = null;
+            ServerInformation foundServer = null;
             int currentServerLevel = NetworkManager.GetStartServerLevel();
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < MaxServerLevels; i++)
             {
                 List<OnlineServerInformation> list = (
                     from s in NetworkManager.OnlineServers
                     where (serversToSkip.Contains(s) ? false : s.Port % 2 == currentServerLevel)
                     select s).ToList<OnlineServerInformation>();
-                serverInformation1 = NetworkManager.RandomFirstOrDefault(from s in (
+                foundServer = NetworkManager.RandomFirstOrDefault(from s in (
                         from s in list
-                        where (s.ConnectedPlayers >= (int)((float)s.MaxConnections * 0.4f) ? false : s.ConnectedPlayers > 0)
+                        where (s.ConnectedPlayers >= (int)(s.MaxConnections * 0.4f) ? false : s.ConnectedPlayers > 0)
                         orderby s.Port
                         select s).OrderBy<OnlineServerInformation, int>((OnlineServerInformation s) => s.ConnectedPlayers)
                     select s);
-                if (serverInformation1 == null)
+                if (foundServer == null)
                 {
-                    serverInformation1 = NetworkManager.RandomFirstOrDefault(from s in list
+                    foundServer = NetworkManager.RandomFirstOrDefault(from s in list
                         where s.ConnectedPlayers == 0
                         orderby s.Port
                         select s);
                 }
-                if (serverInformation1 == null)
+                if (foundServer == null)
                 {
-                    serverInformation1 = NetworkManager.RandomFirstOrDefault(from s in (
+                    foundServer = NetworkManager.RandomFirstOrDefault(from s in (
                             from s in list
-                            where s.ConnectedPlayers < (int)((float)s.MaxConnections * 0.8f)
+                            where s.ConnectedPlayers < (int)(s.MaxConnections * 0.8f)
                             orderby s.Port
                             select s).OrderBy<OnlineServerInformation, int>((OnlineServerInformation s) => s.ConnectedPlayers)
                         select s);
                 }
-                if (serverInformation1 == null)
+                if (foundServer == null)
                 {
                     currentServerLevel = NetworkManager.GetNextServerLevel(currentServerLevel);
                 }
@@ -683,7 +682,7 @@ public class NetworkManager : UnityBehaviour
                     break;
                 }
             }
-            serverInformation = serverInformation1;
+            serverInformation = foundServer;
         }
         return serverInformation;
     }
@@ -698,14 +697,14 @@ public class NetworkManager : UnityBehaviour
         List<OnlineServerInformation> onlineServerInformations = new List<OnlineServerInformation>();
         int onlineUsersCount = NetworkManager.OnlineUsersCount;
         int onlineServersCapacity = NetworkManager.OnlineServersCapacity;
-        if ((float)onlineUsersCount / (float)onlineServersCapacity < 0.3f)
+        if ((float)onlineUsersCount / onlineServersCapacity < 0.3f)
         {
             List<OnlineServerInformation> list = (
                 from s in NetworkManager.OnlineServers
                 where s.Name.ToLower().Contains("dynamic")
                 orderby s.Port
                 select s).OrderBy<OnlineServerInformation, int>((OnlineServerInformation s) => s.ConnectedPlayers).ToList<OnlineServerInformation>();
-            for (int i = 0; i < list.Count && (float)onlineUsersCount / (float)onlineServersCapacity < 0.3f; i++)
+            for (int i = 0; i < list.Count && (float)onlineUsersCount / onlineServersCapacity < 0.3f; i++)
             {
                 OnlineServerInformation item = list[i];
                 onlineUsersCount -= item.ConnectedPlayers;
