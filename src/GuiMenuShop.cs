@@ -148,7 +148,7 @@ public static class GuiMenuShop
 	/// </summary>
 	private static void DrawHelicopterParameters()
 	{
-		int num = 0;
+		int parameterIndex = 0;
 		foreach (HelicopterUpgradeType value in Enum.GetValues(typeof(HelicopterUpgradeType)))
 		{
 			HelicopterUpgradeLevel helicopterUpgradeLevel = HelicopterUpgradeLevel.WithoutUpgrade;
@@ -158,15 +158,15 @@ public static class GuiMenuShop
 			int parameterValue = UpgradeHelper.GetParameterValue(helicopterModelType, value, helicopterUpgradeLevel);
 			int parameterMaxValue = UpgradeHelper.GetParameterMaxValue(value);
 			int parameterAdditionalValue = UpgradeHelper.GetParameterAdditionalValue(helicopterModelType, value, HelicopterUpgradeLevel.Level3);
-			GuiMenuCommon.Draw.DrawHelicopterParameter(num, UpgradeHelper.GetNameForUpgradeTypeParameter(value), parameterValue.ToString(), (float)parameterValue / (float)parameterMaxValue, (float)parameterAdditionalValue / (float)parameterMaxValue, parameterAdditionalValue.ToString(), false, null, null, null, false, true);
-			num++;
+			GuiMenuCommon.Draw.DrawHelicopterParameter(parameterIndex, UpgradeHelper.GetNameForUpgradeTypeParameter(value), parameterValue.ToString(), (float)parameterValue / (float)parameterMaxValue, (float)parameterAdditionalValue / (float)parameterMaxValue, parameterAdditionalValue.ToString(), false, null, null, null, false, true);
+			parameterIndex++;
 		}
 		HelicopterModelTypeDataBase helicopterModelTypeData = HelicopterModelTypeDataFactory.GetHelicopterModelTypeData(helicopterModelType);
 		// The text reads as bullets/rockets/auto-aiming rockets, such as "500/40/8". Only the
 		// rocket count sets the bar length, measured against the largest rocket count of any
 		// helicopter.
 		string text = string.Format("{0}/{1}/{2}", helicopterModelTypeData.MaxBulletCount, helicopterModelTypeData.MaxRocketCount, helicopterModelTypeData.MaxAutoAimingRocketCount);
-		GuiMenuCommon.Draw.DrawHelicopterParameter(num, LocalizationManager.ToLocalizedString(LocalizationKey.BulletsRocketsAutoLocks), text, (float)helicopterModelTypeData.MaxRocketCount / (float)ProfileHelicopterHelper.MaxRocketCountOfAllHelicopter, 0f, null, true, helicopterModelTypeData.MaxBulletCount.ToString(), helicopterModelTypeData.MaxRocketCount.ToString(), helicopterModelTypeData.MaxAutoAimingRocketCount.ToString(), false, true);
+		GuiMenuCommon.Draw.DrawHelicopterParameter(parameterIndex, LocalizationManager.ToLocalizedString(LocalizationKey.BulletsRocketsAutoLocks), text, (float)helicopterModelTypeData.MaxRocketCount / (float)ProfileHelicopterHelper.MaxRocketCountOfAllHelicopter, 0f, null, true, helicopterModelTypeData.MaxBulletCount.ToString(), helicopterModelTypeData.MaxRocketCount.ToString(), helicopterModelTypeData.MaxAutoAimingRocketCount.ToString(), false, true);
 	}
 
 	private static void DrawLock()
@@ -183,13 +183,13 @@ public static class GuiMenuShop
 
 	private static void DrawTopButtons()
 	{
-		int num = 180;
-		int height = 70;
-		GuiMenuCommon.Draw.DrawTopLeftButton(num, height, LocalizationManager.ToLocalizedString(LocalizationKey.HeliShop), null, true, true, false, false, 0, true);
+		int left = 180;
+		int top = 70;
+		GuiMenuCommon.Draw.DrawTopLeftButton(left, top, LocalizationManager.ToLocalizedString(LocalizationKey.HeliShop), null, true, true, false, false, 0, true);
 		// The Armament and Boosts buttons get a flag that is true when no helicopter is owned.
 		// Their click handlers repeat the ownership check anyway.
-		GuiMenuCommon.Draw.DrawTopCentralButton(num, height, LocalizationManager.ToLocalizedString(LocalizationKey.Armament), OnHangarClick, true, Profile.Pilot.HelicoptersCount == 0, false, false, 0, true);
-		GuiMenuCommon.Draw.DrawTopRightButton(num, height, LocalizationManager.ToLocalizedString(LocalizationKey.Boosts), OnImprovementsClick, true, Profile.Pilot.HelicoptersCount == 0, false, false, 0, true);
+		GuiMenuCommon.Draw.DrawTopCentralButton(left, top, LocalizationManager.ToLocalizedString(LocalizationKey.Armament), OnHangarClick, true, Profile.Pilot.HelicoptersCount == 0, false, false, 0, true);
+		GuiMenuCommon.Draw.DrawTopRightButton(left, top, LocalizationManager.ToLocalizedString(LocalizationKey.Boosts), OnImprovementsClick, true, Profile.Pilot.HelicoptersCount == 0, false, false, 0, true);
 	}
 
 	private static void OnImprovementsClick(object[] objects)

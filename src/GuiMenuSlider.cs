@@ -198,9 +198,9 @@ public class GuiMenuSlider
 			texture = CommonGameObject.Instance.MenuAndGameTextures["GUI/Textures/Menu3/MenuScrollHint"];
 			// The thumb travels over the track length minus its own height. For example, a track
 			// of 300, a thumb of 40, scroll 50 and max 100 place the thumb at 130.
-			int num = height - texture.height;
-			int num2 = num * ScrollPositionY / MaxScrollPositionY;
-			position = RectHelper.CreateScaledRect(scaleTypeOfVisibleRect, left, top + num2, texture.width, texture.height, leftNotScaleFrom, topNotScaleFrom);
+			int thumbTravel = height - texture.height;
+			int thumbOffset = thumbTravel * ScrollPositionY / MaxScrollPositionY;
+			position = RectHelper.CreateScaledRect(scaleTypeOfVisibleRect, left, top + thumbOffset, texture.width, texture.height, leftNotScaleFrom, topNotScaleFrom);
 			GUI.DrawTexture(position, texture);
 		}
 	}

@@ -322,16 +322,16 @@ public class HelicopterAI : Helicopter
     /// </summary>
     private void AddToSpheresList(Vector3 point)
     {
-        bool flag = false;
+        bool isNearSphere = false;
         foreach (Vector3 sphere in Spheres)
         {
             if (Vector3.Distance(point, sphere) < 75)
             {
-                flag = true;
+                isNearSphere = true;
                 break;
             }
         }
-        if (flag == false)
+        if (isNearSphere == false)
         {
             Spheres.Add(point);
         }
@@ -420,18 +420,18 @@ public class HelicopterAI : Helicopter
         float minWeight = float.MaxValue;
 
         Vector3 point = Vector3.zero;
-        bool flag = false;
+        bool isNearSphere = false;
         foreach (Vector3 sphere in Spheres)
         {
             float d = Vector3.Distance(Model.Body.position, sphere);
             if (d < 50)
             {
-                flag = true;
+                isNearSphere = true;
                 point = Model.Body.position + ((Model.Body.position - sphere).normalized * 100);
                 break;
             }
         }
-        if (flag == false)
+        if (isNearSphere == false)
         {
             Vector3 point2 = Model.Body.position + (Transform.forward.normalized * 25f);
             float val = CalcPoint(point2);
@@ -572,25 +572,25 @@ public class HelicopterAI : Helicopter
     /// </summary>
     private Transform SearchNearestTarget()
     {
-        float num = 90;
-        float num2 = ApplyComplexityDegree(300);
+        float maxAngle = 90;
+        float maxDistance = ApplyComplexityDegree(300);
         Helicopter helicopter = null;
         Transform transform = null;
         List<Helicopter> list = PlayerFactory.GetHelicoptersList(null, true, false);
-        float num4 = float.MaxValue;
-        foreach (Helicopter helicopter2 in list)
+        float minAngle = float.MaxValue;
+        foreach (Helicopter candidate in list)
         {
-            if ((helicopter2 != null) && (helicopter2.Transform != null))
+            if ((candidate != null) && (candidate.Transform != null))
             {
-                if (helicopter2.PlayerTeam != PlayerTeam
+                if (candidate.PlayerTeam != PlayerTeam
                     || ((Options.GameType == GameType.DeathMatch) || Options.GameType == GameType.Victim))
                 {
-                    Vector3 direction = helicopter2.Transform.position - Transform.position;
+                    Vector3 direction = candidate.Transform.position - Transform.position;
                     float angle = Vector3.Angle(direction, Transform.forward);
-                    if ((direction.magnitude < num2) && (angle < num) && (angle < num4))
+                    if ((direction.magnitude < maxDistance) && (angle < maxAngle) && (angle < minAngle))
                     {
-                        num4 = angle;
-                        helicopter = helicopter2;
+                        minAngle = angle;
+                        helicopter = candidate;
                     }
                 }
             }
@@ -609,19 +609,19 @@ public class HelicopterAI : Helicopter
         else if (PlayerFactory.IsTrainingLoaded)
         {
             Dictionary<int, MissionObject> dictionary = MissionManager.Instance.GetMissionObjects();
-            num4 = float.MaxValue;
+            minAngle = float.MaxValue;
             foreach (KeyValuePair<int, MissionObject> pair in dictionary)
             {
-                MissionObject obj2 = pair.Value;
-                if (obj2.PlayerTeam != PlayerTeam)
+                MissionObject missionObject = pair.Value;
+                if (missionObject.PlayerTeam != PlayerTeam)
                 {
-                    Vector3 vector2 = obj2.Transform.position - Transform.position;
-                    float num8 = Vector3.Angle(vector2, Transform.forward);
-                    if ((vector2.magnitude < num2) && (num8 < num) && (num8 < num4))
+                    Vector3 direction = missionObject.Transform.position - Transform.position;
+                    float angle = Vector3.Angle(direction, Transform.forward);
+                    if ((direction.magnitude < maxDistance) && (angle < maxAngle) && (angle < minAngle))
                     {
-                        num4 = num8;
-                        transform = obj2.Transform;
-                        targetPriority = obj2.Priority;
+                        minAngle = angle;
+                        transform = missionObject.Transform;
+                        targetPriority = missionObject.Priority;
                     }
                 }
             }

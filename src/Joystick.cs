@@ -133,7 +133,7 @@ public class Joystick : MonoBehaviour
         if (touchIndex == -1)
         {
             int numberOfTouches = Input.touchCount;
-            bool flag = false;
+            bool isTouchFound = false;
             for (int i = 0; i < numberOfTouches; i++)
             {
                 Touch t = Input.GetTouch(i);
@@ -141,13 +141,13 @@ public class Joystick : MonoBehaviour
                 if ((transformedCoord - guiCenterDefault).magnitude <= touchRadius)
                 {
                     touchIndex = t.fingerId;
-                    flag = true;
+                    isTouchFound = true;
                     beginTouch = guiCenterDefault;
                     // y is divided by the width rather than the height. Since the rect is square,
                     // the result is the same.
                     position.x = (t.position.x - beginTouch.x) / (defaultRect.width * 0.5f);
                     position.y = (t.position.y - beginTouch.y) / (defaultRect.width * 0.5f);
-                    flag = true;
+                    isTouchFound = true;
                     // This caps travel at two half-widths, which is one full knob width from the
                     // centre.
                     if (position.magnitude > 2)
@@ -161,7 +161,7 @@ public class Joystick : MonoBehaviour
             }
 
             // When several touches fall in range, the last finger checked wins.
-            if (numberOfTouches == 0 || !flag)
+            if (numberOfTouches == 0 || !isTouchFound)
             {
                 Reset();
             }
@@ -169,7 +169,7 @@ public class Joystick : MonoBehaviour
         else
         {
             int numberOfTouches = Input.touchCount;
-            bool flag = false;
+            bool isTouchFound = false;
             for (int i = 0; i < numberOfTouches; i++)
             {
                 Touch t = Input.GetTouch(i);
@@ -178,7 +178,7 @@ public class Joystick : MonoBehaviour
                 {
                     position.x = (t.position.x - beginTouch.x) / (defaultRect.width * 0.5f);
                     position.y = (t.position.y - beginTouch.y) / (defaultRect.width * 0.5f);
-                    flag = true;
+                    isTouchFound = true;
                     if (position.magnitude > 2)
                     {
                         position = position.normalized* 2.0f;
@@ -191,13 +191,13 @@ public class Joystick : MonoBehaviour
                     if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
                     {
                         touchIndex = -1;
-                        flag = false;
+                        isTouchFound = false;
                     }
                 }
             }
 
             // A vanished finger also releases the stick.
-            if (numberOfTouches == 0 || !flag)
+            if (numberOfTouches == 0 || !isTouchFound)
             {
                 touchIndex = -1;
                 Reset();

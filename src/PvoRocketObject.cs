@@ -221,16 +221,16 @@ public class PvoRocketObject : MissionObject
 	{
 		Helicopter result = null;
 		List<Helicopter> helicoptersList = PlayerFactory.GetHelicoptersList(null, true);
-		float num = float.MaxValue;
+		float minAngle = float.MaxValue;
 		foreach (Helicopter item in helicoptersList)
 		{
 			if (!(item.HelicopterInfo == null) && item.IsActive && item.PlayerTeam != base.PlayerTeam)
 			{
 				Vector3 vector = item.Transform.position - Transform.position;
-				float num2 = Vector3.Angle(vector, baseTransform.forward);
-				if (!(vector.magnitude >= VisibilityRadius) && !(num2 >= VisibilityAngle) && !(num2 >= num))
+				float angle = Vector3.Angle(vector, baseTransform.forward);
+				if (!(vector.magnitude >= VisibilityRadius) && !(angle >= VisibilityAngle) && !(angle >= minAngle))
 				{
-					num = num2;
+					minAngle = angle;
 					result = item;
 				}
 			}
@@ -248,14 +248,14 @@ public class PvoRocketObject : MissionObject
 			if (updateAttackTimer.Tick(Time.deltaTime))
 			{
 				radarTransform.Rotate(Vector3.forward, -120f * updateAttackTimer.Interval);
-				float num = Vector3.Angle(baseTransform.right, targetEnemy.Model.Body.position - baseTransform.position);
-				float num2 = Vector3.Angle(baseTransform.up, targetEnemy.Model.Body.position - baseTransform.position);
-				float num3 = Vector3.Angle(weaponTransform.forward, targetEnemy.Model.Body.position - weaponTransform.position);
-				float num4 = Vector3.Angle(weaponTransform.right, targetEnemy.Model.Body.position - weaponTransform.position);
+				float angleToBaseRight = Vector3.Angle(baseTransform.right, targetEnemy.Model.Body.position - baseTransform.position);
+				float angleToBaseUp = Vector3.Angle(baseTransform.up, targetEnemy.Model.Body.position - baseTransform.position);
+				float angleToWeaponForward = Vector3.Angle(weaponTransform.forward, targetEnemy.Model.Body.position - weaponTransform.position);
+				float angleToWeaponRight = Vector3.Angle(weaponTransform.right, targetEnemy.Model.Body.position - weaponTransform.position);
 				// An angle below 90° to base.up means the target is on the up side, so the base
 				// turns one way, otherwise the other; at 20°/s it always keeps turning and never
 				// settles.
-				if (num2 < 90f)
+				if (angleToBaseUp < 90f)
 				{
 					baseTransform.Rotate(Vector3.forward, 20f * updateAttackTimer.Interval);
 				}
@@ -265,9 +265,9 @@ public class PvoRocketObject : MissionObject
 				}
 				// The weapon pitches only when the target is within 60° of base.right. The angle
 				// of weapon.right to world up is kept between 20° and 80°.
-				if (num < 60f)
+				if (angleToBaseRight < 60f)
 				{
-					if (num3 < 90f)
+					if (angleToWeaponForward < 90f)
 					{
 						if (Vector3.Angle(weaponTransform.right, Vector3.up) > 20f)
 						{
@@ -281,7 +281,7 @@ public class PvoRocketObject : MissionObject
 				}
 				// Fires only when the target lies within MinAttackAngle of weapon.right, which
 				// acts as the barrel axis here.
-				if (num4 < MinAttackAngle && fireBulletTimer > fireTimer)
+				if (angleToWeaponRight < MinAttackAngle && fireBulletTimer > fireTimer)
 				{
 					fireBulletTimer = 0f;
 					if (isLeft)

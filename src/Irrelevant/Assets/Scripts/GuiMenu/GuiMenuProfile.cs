@@ -377,8 +377,8 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
                 style.normal.textColor = ColorHelper.DarkGreyColor;
 
                 // The recorded time is inserted into the localized format.
-                string str = string.Format(LocalizationManager.ToLocalizedString(LocalizationKey.LastStoredAt), Profile.ProfileData.ProfileLastTimeSynchronized);
-                LabelHelper.GuiLabel(pos, str, style);
+                string lastStoredText = string.Format(LocalizationManager.ToLocalizedString(LocalizationKey.LastStoredAt), Profile.ProfileData.ProfileLastTimeSynchronized);
+                LabelHelper.GuiLabel(pos, lastStoredText, style);
             }
         }
 

@@ -99,8 +99,6 @@ namespace Irrelevant.Assets.Scripts.Utils
 
         public static void Update()
         {
-            bool flag = true;
-
             if (IsAutoLoadedServer)
             {
                 bool? isOnlineServerStarted = NetworkManager.IsOnlineServerStarted;
@@ -123,7 +121,7 @@ namespace Irrelevant.Assets.Scripts.Utils
 
                 isOnlineServerStarted = NetworkManager.IsOnlineServerStarted;
 
-                if (((isOnlineServerStarted.GetValueOrDefault() == flag) & isOnlineServerStarted.HasValue))
+                if (((isOnlineServerStarted.GetValueOrDefault() == true) & isOnlineServerStarted.HasValue))
                 {
                     UpdateStartedAutoServer();
                 }

@@ -189,11 +189,11 @@ namespace Assets.Scripts.World.Players.PilotData
 				// 660 seconds adds 60 to the pilot total and reduces wear by 60/1200 = 0.05
 				// percent, so wear is multiplied by 0.9995. A smaller new value gives a negative
 				// delta, which raises wear.
-				int num = value - this.flightSeconds;
-				Profile.Pilot.AddFlightSeconds(num);
+				int addedSeconds = value - this.flightSeconds;
+				Profile.Pilot.AddFlightSeconds(addedSeconds);
 				// Wear changes here without its own sync, because the sync at the end of this
 				// setter saves it.
-				this.DecreaseWearByPercentage((float)num / 1200f, false);
+				this.DecreaseWearByPercentage(addedSeconds / 1200f, false);
 				this.flightSeconds = value;
 				Profile.SynchronizeWithPlayerPrefs(false);
 			}
@@ -213,54 +213,54 @@ namespace Assets.Scripts.World.Players.PilotData
 						// not selected, wear 1, and zero for seconds and skins.
 						if (xmlNode != null && xmlNode.Attributes != null)
 						{
-							bool flag = false;
-							float num = 1f;
-							int num2 = 0;
-							int num3 = 0;
-							int num4 = 0;
-							int num5 = 0;
-							int num6 = 0;
-							int num7 = 0;
-							int num8 = 0;
+							bool isSelected = false;
+							float wear = 1f;
+							int flightSeconds = 0;
+							int skin = 0;
+							int skin1 = 0;
+							int skin2 = 0;
+							int skin3 = 0;
+							int skin4 = 0;
+							int skin5 = 0;
 							if (xmlNode.Attributes["selected"] != null)
 							{
 								// Presence alone marks the helicopter as selected. Serialize
 								// writes the attribute with an empty value.
-								flag = true;
+								isSelected = true;
 							}
 							if (xmlNode.Attributes["wear"] != null)
 							{
 								// If TryParse fails, it sets the out value to 0. A malformed wear
 								// value therefore loads as fully worn, not as the default 1.
-								float.TryParse(xmlNode.Attributes["wear"].Value, out num);
+								float.TryParse(xmlNode.Attributes["wear"].Value, out wear);
 							}
 							if (xmlNode.Attributes["fsec"] != null)
 							{
-								int.TryParse(xmlNode.Attributes["fsec"].Value, out num2);
+								int.TryParse(xmlNode.Attributes["fsec"].Value, out flightSeconds);
 							}
 							if (xmlNode.Attributes["s"] != null)
 							{
-								int.TryParse(xmlNode.Attributes["s"].Value, out num3);
+								int.TryParse(xmlNode.Attributes["s"].Value, out skin);
 							}
 							if (xmlNode.Attributes["s1"] != null)
 							{
-								int.TryParse(xmlNode.Attributes["s1"].Value, out num4);
+								int.TryParse(xmlNode.Attributes["s1"].Value, out skin1);
 							}
 							if (xmlNode.Attributes["s2"] != null)
 							{
-								int.TryParse(xmlNode.Attributes["s2"].Value, out num5);
+								int.TryParse(xmlNode.Attributes["s2"].Value, out skin2);
 							}
 							if (xmlNode.Attributes["s3"] != null)
 							{
-								int.TryParse(xmlNode.Attributes["s3"].Value, out num6);
+								int.TryParse(xmlNode.Attributes["s3"].Value, out skin3);
 							}
 							if (xmlNode.Attributes["s4"] != null)
 							{
-								int.TryParse(xmlNode.Attributes["s4"].Value, out num7);
+								int.TryParse(xmlNode.Attributes["s4"].Value, out skin4);
 							}
 							if (xmlNode.Attributes["s5"] != null)
 							{
-								int.TryParse(xmlNode.Attributes["s5"].Value, out num8);
+								int.TryParse(xmlNode.Attributes["s5"].Value, out skin5);
 							}
 							// A node without a model is skipped. A model that is not numeric makes
 							// Convert.ToInt32 throw and stops the whole load.
@@ -268,7 +268,7 @@ namespace Assets.Scripts.World.Players.PilotData
 							{
 								HelicopterModelType helicopterModelType = (HelicopterModelType)Convert.ToInt32(xmlNode.Attributes["model"].Value);
 								List<UpgradeData> upgrades = UpgradeData.Deserialize(xmlNode);
-								list.Add(new HelicopterData(helicopterModelType, upgrades, flag, num, num2, num3, num4, num5, num6, num7, num8));
+								list.Add(new HelicopterData(helicopterModelType, upgrades, isSelected, wear, flightSeconds, skin, skin1, skin2, skin3, skin4, skin5));
 							}
 						}
 					}

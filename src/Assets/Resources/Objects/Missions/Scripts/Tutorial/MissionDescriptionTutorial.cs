@@ -377,10 +377,10 @@ using UnityEngine;
 				}
 				// The 4×4 sheet is walked row by row from the top. For example, frame 6 gives row
 				// 1 and column 2, so x = 0.5 and y = 0.5, since UV y starts at the bottom.
-				int num = currentFrame % totalFrames / frameInStripe;
-				int num2 = currentFrame % frameInStripe;
-				faceUvRect.x = (float)num2 * faceFramesStep;
-				faceUvRect.y = 0.75f - (float)num * faceFramesStep;
+				int row = currentFrame % totalFrames / frameInStripe;
+				int column = currentFrame % frameInStripe;
+				faceUvRect.x = column * faceFramesStep;
+				faceUvRect.y = 0.75f - row * faceFramesStep;
 				Graphics.DrawTexture(faceLabelRect, instructorsFace, faceUvRect, 0, 0, 0, 0);
 			}
 		}
