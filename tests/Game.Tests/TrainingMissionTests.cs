@@ -142,7 +142,7 @@ namespace Game.Tests
                 for (int i = 0; i < targets.Length; i += 3)
                 {
                     actions.AddRange(new[] {"place " + Me + " " + targets[i] + " " + targets[i + 1] + " " + (targets[i + 2] - 60) + " 0", "wait 30"});
-                    actions.AddRange(Hold("Bullet", 1, 15).Concat(new[] {"wait 5", "screen"}));
+                    actions.AddRange(Hold("Bullet", 1, 20).Concat(new[] {"wait 5", "screen"}));
                 }
                 actions.AddRange(new[] {"wait 100", "screen"});
 
