@@ -174,12 +174,12 @@ namespace Game.Tests
                     stand.WaitFor(" host 'Arena'");
                     Join(first, "Ace");
                     Join(second, "Ace", "Bob");
-                    // Ace flies up behind Bob and fires until Bob goes down; Bob's game goes on meanwhile.
-                    second.Screen("where HelicopterBase(Clone)");
-                    var bob = LevelTests.Places(second.Output, "HelicopterBase(Clone)")[0];
+                    // Bob flies to the middle of the map, away from the corners where the helicopters
+                    // (the server's bot too) start; Ace flies up behind Bob and fires until Bob goes
+                    // down; Bob's game goes on meanwhile.
+                    second.Screen("place HelicopterBase(Clone) 0 200 50 0");
                     second.Do("wait 600");
-                    first.Screen(string.Format(CultureInfo.InvariantCulture, "place HelicopterBase(Clone) {0} {1} {2} 0", bob[0], bob[1], bob[2] - 50),
-                        "wait 60", "axis Bullet 1", "axis Rocket 1", "wait 200", "axis Bullet 0", "axis Rocket 0");
+                    first.Screen("place HelicopterBase(Clone) 0 200 0 0", "wait 60", "axis Bullet 1", "axis Rocket 1", "wait 200", "axis Bullet 0", "axis Rocket 0");
                     statsA = first.Screen("key Escape", "wait 3", "click STATISTICS", "wait 3");
                     first.Screen("click CHAT", "wait 3", "type Good fight", "click Send", "wait 3");
                     statsB = second.Screen("key Escape", "wait 3", "click STATISTICS", "wait 3");
