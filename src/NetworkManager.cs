@@ -617,7 +617,7 @@ public class NetworkManager : UnityBehaviour
         {
             try
             {
-                WebRequestManager.AddWebRequest(string.Format("http://updates.example/LastVersion.ashx{0}", (!PriceManager.IsPricesSettedUp ? "?GetPrices=1" : string.Empty)), string.Format("{0}|{1}|{2}", (int)Options.GameVersionTypeByBundle, "4.3", Options.DeviceUniqueId), 5, new EndWwwRequestHandler(NetworkManager.OnEndPingHandler));
+                WebRequestManager.AddWebRequest(string.Format("https://updates.example/LastVersion.ashx{0}", (!PriceManager.IsPricesSettedUp ? "?GetPrices=1" : string.Empty)), string.Format("{0}|{1}|{2}", (int)Options.GameVersionTypeByBundle, "4.3", Options.DeviceUniqueId), 5, new EndWwwRequestHandler(NetworkManager.OnEndPingHandler));
             }
             catch
             {

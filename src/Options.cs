@@ -10,7 +10,7 @@ using UnityEngine;
 public class Options
 {
     public const string BasicVersionBundleIdentifier = "com.vellato.chaos-game";
-    public const string GetProfileHandler = "http://game-server.example/GetProfile.ashx";
+    public const string GetProfileHandler = "https://game-server.example/GetProfile.ashx";
     public const string HdVersionBundleIdentifier = "com.vellato.chaoshd";
     public const string LastVersionHandler = "http://game-server.example/LastVersion.ashx";
     public const string LiteVersionBundleIdentifier = "com.vellato.chaoslite";
@@ -30,7 +30,7 @@ public class Options
     public const string ProVersionBundleIdentifier = "com.vellato.chaospro";
     public const string RequestFacebookOrderDataHandler = "http://game-server.example/FacebookCreditsCallback.aspx";
     public const float RockerLifeTime = 15;
-    public const string StoreProfileHandler = "http://game-server.example/UpdateProfile.ashx";
+    public const string StoreProfileHandler = "https://game-server.example/UpdateProfile.ashx";
     public const string TopScoresHandler = "http://game-server.example/GetTopScores.ashx";
     public const string Version = "4.3";
 

@@ -92,7 +92,7 @@ namespace Assets.Scripts.World.Players.PilotData
 
             loadingOrderBy = orderBy;
 
-            string url = string.Format("http://server.scores-host.example/GetTopScores.ashx?id={0}&name={1}&order={2}", Options.DeviceUniqueId, Uri.EscapeDataString(Profile.Pilot.Name ?? string.Empty), (int)loadingOrderBy);
+            string url = string.Format("https://server.scores-host.example/GetTopScores.ashx?id={0}&name={1}&order={2}", Options.DeviceUniqueId, Uri.EscapeDataString(Profile.Pilot.Name ?? string.Empty), (int)loadingOrderBy);
             WebRequestManager.AddWebRequest(url, 20, OnLoadedHandler);
         }
 
