@@ -81,6 +81,8 @@ namespace Game.Tests
 
                 var screens = output.Split(new[] {"--- screen"}, StringSplitOptions.None);
                 Assert.Equal("1. Bee 2. Cid 3. Ace 3. Ace", Rows(screens[1]));
+                // Fewer than ten rows: the first stands at the top of the list, under the header.
+                Assert.Matches(@"label \[\d+,136 \d+x\d+\] 1\.\n", screens[1]);
                 Assert.Equal("1. Cid 2. Bee 3. Ace 3. Ace", Rows(screens[2]));
             }
         }

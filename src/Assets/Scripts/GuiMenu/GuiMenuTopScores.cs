@@ -165,13 +165,14 @@ namespace Assets.Scripts.GuiMenu {
           delta /= DeviceMultipliers.SizeMultiplier;
         topOffset += delta;
 
-        if (topOffset < 0)
-          topOffset = 0;
-
         // Clamped so the last row can scroll no higher than the tenth visible row. The limit is
-        // (Count - 10) * 42 pixels.
+        // (Count - 10) * 42 pixels; it is negative with fewer than ten rows, so the zero clamp
+        // comes after it.
         if (topOffset > (table.ScoresTable.Count - 10) * ScoreItemFullHeight)
           topOffset = (table.ScoresTable.Count - 10) * ScoreItemFullHeight;
+
+        if (topOffset < 0)
+          topOffset = 0;
       }
     }
 
