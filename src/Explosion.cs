@@ -386,8 +386,8 @@ public class Explosion : UnityBehaviour
 	
 	private void RenderBlast()
 	{
-	    // Cleanup waits until all particles are gone and the full duration has passed; with
-	    // particles alive, time keeps advancing.
+	    // Cleanup waits until all particles are gone and the full duration has passed; time keeps
+	    // advancing until then, also when the particles die a frame before the duration ends.
 	    if ( explosionEmitter.particleCount == 0 )
         {
             if ( explosionTime >= ( 1.0 * effectDuration ) )
@@ -408,6 +408,7 @@ public class Explosion : UnityBehaviour
                 Destroy( this );
                 return;
             }
+            explosionTime += Time.deltaTime;
         }
         else
         {
