@@ -568,13 +568,17 @@ public class GuiMenuManager : UnityBehaviour, IGui
                 fuel = 1;
             }
 
-            // Rounded per tick, so short gaps that round to 0 still move LastFuelUpdateTime
-            // forward and that time is lost.
-            Profile.Pilot.FuelLevel += Mathf.RoundToInt(fuel * Profile.Pilot.MaxFuelLevel);
+            // Rounded per tick; a gap that rounds to 0 leaves LastFuelUpdateTime alone, so its
+            // time counts toward the next tick.
+            int fuelGain = Mathf.RoundToInt(fuel * Profile.Pilot.MaxFuelLevel);
+            Profile.Pilot.FuelLevel += fuelGain;
 
             // Stored in UTC, so clock zone changes do not add fuel; the day-bonus check above uses
             // local time instead.
-            Profile.Pilot.LastFuelUpdateTime = System.DateTime.UtcNow;
+            if (fuelGain > 0)
+            {
+                Profile.Pilot.LastFuelUpdateTime = System.DateTime.UtcNow;
+            }
         }
     }
 

@@ -211,6 +211,17 @@ namespace Game.Tests
                 Assert.Contains("] 575\n", screens[5]);
                 Assert.Contains("] 0h 40m\n", screens[5]);
                 Assert.Equal(2400, Pilot(play).MaxFuelLevel);
+
+                // A 100 s tank: 20 s of clock fill 0.28 s of it, rounded to none; the 20 s still count.
+                ChangePilot(play, delegate(PilotData pilot)
+                    {
+                        pilot.MaxFuelLevel = 100;
+                        pilot.FuelLevel = 0;
+                        pilot.LastFuelUpdateTime = DateTime.UtcNow.AddSeconds(-20);
+                    });
+                var stamp = Pilot(play).LastFuelUpdateTime;
+                play.Run("wait 100");
+                Assert.Equal(stamp, Pilot(play).LastFuelUpdateTime);
             }
         }
 
