@@ -13,13 +13,13 @@ public static class AnimationManager
     {
         public static float BuyHelicopterButtonHide = 0.5f;
         public static float DefaultAnimation = 0.5f;
-        /// <summary>
-        /// Static initializers run in text order, so DialogStart and DialogExit are still 0 here
-        /// and DialogChange starts as 0, not 1.6.
-        /// </summary>
-        public static float DialogChange = AnimationDuration.DialogStart + AnimationDuration.DialogExit;
         public static float DialogExit = 0.6f;
         public static float DialogStart = 1f;
+        /// <summary>
+        /// Static initializers run in text order, so this stands after DialogStart and DialogExit
+        /// and starts as 1.6.
+        /// </summary>
+        public static float DialogChange = AnimationDuration.DialogStart + AnimationDuration.DialogExit;
     }
 
     /// <summary>
