@@ -207,7 +207,7 @@ public class InputBox
                 {
                     isKeyboardBeingShowing = false;
 
-                    keyboardDone = true;
+                    keyboardDone = !keyboard.wasCanceled;
                 }
             }
         }

@@ -156,6 +156,11 @@ namespace UnityEngine
             get { return down.Contains(KeyCode.Return) || down.Contains(KeyCode.KeypadEnter); }
         }
 
+        internal static bool EscapeThisFrame
+        {
+            get { return down.Contains(KeyCode.Escape); }
+        }
+
         internal static bool IsMobile
         {
             get { return Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android; }
@@ -240,7 +245,8 @@ namespace UnityEngine
 
     /// <summary>
     /// The on-screen keyboard of iOS: the typed text goes into it while it is open; Return closes it
-    /// as done. A PC build has none (Open gives null), so what is typed goes to the focused text field.
+    /// as done, Escape as done and cancelled. A PC build has none (Open gives null), so what is
+    /// typed goes to the focused text field.
     /// </summary>
     public sealed class iPhoneKeyboard
     {
@@ -261,6 +267,8 @@ namespace UnityEngine
                 }
             }
         }
+
+        public bool wasCanceled { get; private set; }
 
         public bool done
         {
@@ -284,9 +292,10 @@ namespace UnityEngine
             {
                 text += Input.TypedThisFrame;
             }
-            if (Input.ReturnThisFrame)
+            if (Input.ReturnThisFrame || Input.EscapeThisFrame)
             {
                 doneValue = true;
+                wasCanceled = Input.EscapeThisFrame;
                 open = null;
             }
         }

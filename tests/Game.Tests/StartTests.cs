@@ -1,9 +1,11 @@
 using System.IO;
+using Assets.Scripts.World.Players.PilotData;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>The start (play): boot, pilots, the kept profile, the main menu's navigation, unsupported devices.</summary>
+    [Collection("Game")]
     public class StartTests
     {
         /// <summary>A first start: a pilot named Ace who buys the first helicopter of the shop.</summary>
@@ -41,6 +43,9 @@ namespace Game.Tests
         {
             using (var play = new PlayRun())
             {
+                play.Settings["PLATFORM"] = "IPhonePlayer";
+                var cancelled = play.Run("wait 100", "click Enter pilot", "type Ace", "key Escape", "wait 30", "screen");
+                play.Settings.Remove("PLATFORM");
                 var output = play.Run("wait 100", "screen", "click Create", "screen", "click Ok", "type Ace", "click Create", "wait 30", "screen");
 
                 var screens = output.Split(new[] {"--- screen"}, System.StringSplitOptions.None);
@@ -48,6 +53,8 @@ namespace Game.Tests
                 Assert.Contains("Name cannot to be empty.", screens[2]);
                 Assert.Contains("] SHOP\n", screens[3]);
                 Assert.Contains("] Ace\n", screens[3]);
+                // The on-screen keyboard's cancel keeps the dialog and creates no pilot.
+                Assert.Contains("CREATE NEW PILOT", PlayRun.LastScreen(cancelled));
             }
         }
 
@@ -80,10 +87,13 @@ namespace Game.Tests
                 play.Run(NewPilotWithHelicopter);
 
                 var output = play.Run("wait 100", "screen");
+                MenuTests.ChangePilot(play, delegate(PilotData pilot) { pilot.DisplayedName = "Ace of Spades"; });
+                var displayed = play.Run("wait 100", "screen");
 
                 Assert.Contains("] Ace\n", PlayRun.LastScreen(output));
                 Assert.Contains("] 5,000\n", PlayRun.LastScreen(output));
                 Assert.Contains("profile\tstring\t", File.ReadAllText(play.PrefsFile));
+                Assert.Contains("] Ace of Spades\n", PlayRun.LastScreen(displayed));
             }
         }
 

@@ -1446,6 +1446,11 @@ namespace Assets.Scripts.World.Players.PilotData
                                                              PilotData.AttributeLastApplicationStartedTime, 
                                                              pilotToAdd.lastApplicationStartedTime));
 
+                toReturn.Append(
+                                PilotData.SerializeParameter(
+                                                             PilotData.AttributeDisplayedName, 
+                                                             System.Security.SecurityElement.Escape(pilotToAdd.DisplayedName)));
+
                 // Read from the field so the Gold getter's device check and reset do not run
                 // during saving.
                 toReturn.Append(
