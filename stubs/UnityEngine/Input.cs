@@ -156,11 +156,6 @@ namespace UnityEngine
             get { return down.Contains(KeyCode.Return) || down.Contains(KeyCode.KeypadEnter); }
         }
 
-        internal static bool EscapeThisFrame
-        {
-            get { return down.Contains(KeyCode.Escape); }
-        }
-
         internal static bool IsMobile
         {
             get { return Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android; }
@@ -292,10 +287,11 @@ namespace UnityEngine
             {
                 text += Input.TypedThisFrame;
             }
-            if (Input.ReturnThisFrame || Input.EscapeThisFrame)
+            bool cancelled = Input.GetKeyDown(KeyCode.Escape);
+            if (Input.ReturnThisFrame || cancelled)
             {
                 doneValue = true;
-                wasCanceled = Input.EscapeThisFrame;
+                wasCanceled = cancelled;
                 open = null;
             }
         }
